@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AutoWall : MonoBehaviour
+{
+    public PremadeWall[] wallPresets;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public interface IPurchasable
+{
+    void AttemptPurchase();
+    void Purchase();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestoryOnLoad : MonoBehaviour
+{
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,9 @@
+public enum GraphicsQuailtySetting
+{
+    VeryLow,
+    Low,
+    Medium,
+    High,
+    Ultra,
+    SuperUltra
+}

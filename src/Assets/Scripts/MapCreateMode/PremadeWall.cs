@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PremadeWall
+{
+    public GameObject[] wallPoints;
+
+    public PremadeWall(PremadeWall other)
+	{
+		wallPoints = other.wallPoints;
+	}
+}

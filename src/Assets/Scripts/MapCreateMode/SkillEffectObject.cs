@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SkillEffectObject
+{
+    public bool useCustomEffect;
+    public GameObject skillEffectObject;
+
+    public SkillEffectObject(SkillEffectObject other)
+    {
+        skillEffectObject = other.skillEffectObject;
+    }
+}

@@ -1,0 +1,6 @@
+public enum TournamentType
+{
+    Knockout,
+    League,
+    Hybrid
+}

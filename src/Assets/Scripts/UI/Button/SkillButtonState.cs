@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum SkillButtonState
+{
+	Ready,
+	Selected,
+	CoolingDown,
+	CountdownMode,
+	Silenced
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IgnoreRaycast : MonoBehaviour, ICanvasRaycastFilter
+{
+	public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+	{
+		return false;
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SMB_ShapeGoo : StateMachineBehaviour
+{
+    private CBLManager _cblManager;
+    // OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
+    override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (_cblManager == null)
+        {
+            _cblManager = FindObjectOfType<CBLManager>();
+        }
+
+        _cblManager.audioController.PlaySpliceOMaticShapeGooLoop();
+    }
+
+    override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        if (_cblManager == null)
+        {
+            _cblManager = FindObjectOfType<CBLManager>();
+        }
+
+        _cblManager.audioController.StopSpliceOMaticShapeGooLoop();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Logic;
+
+public class ColourDatabase : MonoBehaviour 
+{
+	public Color[] colours;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PurchaseableType
+{
+    EyeAttachment, EarAttachment, NoseAttachment, MouthAttachment,
+    ArmAttachment, LegAttachment, BackAttachment, TailAttachment,
+    BaseShape, ShapePattern, Creature, Skill, Upgrade, Arena
+}

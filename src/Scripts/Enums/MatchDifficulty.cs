@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MatchDifficulty
+{
+	Beginner, SemiPro, Pro
+}

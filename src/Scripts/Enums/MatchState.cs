@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MatchState
+{
+	PreMatch, RoundCountdown, RoundInProgress, BetweenRounds, TutorialPaused, PostMatch
+}

@@ -1,0 +1,8 @@
+public enum RoundResult
+{
+    PlayerVictoryKO,
+    PlayerVictoryTKO,
+    OpponentVictoryKO,
+    OpponentVictoryTKO,
+	Draw
+}

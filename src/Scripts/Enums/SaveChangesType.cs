@@ -1,0 +1,5 @@
+public enum SaveChangesType
+{
+    SaveAppearanceChanges,
+    SaveSkillsChanges
+}

@@ -1,0 +1,4 @@
+public enum ShieldEffect
+{
+    None, Block, WingedProtection, TreeBarkSkin, ShortCircuit, Foam, CrystalArmor, HotStuff, RockBlock
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum SkillAttributeValue
+{
+	VeryLow,
+	Low,
+	Medium,
+	High,
+	VeryHigh
+}

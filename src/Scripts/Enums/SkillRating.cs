@@ -1,0 +1,8 @@
+public enum SkillRating
+{
+    Noob,
+    Scrub,
+    Intermediate,
+    Pro,
+    Super
+}

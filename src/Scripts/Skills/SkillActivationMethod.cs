@@ -1,0 +1,4 @@
+public enum SkillActivationMethod
+{
+	Auto, Directional, Pinpoint, Freeform
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum SkillMenuButtonType
+{
+	Melee, Projectile, Evade, Wall, AreaOfEffect, Shield, Buff, Debuff, Available
+}

@@ -1,0 +1,4 @@
+public enum SkillMutation
+{
+    None, A, B
+}

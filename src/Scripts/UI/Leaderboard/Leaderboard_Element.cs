@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public struct LeaderboardElement
+{
+    public Image bg;
+    public Text position;
+    public Text name;
+    public Text points;
+}

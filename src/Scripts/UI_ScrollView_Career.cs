@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class UI_ScrollView_Career : UI_ScrollView, IBeginDragHandler, IEndDragHandler 
+{
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		Resources.UnloadUnusedAssets();
+	}
+
+}

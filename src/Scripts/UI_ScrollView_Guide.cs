@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class UI_ScrollView_Guide : UI_ScrollView, IBeginDragHandler, IEndDragHandler 
+{
+
+
+
+	public override void OnBeginDrag(PointerEventData eventData)
+	{
+		beingDragged = true;
+
+		LeanTween.cancel(gameObject);
+		StopCoroutine(EndDragDelay());
+	}
+
+	public override void OnEndDrag(PointerEventData eventData)
+	{
+		StartCoroutine(EndDragDelay());
+	}
+
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		Resources.UnloadUnusedAssets();
+	}
+
+}

@@ -1,0 +1,3 @@
+namespace Google2u
+{
+}
