@@ -142,7 +142,7 @@ public class CareerManager : MonoBehaviour {
 			}
 			break;
 		case EventVariety.SuperCup:
-			if (currentSuperCup.GetSuperCupInfo().currentStage == CupStage.Groups) {
+			if (currentSuperCup.GetSuperCupInfo().currentStage == CupStage.Group) {
 				if (cblManager.matchInfo.matchOutcome == MatchOutcome.PlayerWin) {
 					MatchOverview tempMatchO = currentSuperCup.GetTodayMatch ();
 					currentSuperCupInfo.opponents [tempMatchO.opponent].lostMatches++;
@@ -570,7 +570,7 @@ public class CareerManager : MonoBehaviour {
 				}
 			} else if (careerCalendar [currentWeek] [(int)currentDay] == EventVariety.SuperCup && !currentSuperCup.GetSuperCupInfo().playerTeam.stillInCup) {
 				currentSuperCup.RandomiseEliminationsResultsWhenOut ();
-				if (currentSuperCup.GetSuperCupInfo().currentStage == CupStage.Groups) {
+				if (currentSuperCup.GetSuperCupInfo().currentStage == CupStage.Group) {
 					currentSuperCup.GetSuperCupInfo().nGroupTurn++;
 					if (currentSuperCup.GetSuperCupInfo().nGroupTurn == 6) {
 						currentSuperCup.SetLast16 ();

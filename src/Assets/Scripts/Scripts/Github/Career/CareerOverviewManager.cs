@@ -55,7 +55,7 @@ public class CareerOverviewManager : MonoBehaviour
         divisionText.text = "Division:" + careerManager.GetDivision().ToString();
         cupTypeText.text = careerManager.GetCurrentCup().name;
 
-        if (todayEvent == EventVariety.Rest)
+        if (todayEvent == EventVariety.RestDay)
         {
             nextDayButton.SetActive(true);
             BattleButton.SetActive(false);
@@ -77,7 +77,7 @@ public class CareerOverviewManager : MonoBehaviour
             todayWindow.opponentName.gameObject.SetActive(true);
             todayWindow.restImage.SetActive(false);
         }
-        while (todayEvent == EventVariety.Rest)
+        while (todayEvent == EventVariety.RestDay)
         {
             if (today == DayOfWeek.Friday)
             {

@@ -1,0 +1,4 @@
+public enum EventVariety
+{
+	RestDay, League, Cup, SuperCup
+}

@@ -1,0 +1,4 @@
+public enum AttachmentType
+{
+	BaseShape, Eyes, Ears, Noses, Mouths, Arms, Legs, Backs, Tails
+}

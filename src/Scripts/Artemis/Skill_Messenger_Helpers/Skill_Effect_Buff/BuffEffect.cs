@@ -1,0 +1,4 @@
+public enum BuffEffect
+{
+	AntiFreeze, CleansingWater, FlowerPower, HeatExcrete, Recharge, RockSolid, Sprint, Swift
+}

@@ -1,0 +1,4 @@
+public enum DebuffEffect
+{
+	Blackout, Drainage, Freeze, Growl, HeatStroke, RockyGround, TreeHugger, WingClip
+}
