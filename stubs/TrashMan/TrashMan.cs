@@ -78,10 +78,10 @@ public class TrashMan : MonoBehaviour
             obj.transform.SetParent(null);
             obj.transform.position = position;
             obj.transform.rotation = rotation;
-            obj.SetActive(true);
         }
         else if (AtHardLimit(bin)) return null;
         else obj = Register(bin, Instantiate(bin.prefab, position, rotation));
+        obj.SetActive(true);
         int count;
         spawnCounts.TryGetValue(obj.GetInstanceID(), out count);
         spawnCounts[obj.GetInstanceID()] = count + 1;

@@ -93,6 +93,7 @@ namespace UnityEngine
             CollectInChildren(list, includeInactive);
             return list.ToArray();
         }
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren<Component>(false).Where(type.IsInstanceOfType).ToArray(); }
         void CollectInChildren<T>(List<T> list, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return;

@@ -18,7 +18,7 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || (t.Assembly == engine && !f.Name.Contains("BackingField") && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(Transform) && t != typeof(RectTransform)))
                         yield return f;
                 }
@@ -27,7 +27,12 @@ namespace UnityEngine
         static bool IsSerializableClass(Type t)
         {
             return t.IsClass && !typeof(Object).IsAssignableFrom(t) && t != typeof(string) && !t.IsAbstract
-                && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
+                && t.IsDefined(typeof(SerializableAttribute), false);
+        }
+        // Like Unity's serializer, a class without a parameterless constructor is still made, its fields left empty.
+        static object Create(Type t)
+        {
+            return t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
         static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
@@ -44,7 +49,7 @@ namespace UnityEngine
                 if (t == typeof(string)) v = "";
                 else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
                 else if (IsList(t)) v = Activator.CreateInstance(t);
-                else if (IsSerializableClass(t)) { v = Activator.CreateInstance(t); Fill(v, depth + 1); }
+                else if (IsSerializableClass(t)) { v = Create(t); Fill(v, depth + 1); }
                 if (v != null) f.SetValue(obj, v);
             }
         }
@@ -136,7 +141,7 @@ namespace UnityEngine
             }
             if (IsSerializableClass(t) || t.Assembly == engine && t.GetConstructor(Type.EmptyTypes) != null)
             {
-                object copy = Activator.CreateInstance(t);
+                object copy = Create(t);
                 foreach (FieldInfo f in SerializedFields(t))
                     if (Copyable(f.GetValue(value))) f.SetValue(copy, Copy(f.GetValue(value), map, depth + 1));
                 return copy;

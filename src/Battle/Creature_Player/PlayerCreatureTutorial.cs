@@ -183,7 +183,7 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			break;
 		case SkillMedium.Melee:
 			hasMeleed = true;
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				if (_selectedSkill.isSuperMove) {
 					creatureState = CreatureState.ChargingSuper;
 				} else {
@@ -197,7 +197,7 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			break;
 		case SkillMedium.Projectile:
 			hasSelectedProjectiled = true;
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				if (_selectedSkill.isSuperMove) {
 					creatureState = CreatureState.ChargingSuper;
 				} else {
@@ -208,7 +208,7 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			break;
 		case SkillMedium.Wall:
 			hasSelectedWall = true;
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				MakeSelectedSkillTheCurrentSkill();
 				Vector3 vectorToOpponentCreature = opponentCreature.transform.position - _creatureTransform.position;
 				currentSkill.transform.position = LerpPercent.GetLerpPercent(_creatureTransform.position, opponentCreature.transform.position, 0.5f);
@@ -233,26 +233,26 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			break;
 		case SkillMedium.AreaOfEffect:
 			hasSelectedAoe = true;
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				MakeSelectedSkillTheCurrentSkill();
 				_aoEtarget = _creatureTransform.position;
 				creatureState = CreatureState.AreaOfEffecting;
 			}
 			break;
 		case SkillMedium.Shield:
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				MakeSelectedSkillTheCurrentSkill();
 				creatureState = CreatureState.Shielding;
 			}
 			break;
 		case SkillMedium.Buff:
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				MakeSelectedSkillTheCurrentSkill();
 				creatureState = CreatureState.Buffing;
 			}
 			break;
 		case SkillMedium.Debuff:
-			if (_selectedSkill.activationMethod == SkillActivationMethod.Button) {
+			if (_selectedSkill.activationMethod == SkillActivationMethod.Auto) {
 				MakeSelectedSkillTheCurrentSkill();
 				creatureState = CreatureState.Debuffing;
 			}
@@ -266,7 +266,7 @@ public class PlayerCreatureTutorial : PlayerCreature {
 	}
 
 	protected override bool CanTransitionState(CreatureState newState, CreatureState oldState) {
-		if (newState == CreatureState.Undefined && oldState != CreatureState.Dead && oldState != CreatureState.Celebrating) {
+		if (newState == CreatureState.Idle && oldState != CreatureState.Dead && oldState != CreatureState.Celebrating) {
 			return true;
 		}
 		if (newState == CreatureState.Waiting) {
@@ -285,14 +285,14 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			return true;
 		}
 		if (newState == CreatureState.Meleeing) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting || oldState == CreatureState.Celebrating) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting || oldState == CreatureState.Celebrating) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
 			}
 		}
 		if (newState == CreatureState.Projectiling) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
@@ -308,35 +308,35 @@ public class PlayerCreatureTutorial : PlayerCreature {
 			return true;
 		}
         if (newState == CreatureState.AreaOfEffecting) {
-            if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+            if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
                 return true;
             } else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
 			}
         }
 		if (newState == CreatureState.Walling) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
 			}
 		}
 		if (newState == CreatureState.Shielding) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
 			}
 		}
 		if (newState == CreatureState.Buffing) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");
 			}
 		}
 		if (newState == CreatureState.Debuffing) {
-			if (oldState == CreatureState.Moving || oldState == CreatureState.Undefined || oldState == CreatureState.Waiting) {
+			if (oldState == CreatureState.Moving || oldState == CreatureState.Idle || oldState == CreatureState.Waiting) {
 				return true;
 			} else {
 				if (Debug.isDebugBuild) Debug.Log("cannot switch creature state");

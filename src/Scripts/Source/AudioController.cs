@@ -652,7 +652,7 @@ public class AudioController : MonoBehaviour
         EventManager.Instance.PostEvent("AnnouncerYouLose", EventAction.PlaySound, fabric);
     }
 
-    public void CreaturePositive(EventAction action, float pitch)
+    public void CreaturePositive(EventAction action = EventAction.PlaySound, float pitch = 1f)
     {
         _positiveComponent.Pitch = pitch;
 
@@ -680,14 +680,14 @@ public class AudioController : MonoBehaviour
         EventManager.Instance.PostEvent("CreatureOuch", action, fabric);
     }
 
-    public void CreatureSnigger(EventAction action, float pitch)
+    public void CreatureSnigger(EventAction action = EventAction.PlaySound, float pitch = 1f)
     {
         _sniggerComponent.Pitch = pitch;
 
         EventManager.Instance.PostEvent("CreatureSnigger", action, fabric);
     }
 
-    public void CreatureNegative(EventAction action, float pitch)
+    public void CreatureNegative(EventAction action = EventAction.PlaySound, float pitch = 1f)
     {
         _negativeComponent.Pitch = pitch;
 

@@ -2572,7 +2572,7 @@ public abstract class Creature : MonoBehaviour
 
     #region Creature Interaction
 
-    public virtual void ReceiveSkillEffect(SkillEffectProperty[] skillEffectProperties, CreatureMovement skillEffectMovement)
+    public virtual void ReceiveSkillEffect(SkillEffectProperty[] skillEffectProperties, CreatureMovement skillEffectMovement = null)
     {
         //only adopt new movement info from skill effect if it exists
         if (skillEffectMovement != null)
@@ -4079,7 +4079,7 @@ public abstract class Creature : MonoBehaviour
                 _navAgent.enabled = false;
 
                 //Instantiate the hit skill effect as an object relative from the caster Up, assigning it the triggering creature as its parent
-                if (incomingSkill.deliveryMethod == SkillEffectDeliveryMethod.UponCast)
+                if (incomingSkill.deliveryMethod == SkillEffectDeliveryMethod.OnArrival)
                 {
                     Vector3 _vectorBetweenCreatures = opponentCreature.transform.position - _creatureTransform.position;
 
@@ -4130,7 +4130,7 @@ public abstract class Creature : MonoBehaviour
                 _navAgent.enabled = false;
 
                 //Instantiate the hit skill effect as an object relative from the caster Up, assigning it the triggering creature as its parent
-                if (incomingSkill.deliveryMethod == SkillEffectDeliveryMethod.UponCast)
+                if (incomingSkill.deliveryMethod == SkillEffectDeliveryMethod.OnArrival)
                 {
                     Vector3 _vectorBetweenCreatures = opponentCreature.transform.position - _creatureTransform.position;
 

@@ -60,7 +60,7 @@ public class RandomisationTutorial : MonoBehaviour
         }
     }
 
-    public void NextPanel(float panelDelay)
+    public void NextPanel(float panelDelay = 0f)
     {
         if (tutorialInProgress)
         {

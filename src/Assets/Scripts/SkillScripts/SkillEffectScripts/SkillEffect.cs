@@ -126,7 +126,7 @@ public class SkillEffect : MonoBehaviour {
 			}
 		}
 	}
-	public void PlaySkillEffectSFX(int audioEventStringID)
+	public void PlaySkillEffectSFX(int audioEventStringID = 0)
 	{
 		if(audioEventNames.Length > 0)	StartCoroutine(PlaySFX(audioEventStringID));
 	}

@@ -155,7 +155,7 @@ public class SkillEffectBuff : SkillEffect
 
 		while (_buffTimer < effectDuration)
 		{
-			if (creatureToBuff.creatureState == Creature.CreatureState.Idling)
+			if (creatureToBuff.creatureState == Creature.CreatureState.Idle)
 			{
 				if (!recharging)
 				{

@@ -347,7 +347,7 @@ public class UI_Panel_Appearance : UI_Panel{
 	public void OnClickBackAppearancePanel(){
 		mainLabController.editCreaturePanel.AlignRotationCamera = true;
 		mainLabController.ReceiveNextCamera ("EditCreature");
-		if(mainLabController.customisationTutorial.tutorialInProgress && mainLabController.customisationTutorial.tutorialType == CustomisationTutorialManager.TutorialType.New){
+		if(mainLabController.customisationTutorial.tutorialInProgress && mainLabController.customisationTutorial.tutorialType == CustomisationTutorial.TutorialType.CustomCreature){
 			return;
 		}
 		mainLabController.ReceiveNextPanel (mainLabController.editCreaturePanel);

@@ -110,7 +110,7 @@ public class GUIController : MonoBehaviour
 	
 	#region Graphics Control
 	
-	public GraphicsQuailtySetting							graphicsQuailtySetting = GraphicsQuailtySetting.VERY_LOW;
+	public GraphicsQuailtySetting							graphicsQuailtySetting = GraphicsQuailtySetting.VeryLow;
 	public Text[] 											graphicsQualityLabels = null;
 	public Slider											graphicsQualitySlider = null;
 	public Text												grapicsSwitchQualityLoading = null;	
