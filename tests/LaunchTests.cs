@@ -1,0 +1,130 @@
+// Issue 6's three launches, each on a fresh folder, through the first scene that host/ builds.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class LaunchTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "launch-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+    readonly List<string> scenesAskedFor = new List<string>();
+    GameIntro intro;
+
+    PlayerInfo player { get { return intro.cblManager.playerInfo; } }
+    string savePath { get { return Path.Combine(folder, "Player", "Player.cblsave"); } }
+
+    public LaunchTests()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        Console.SetOut(log);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        Directory.Delete(folder, true);
+    }
+
+    // Starts the game: the first scene built and awake, then one frame, which runs the Starts.
+    void Launch()
+    {
+        FrameLoop.Reset(FirstScene.Name);
+        SceneManager.sceneLoaded += (scene, mode) => scenesAskedFor.Add(scene.name);
+        intro = FirstScene.Build();
+        Run(FrameLoop.StepSeconds);
+    }
+
+    void Run(float seconds)
+    {
+        FrameLoop.RunSeconds(seconds);
+        Assert.DoesNotContain("Exception:", log.ToString());
+    }
+
+    PlayerInfoSave ReadSave()
+    {
+        using (var reader = new BinaryReader(File.OpenRead(savePath)))
+        {
+            string xml = Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY");
+            return (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(xml));
+        }
+    }
+
+    void AssertNewGame()
+    {
+        Assert.Contains("NEW GAME DETECTED", log.ToString());
+        Assert.Equal(GraphicsQuailtySetting.Ultra, player.optionsData.graphicsQualitySetting);
+        Assert.Equal((int)GraphicsQuailtySetting.Ultra, QualitySettings.GetQualityLevel());
+        Assert.Equal(intro.cblManager.sceneDatabase.battleArenas.Length, player.arenaData.Count);
+        Assert.Equal(Enumerable.Range(0, player.arenaData.Count), player.arenaData.Select(a => a.arenaID));
+        Assert.Equal(new[] { 0 }, player.arenaData.Where(a => a.unlocked).Select(a => a.arenaID));
+        Assert.Equal(player.arenaData.Count, ReadSave().arenaRatings.Count);
+        Assert.True(intro.languageSelectPanel.activeSelf);
+    }
+
+    [Fact]
+    public void FirstLaunchStartsANewGameThenTheChosenLanguageAndTheTutorial()
+    {
+        Launch();
+        AssertNewGame();
+
+        intro.OnClickLanguage("_WSH");
+        Assert.False(intro.languageSelectPanel.activeSelf);
+        Assert.True(intro.startScreensPanel.activeSelf);
+        Assert.True(intro.mainUIAnimator.GetCurrentAnimatorStateInfo(0).IsName("StartScreensIntroWelsh"));
+        Assert.Equal(Language._WSH, player.language);
+        Assert.Equal(Language._WSH, ReadSave().language);
+
+        intro.LoadCurrentLabScene();
+        Run(1f);
+        Assert.Equal(new[] { intro.cblManager.sceneDatabase.tutorial }, scenesAskedFor);
+    }
+
+    [Fact]
+    public void LaterLaunchReadsTheSaveBackAndSkipsTheLanguagePanelOnceTheTalkIsDone()
+    {
+        Launch();
+        intro.OnClickLanguage("_WSH");
+        player.UpdateXdna(250);
+        player.completedTutorial = true;    // as the tutorial does
+        player.EncryptedXmlSave();
+
+        Launch();
+        Assert.Contains("SWEET GAME DATA LOADED", log.ToString());
+        Assert.Equal(Language._WSH, player.language);
+        Assert.Equal(250, player.xDNA);
+        Assert.True(player.completedTutorial);
+        Assert.False(player.completedAfterTutorialTalk);
+        Assert.True(intro.languageSelectPanel.activeSelf);
+        intro.LoadCurrentLabScene();
+        Run(1f);
+        Assert.Equal(new[] { intro.cblManager.sceneDatabase.lab }, scenesAskedFor);
+
+        player.completedAfterTutorialTalk = true;
+        player.EncryptedXmlSave();
+        Launch();
+        Assert.False(intro.languageSelectPanel.activeSelf);
+        Assert.True(intro.mainUIAnimator.GetCurrentAnimatorStateInfo(0).IsName("StartScreensIntroWelsh"));
+        Run(1.5f);
+        Assert.True(Fabric.EventManager.Instance.IsEventActive("LabMusicMainTheme", intro.cblManager.audioController.fabric));
+    }
+
+    [Fact]
+    public void LaunchOnADamagedSaveStartsANewGame()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(savePath));
+        File.WriteAllText(savePath, "not a save");
+
+        Launch();
+        AssertNewGame();
+    }
+}
