@@ -96,6 +96,13 @@ public class LaunchTests : IDisposable
         intro.OnClickLanguage("_WSH");
         player.UpdateXdna(250);
         player.completedTutorial = true;    // as the tutorial does
+        var creature = new CreatureInfo { creatureName = "Blob" };
+        creature.features.selectedEyes = 2;
+        creature.features.eyeColours.secondaryColourIndex = 5;
+        creature.stats.level = 3;
+        creature.unlockedSkillsData.unlockedSkills.Add(7);
+        player.playerCreatures.Add(creature);
+        player.unlockedItemData.patterns.Add(4);
         player.EncryptedXmlSave();
 
         Launch();
@@ -104,6 +111,13 @@ public class LaunchTests : IDisposable
         Assert.Equal(250, player.xDNA);
         Assert.True(player.completedTutorial);
         Assert.False(player.completedAfterTutorialTalk);
+        CreatureInfo saved = Assert.Single(player.playerCreatures);
+        Assert.Equal("Blob", saved.creatureName);
+        Assert.Equal(2, saved.features.selectedEyes);
+        Assert.Equal(5, saved.features.eyeColours.secondaryColourIndex);
+        Assert.Equal(3, saved.stats.level);
+        Assert.Equal(new[] { 7 }, saved.unlockedSkillsData.unlockedSkills);
+        Assert.Equal(new[] { 4 }, player.unlockedItemData.patterns);
         Assert.True(intro.languageSelectPanel.activeSelf);
         intro.LoadCurrentLabScene();
         Run(1f);
