@@ -16,11 +16,8 @@ namespace UnityEngine
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
-        static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static string pendingScene;
-
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
 
         /// <summary>Destroys every object and resets time, and makes firstScene the loaded one, as a fresh start of the player.</summary>
         public static void Reset(string firstScene = "")
@@ -30,7 +27,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
-            gameObjects.Clear(); coroutines.Clear(); pendingDestroys.Clear(); invocations.Clear();
+            gameObjects.Clear(); coroutines.Clear(); pendingDestroys.Clear();
             pendingScene = null;
             SceneManagement.SceneManager.Reset(firstScene);
             Time.Reset();
@@ -43,7 +40,7 @@ namespace UnityEngine
         /// <summary>Runs frames until the given game seconds have passed.</summary>
         public static void RunSeconds(float seconds) { Run(Mathf.CeilToInt(seconds / StepSeconds)); }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, destroys, scene load.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys, scene load.</summary>
         public static void Step()
         {
             Time.Advance();
@@ -51,7 +48,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) Call(b, "FixedUpdate");
             foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update");
             ResumeCoroutines(false);
-            RunInvocations();
             foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate");
             ResumeCoroutines(true);
             ProcessDestroys();
@@ -74,27 +70,27 @@ namespace UnityEngine
         }
 
         // ---- script calls ----
-        internal static MethodInfo FindMethod(Type type, string name, int paramCount)
+        static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + paramCount;
+            string key = type.AssemblyQualifiedName + ":" + name;
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == paramCount && !x.IsGenericMethodDefinition);
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0 && !x.IsGenericMethodDefinition);
             methods[key] = m;
             return m;
         }
 
         internal static void Call(Component c, string message)
         {
-            MethodInfo m = FindMethod(c.GetType(), message, 0);
+            MethodInfo m = FindMethod(c.GetType(), message);
             if (m == null) return;
             try
             {
                 object result = m.Invoke(c, null);
                 var routine = result as IEnumerator;
-                if (routine != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, routine, null);
+                if (routine != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
@@ -171,14 +167,14 @@ namespace UnityEngine
             {
                 if (active && b.enabled && b.awoken) Call(b, "OnDisable");
                 var mb = b as MonoBehaviour;
-                if (mb != null) { StopCoroutines(mb, x => true); CancelInvoke(mb, null); }
+                if (mb != null) StopCoroutines(mb, x => true);
                 if (b.awoken) Call(b, "OnDestroy");
             }
             c.destroyed = true;
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
@@ -186,7 +182,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, root = routine };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
@@ -216,10 +212,8 @@ namespace UnityEngine
         {
             if (wait == null || wait is WaitForEndOfFrame) return false;
             var s = wait as WaitForSeconds; if (s != null) return Time.time < s.until;
-            var r = wait as WaitForSecondsRealtime; if (r != null) return Time.realtimeSinceStartup < r.until;
             var co = wait as Coroutine; if (co != null) return !co.done;
             var a = wait as AsyncOperation; if (a != null) return !a.isDone;
-            var cy = wait as CustomYieldInstruction; if (cy != null) return cy.keepWaiting;
             return false;
         }
 
@@ -237,37 +231,12 @@ namespace UnityEngine
                 if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 var nested = y as IEnumerator;
-                if (nested != null && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (nested != null) { c.stack.Push(nested); continue; }
                 if (y is WaitForSeconds) ((WaitForSeconds)y).until = Time.time + ((WaitForSeconds)y).seconds;
-                if (y is WaitForSecondsRealtime) ((WaitForSecondsRealtime)y).until = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).seconds;
                 c.wait = y;
-                if (y is CustomYieldInstruction && !IsWaiting(y)) continue;
                 return;
             }
             Finish(c);
-        }
-
-        // ---- Invoke ----
-        internal static void ScheduleInvoke(MonoBehaviour target, string method, float delay, float repeat)
-        {
-            invocations.Add(new Invocation { target = target, method = method, at = Time.time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invocations.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invocations.Any(i => i.target == (object)target && i.method == method);
-        }
-        static void RunInvocations()
-        {
-            foreach (Invocation i in invocations.Where(x => x.at <= Time.time).ToList())
-            {
-                if (i.repeat > 0f) i.at += i.repeat; else invocations.Remove(i);
-                if (i.target.destroyed) { invocations.Remove(i); continue; }
-                if (i.target.isActiveAndEnabled) Call(i.target, i.method);
-            }
         }
     }
 
@@ -276,7 +245,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal bool done;
@@ -288,32 +256,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds, until;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
@@ -328,28 +270,21 @@ namespace UnityEngine
         static float _timeScale = 1f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float fixedDeltaTime { get; set; } = FrameLoop.StepSeconds;
-        public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return _timeScale; } set { _timeScale = Math.Max(0f, value); } }
-        internal static float levelLoadTime;
 
         internal static void Advance()
         {
             frameCount++;
             unscaledDeltaTime = FrameLoop.StepSeconds;
-            unscaledTime += unscaledDeltaTime;
             deltaTime = FrameLoop.StepSeconds * _timeScale;
             time += deltaTime;
         }
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0; _timeScale = 1f; fixedDeltaTime = FrameLoop.StepSeconds;
         }
     }

@@ -88,7 +88,6 @@ namespace UnityEngine
             if (_instance == null || _instance.gameObject == null)
             {
                 var go = new GameObject("StandInTicker");
-                go.hideFlags = HideFlags.HideAndDontSave;
                 DontDestroyOnLoad(go);
                 _instance = go.AddComponent<StandInTicker>();
             }
