@@ -11,12 +11,31 @@ public static class FirstScene
     public static string Name { get { return new SceneDatabase().gameIntro; } }
 
     // In Unity every object of a scene exists, wired, before any Awake runs: the roots are built inactive and woken at the end, in scene order.
+    // The CBLManager is kept across loads; when the game comes back to the intro (a restart), the kept one goes on and no second is made.
     public static GameIntro Build()
     {
-        // Prefabs are assets, not scene objects: kept under an inactive holder, they never wake; Instantiate copies them active.
-        GameObject prefabs = Root("Prefabs");
-        Object.DontDestroyOnLoad(prefabs);
-        GameObject fpsCounter = Child("AdvancedFPSCounter", prefabs);
+        CBLManager kept = Object.FindObjectOfType<CBLManager>();
+        GameObject introObject = Root("GameIntro");
+        introObject.tag = "GameIntro";
+        GameIntro intro = introObject.AddComponent<GameIntro>();
+        intro.cblManager = kept ?? BuildManager();
+        intro.mainUIAnimator = introObject.AddComponent<Animator>();
+        intro.startScreensPanel = Child("StartScreens", introObject);
+        intro.startScreensPanel.SetActive(false);
+        intro.languageSelectPanel = Child("LanguageSelect", introObject);
+        intro.languageSelectPanel.SetActive(false);
+        intro.enableTutorial = true;
+        intro.tutorialMatchInfo = Child("TutorialMatchInfo", introObject).AddComponent<MatchInfo>();
+        intro.tutorialMatchInfo.matchType = MatchType.Tutorial;
+
+        if (kept == null) Scenes.Wake(intro.cblManager.gameObject);
+        Scenes.Wake(introObject);
+        return intro;
+    }
+
+    static CBLManager BuildManager()
+    {
+        GameObject fpsCounter = Child("AdvancedFPSCounter", Scenes.Prefabs);
         fpsCounter.AddComponent<AFPSCounter>();
 
         GameObject manager = Root("CBLManager");
@@ -39,35 +58,9 @@ public static class FirstScene
         cblManager.audioManager = Child("AudioManager", manager);
         cblManager.audioController = cblManager.audioManager.AddComponent<AudioController>();
         cblManager.audioController.fabric = cblManager.audioManager;
-
-        GameObject introObject = Root("GameIntro");
-        GameIntro intro = introObject.AddComponent<GameIntro>();
-        intro.cblManager = cblManager;
-        intro.mainUIAnimator = introObject.AddComponent<Animator>();
-        intro.startScreensPanel = Child("StartScreens", introObject);
-        intro.startScreensPanel.SetActive(false);
-        intro.languageSelectPanel = Child("LanguageSelect", introObject);
-        intro.languageSelectPanel.SetActive(false);
-        intro.enableTutorial = true;
-        intro.tutorialMatchInfo = Child("TutorialMatchInfo", introObject).AddComponent<MatchInfo>();
-        intro.tutorialMatchInfo.matchType = MatchType.Tutorial;
-
-        manager.SetActive(true);
-        introObject.SetActive(true);
-        return intro;
+        return cblManager;
     }
 
-    static GameObject Root(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static GameObject Root(string name) { return Scenes.Root(name); }
+    static GameObject Child(string name, GameObject parent) { return Scenes.Child(name, parent); }
 }

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // The engine stand-in is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,9 +39,9 @@ public class LaunchTests : IDisposable
     // Starts the game: the first scene built and awake, then one frame, which runs the Starts.
     void Launch()
     {
-        FrameLoop.Reset(FirstScene.Name);
+        Scenes.Launch();
         SceneManager.sceneLoaded += (scene, mode) => scenesAskedFor.Add(scene.name);
-        intro = FirstScene.Build();
+        intro = Object.FindObjectOfType<GameIntro>();
         Run(FrameLoop.StepSeconds);
     }
 

@@ -18,6 +18,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static string pendingScene;
+        internal static int pendingSceneFrame;
+
+        /// <summary>Builds the scene of that name, as Unity loads a scene file: host/ sets it; it builds the objects and wakes them.</summary>
+        public static Action<string> SceneBuilder;
 
         /// <summary>Destroys every object and resets time, and makes firstScene the loaded one, as a fresh start of the player.</summary>
         public static void Reset(string firstScene = "")
@@ -32,6 +36,14 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset(firstScene);
             Time.Reset();
             Random.InitState(0);
+        }
+
+        /// <summary>A fresh start of the player that loads firstScene at once through SceneBuilder.</summary>
+        public static void Start(string firstScene, Action<string> sceneBuilder)
+        {
+            Reset(firstScene);
+            SceneBuilder = sceneBuilder;
+            SceneManagement.SceneManager.Switch(firstScene);
         }
 
         /// <summary>Runs the given number of frames.</summary>
@@ -51,10 +63,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate");
             ResumeCoroutines(true);
             ProcessDestroys();
-            if (pendingScene != null) { string s = pendingScene; pendingScene = null; SceneManagement.SceneManager.Switch(s); }
+            if (pendingScene != null && Time.frameCount >= pendingSceneFrame) { string s = pendingScene; pendingScene = null; SceneManagement.SceneManager.Switch(s); }
         }
 
         internal static void Register(GameObject go) { gameObjects.Add(go); }
+        /// <summary>Every live object, active or not, in the order made: what host/ and tests/ look through.</summary>
+        public static List<GameObject> Objects() { return AllGameObjects().ToList(); }
         internal static IEnumerable<GameObject> AllGameObjects() { return gameObjects.Where(g => !g.destroyed).ToList(); }
         static List<MonoBehaviour> Behaviours()
         {

@@ -72,11 +72,13 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Asks for a scene: it becomes the active one at the end of the frame, as in Unity.</summary>
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { FrameLoop.pendingScene = sceneName; }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { FrameLoop.pendingScene = sceneName; FrameLoop.pendingSceneFrame = 0; }
+        /// <summary>Asks for a scene that becomes the active one a frame later.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
             LoadScene(sceneName);
+            FrameLoop.pendingSceneFrame = Time.frameCount + 1;
             sceneLoaded += Done;
             void Done(Scene s, LoadSceneMode m) { op.done = true; sceneLoaded -= Done; }
             return op;
@@ -89,6 +91,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in FrameLoop.AllGameObjects())
                 if (go.transform.parent == null && !go.keptOnLoad) FrameLoop.DestroyNow(go);
             activeSceneName = sceneName;
+            if (FrameLoop.SceneBuilder != null) FrameLoop.SceneBuilder(sceneName);
             if (sceneLoaded != null) sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
         }
     }
