@@ -40,12 +40,13 @@ namespace UnityEngine
         /// <summary>Runs frames until the given game seconds have passed.</summary>
         public static void RunSeconds(float seconds) { Run(Mathf.CeilToInt(seconds / StepSeconds)); }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys, scene load.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate, physics, Update, coroutines, LateUpdate, end of frame, destroys, scene load.</summary>
         public static void Step()
         {
             Time.Advance();
             foreach (MonoBehaviour b in Behaviours()) if (!b.started) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in Behaviours()) Call(b, "FixedUpdate");
+            Physics.FixedStep();
             foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update");
             ResumeCoroutines(false);
             foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate");
