@@ -50,6 +50,7 @@ public static class FirstScene
         cblManager.playerInfo = Child("PlayerInfo", manager).AddComponent<PlayerInfo>();
         cblManager.matchInfo = Child("MatchInfo", manager).AddComponent<MatchInfo>();
         cblManager.attachmentDatabase = Child("AttachmentDatabase", manager).AddComponent<AttachmentDatabase>();
+        AttachmentPrefabs.Fill(cblManager.attachmentDatabase);
         cblManager.skillDatabase = Child("SkillDatabase", manager).AddComponent<SkillDatabase>();
         cblManager.sceneDatabase = Child("SceneDatabase", manager).AddComponent<SceneDatabase>();
         cblManager.purchaseDatabase = Child("PurchaseDatabase", manager).AddComponent<CBL_PurchaseDatabase>();
