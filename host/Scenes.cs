@@ -15,6 +15,8 @@ public static class Scenes
         var scenes = new SceneDatabase();
         var builders = new Dictionary<string, Action>();
         builders[scenes.gameIntro] = () => FirstScene.Build();
+        builders[scenes.feedback] = () => FeedbackScene.Build();
+        builders[scenes.beta] = () => BetaScene.Build();
         return builders;
     }
 
