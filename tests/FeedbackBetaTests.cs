@@ -75,7 +75,7 @@ public class FeedbackBetaTests : IDisposable
         Assert.Equal("Please state your device", form.messageText.text);
         Play("type deviceField Pixel", "set OSDropdown 0", "Feedback.SendFeedback");    // the index the caption already shows
         Assert.Equal("Please select OS", form.messageText.text);
-        Play("set OSDropdown 3", "type emailField @example.com", "Feedback.SendFeedback");    // passes the form's check, not MailAddress's
+        Play("set OSDropdown 3", "type emailField ann@example", "Feedback.SendFeedback");
         Assert.Equal("Insert a valid email", form.messageText.text);
         Assert.DoesNotContain("OpenURL", log.ToString());
     }

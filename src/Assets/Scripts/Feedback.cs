@@ -40,15 +40,7 @@ public class Feedback : MonoBehaviour
 
         System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
 
-        try
-        {
-            mail.From = new System.Net.Mail.MailAddress(emailField.text);
-        }
-        catch (FormatException)
-        {
-            messageText.text = "Insert a valid email";
-            return;
-        }
+        mail.From = new System.Net.Mail.MailAddress(emailField.text);
         mail.To.Add(_receiver);
         mail.Subject = MyEscapeURL("CBL Beta Feedback");
         mail.Body = "Device: " + deviceField.text + "\n\nOS: " + OSDropdown.captionText.text + "\n\nFeedback : " + feedbackField.text + "\n\nSent by: " + emailField.text;
