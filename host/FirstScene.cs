@@ -28,6 +28,7 @@ public static class FirstScene
             typeof(Trans_BattleUI), typeof(Trans_ToolTip), typeof(Trans_TutorialCust), typeof(Attachment_StatBoosts), typeof(Name_Generation),
             typeof(Arms), typeof(Backs), typeof(Ears), typeof(Eyes), typeof(Legs), typeof(Mouths), typeof(Noses), typeof(Tails) })
             cblManager.google2uDatabase.AddComponent(table);
+        TranslationRows.Load(cblManager.google2uDatabase);
         cblManager.playerInfo = Child("PlayerInfo", manager).AddComponent<PlayerInfo>();
         cblManager.matchInfo = Child("MatchInfo", manager).AddComponent<MatchInfo>();
         cblManager.attachmentDatabase = Child("AttachmentDatabase", manager).AddComponent<AttachmentDatabase>();
