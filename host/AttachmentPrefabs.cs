@@ -35,6 +35,7 @@ public static class AttachmentPrefabs
             attachment.minScale = 0.5f;
             attachment.maxScale = 1.5f;
             attachment.hasSecondaryColour = true;
+            if (tag == "Attachment_Leg") prefab.AddComponent<AttachmentLegHeight>();   // Creature.GetBaseOffset reads it
             if (type == Attachment.AttachmentType.Single) attachment.singleTransform = Part("Single", prefab);
             else
             {

@@ -53,6 +53,7 @@ public static class FirstScene
         cblManager.attachmentDatabase = Child("AttachmentDatabase", manager).AddComponent<AttachmentDatabase>();
         AttachmentPrefabs.Fill(cblManager.attachmentDatabase);
         cblManager.skillDatabase = Child("SkillDatabase", manager).AddComponent<SkillDatabase>();
+        SkillPrefabs.Build(cblManager.skillDatabase);
         cblManager.sceneDatabase = Child("SceneDatabase", manager).AddComponent<SceneDatabase>();
         cblManager.purchaseDatabase = Child("PurchaseDatabase", manager).AddComponent<CBL_PurchaseDatabase>();
         cblManager.customEveryplay = Child("CustomEveryplay", manager).AddComponent<CustomEveryplay>();

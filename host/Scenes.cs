@@ -17,6 +17,7 @@ public static class Scenes
         builders[scenes.gameIntro] = () => FirstScene.Build();
         builders[scenes.feedback] = () => FeedbackScene.Build();
         builders[scenes.beta] = () => BetaScene.Build();
+        ArenaScene.AddBuilders(builders);
         return builders;
     }
 
@@ -75,7 +76,8 @@ public static class Scenes
     }
 
     /// <summary>An animator with the states of its controller asset, each given as "state" (length 1 s, then it ends),
-    /// "state:seconds", "state:seconds>next" or "state>next" ("state>state" loops), and "trigger=>state".</summary>
+    /// "state:seconds", "state:seconds>next" or "state>next" ("state>state" loops), ">state" (the default state, entered when
+    /// the animator is enabled), "trigger=>state", and "state@seconds=Method" (an animation event).</summary>
     public static Animator Animate(GameObject go, params string[] states)
     {
         Animator animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
@@ -84,6 +86,15 @@ public static class Scenes
         {
             int trigger = entry.IndexOf("=>", StringComparison.Ordinal);
             if (trigger >= 0) { graph.triggers[entry.Substring(0, trigger)] = entry.Substring(trigger + 2); continue; }
+            int at = entry.IndexOf('@');
+            if (at >= 0)
+            {
+                string[] timed = entry.Substring(at + 1).Split('=');
+                string state = entry.Substring(0, at);
+                if (!graph.events.ContainsKey(state)) graph.events[state] = new List<KeyValuePair<float, string>>();
+                graph.events[state].Add(new KeyValuePair<float, string>(float.Parse(timed[0], System.Globalization.CultureInfo.InvariantCulture), timed[1]));
+                continue;
+            }
             string[] next = entry.Split('>');
             string[] length = next[0].Split(':');
             if (length.Length > 1) graph.lengths[length[0]] = float.Parse(length[1], System.Globalization.CultureInfo.InvariantCulture);

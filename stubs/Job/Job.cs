@@ -79,8 +79,8 @@ public class Job
             {
                 if (instance == null)
                 {
+                    // Like P31's, an object of the scene that is loaded: loading another scene ends its jobs.
                     var go = new GameObject("~JobManager");
-                    DontDestroyOnLoad(go);
                     instance = go.AddComponent<JobManager>();
                 }
                 return instance;

@@ -1,6 +1,8 @@
-// Stand-in for Unity's animation: Animator (remembers the state it was told to play and its parameters), state info, controllers, StateMachineBehaviour, Animation, AnimationClip, AnimationCurve.
+// Stand-in for Unity's animation: Animator (remembers the state it was told to play and its parameters, starts in its controller's
+// default state when enabled, sends its states' animation events), state info, controllers, StateMachineBehaviour, Animation, AnimationClip, AnimationCurve.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -76,11 +78,37 @@ namespace UnityEngine
             }
         }
 
+        // Like Unity, an animator that is enabled starts in its controller's default state (the one its entry "" leads to).
+        void OnEnable()
+        {
+            string entry;
+            if (Graph != null && Graph.next.TryGetValue("", out entry)) Enter(StringToHash(entry), 0f);
+        }
+
+        // An animation event: the method of that name on each script of this object, as Unity sends it.
+        void SendEvents(int state, float from, float to)
+        {
+            List<KeyValuePair<float, string>> list;
+            if (Graph == null || !Graph.events.TryGetValue(NameOf(state), out list)) return;
+            foreach (KeyValuePair<float, string> e in list)
+                if (e.Key >= from && e.Key < to)
+                    foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
+                    {
+                        MethodInfo m = b.GetType().GetMethod(e.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                        try { if (m != null) m.Invoke(b, null); }
+                        catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
+                    }
+        }
+
         bool StandInTicker.ITicked.Tick()
         {
             if (_state == 0) return false;
             if (!isActiveAndEnabled) return true;
+            int state = _state;
+            float before = _time;
             _time += Time.deltaTime * speed;
+            SendEvents(state, before, _time);
+            if (_state != state || _state == 0) return _state != 0;
             float length = Length(_state);
             if (_time < length) return true;
             string following;
@@ -110,10 +138,11 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public Dictionary<string, string> triggers = new Dictionary<string, string>();  // trigger -> state it leads to
-        public Dictionary<string, string> next = new Dictionary<string, string>();      // state -> state that follows when it ends (itself: loops)
+        public Dictionary<string, string> next = new Dictionary<string, string>();      // state -> state that follows when it ends (itself: loops); "" -> default state
         public Dictionary<string, float> lengths = new Dictionary<string, float>();     // state -> seconds
         public Dictionary<string, string> tags = new Dictionary<string, string>();      // state -> tag
         public Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
+        public Dictionary<string, List<KeyValuePair<float, string>>> events = new Dictionary<string, List<KeyValuePair<float, string>>>(); // state -> (seconds in, method)
         internal virtual RuntimeAnimatorController graph { get { return this; } }
     }
 
