@@ -1,4 +1,4 @@
-// Stand-in for Unity's navigation (NavMesh, NavMeshHit, NavMeshAgent): an open walkable floor; points sample to themselves, nothing blocks, agents walk straight to their destination.
+// Stand-in for Unity's navigation (NavMesh, NavMeshHit, NavMeshAgent): an open walkable floor at height 0; points sample to the floor under or over them, nothing blocks, agents walk straight to their destination.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, hit = true };
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z), distance = Mathf.Abs(sourcePosition.y), hit = true };
             return true;
         }
 
