@@ -17,6 +17,7 @@ public static class Scenes
         builders[scenes.gameIntro] = () => FirstScene.Build();
         builders[scenes.feedback] = () => FeedbackScene.Build();
         builders[scenes.beta] = () => BetaScene.Build();
+        builders[scenes.lab] = () => LabScene.Build();
         return builders;
     }
 
