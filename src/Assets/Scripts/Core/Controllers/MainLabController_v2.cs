@@ -464,9 +464,13 @@ public class MainLabController_v2 : MonoBehaviour
                 _cameraTransitionJob.kill();
             }
             //if we're not dealing with the old transition, start a new one and allow coroutine
-            else if (!labCameraAnimator.GetCurrentAnimatorStateInfo(0).IsName(triggerName))
+            if (!labCameraAnimator.GetCurrentAnimatorStateInfo(0).IsName(triggerName))
             {
                 _cameraTransitionJob = new Job(CameraTransition(triggerName), true);
+            }
+            else
+            {
+                _transitioningBetweenCameras = false;
             }
         }
     }
