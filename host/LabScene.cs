@@ -21,6 +21,8 @@ public static partial class LabScene
 
     /// <summary>The canvas of most panels, and the career's (PlayerLevelManager switches between them).</summary>
     public static Canvas MainCanvas, CareerCanvas;
+    /// <summary>The lab's battle controller (quick battle, try before you buy, career matches).</summary>
+    public static BattleController Battle;
     static Animator mainUI;
 
     // The main menu's seven places, in scroll view order: the element, the quick menu button (and camera pose) that goes
@@ -65,12 +67,12 @@ public static partial class LabScene
 
         // The battle controller generates opponents in a customiser of its own, so the player's creature stays as it is.
         GameObject battle = Scenes.Root("Battle Controller");
-        BattleController battleController = battle.AddComponent<BattleController>();
-        battleController.mainLabController = lab;
-        battleController.matchInfo = battle.AddComponent<MatchInfo>();
-        battleController.creatureNameGenerator = battle.AddComponent<CreatureNameGenerator>();
-        battleController.shapeCustomiser = Customiser("AI Creature Customiser", battle, lab, false);
-        battleController.creatureScreenshot = Screenshot(battle, battleController.shapeCustomiser.gameObject);
+        Battle = battle.AddComponent<BattleController>();
+        Battle.mainLabController = lab;
+        Battle.matchInfo = battle.AddComponent<MatchInfo>();
+        Battle.creatureNameGenerator = battle.AddComponent<CreatureNameGenerator>();
+        Battle.shapeCustomiser = Customiser("AI Creature Customiser", battle, lab, false);
+        Battle.creatureScreenshot = Screenshot(battle, Battle.shapeCustomiser.gameObject);
 
         GameObject purchaser = Scenes.Root("InAppPurchaser");
         purchaser.AddComponent<InAppPurchaser>();
@@ -78,7 +80,7 @@ public static partial class LabScene
         GameObject ui = BuildPanels(lab);
         BuildNavigation(lab);
         GameObject tutorials = BuildTutorialObjects(lab, ui);
-        BuildCareerManager(lab, battleController);
+        BuildCareerManager(lab);
         GameObject levels = BuildPlayerLevelManager(lab, props);
 
         BuildQuickBattle(lab);
@@ -271,7 +273,7 @@ public static partial class LabScene
         return element;
     }
 
-    static UI_Panel Place(MainLabController_v2 lab, int place)
+    static UI_Panel Place(int place)
     {
         return Scenes.FindAll("Panel " + places[place, 2]).GetComponent<UI_Panel>();
     }
@@ -294,7 +296,7 @@ public static partial class LabScene
             UI_Element_MainMenu element = Element<UI_Element_MainMenu>("Element " + places[i, 0], menu);
             element.mainLabController = lab;
             element.cameraState = "MainMenu_" + places[i, 0];
-            element.onSelectedPanel = Place(lab, i);
+            element.onSelectedPanel = Place(i);
             element.creatureOverviewPanel = lab.creatureOverviewPanel;
             element.scrollViewCustomiser = lab.scrollViewCustomiser;
 
@@ -303,11 +305,12 @@ public static partial class LabScene
             UI_QuickMenuButton button = go.AddComponent<UI_QuickMenuButton>();
             button.quickMenuPanel = quickMenu;
             button.quickMenuButtonType = (UI_QuickMenuButton.QuickMenuButtonType)Enum.Parse(typeof(UI_QuickMenuButton.QuickMenuButtonType), places[i, 1]);
-            button.buttonPanel = Place(lab, i);
+            button.buttonPanel = Place(i);
         }
 
-        // The match type panel reads its three elements as it opens (which of them the player's creatures unlock); a highlighted
-        // element lights its screen in the lab, the first also the multi-screen. The quick battle's file wires what choosing one needs.
+        // The match type panel reads its three elements as it opens (which of them the player's creatures unlock); a
+        // highlighted element lights its screen in the lab, the first also the multi-screen. The quick battle's file wires
+        // the panels that choosing one opens.
         UI_Panel_QuickBattleMatchType matchType = Scenes.FindAll("Panel QuickBattleMatchType").GetComponent<UI_Panel_QuickBattleMatchType>();
         UI_ScrollView matchTypes = ScrollView<UI_ScrollView>("ScrollView MatchType", matchType);
         MeshRenderer multiScreen = Scenes.Child<MeshRenderer>("Multi Screen", matchType.gameObject);
@@ -316,6 +319,7 @@ public static partial class LabScene
         {
             UI_Element_QuickBattleMatchType element = Element<UI_Element_QuickBattleMatchType>("Element " + count, matchTypes);
             element.mainLabController = lab;
+            element.battleController = Battle;
             element.creatureCount = count;
             element.screenRenderer = Scenes.Child<MeshRenderer>("Screen", element.gameObject);
             element.multiScreenRenderer = multiScreen;
@@ -370,11 +374,11 @@ public static partial class LabScene
 
     // The career panel holds the CareerManager, its menu holder and the team-name panel it opens on a first visit; the
     // career's file fills them.
-    static void BuildCareerManager(MainLabController_v2 lab, BattleController battleController)
+    static void BuildCareerManager(MainLabController_v2 lab)
     {
         CareerManager career = Scenes.Child<CareerManager>("CareerManager", lab.careerPanel.gameObject);
         career.labController = lab;
-        career.battleController = battleController;
+        career.battleController = Battle;
         Scenes.Child("Holder CareerMenu", career.gameObject).SetActive(false);
         career.panelTeamName = Scenes.Child("TeamName", career.gameObject);
         career.panelTeamName.SetActive(false);
