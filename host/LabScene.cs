@@ -196,7 +196,8 @@ public static partial class LabScene
 
         // Every panel field but the current, previous and initial ones (the main menu, used only when testing the UI).
         foreach (FieldInfo field in typeof(MainLabController_v2).GetFields())
-            if (typeof(UI_Panel).IsAssignableFrom(field.FieldType) && field.Name != "currentPanel" && field.Name != "previousPanel" && field.Name != "initialPanel")
+            if (typeof(UI_Panel).IsAssignableFrom(field.FieldType)
+                && Array.IndexOf(new[] { "currentPanel", "previousPanel", "initialPanel" }, field.Name) < 0)
             {
                 string name;
                 if (!panelNames.TryGetValue(field.Name, out name)) name = char.ToUpper(field.Name[0]) + field.Name.Substring(1, field.Name.Length - 6);
@@ -211,7 +212,8 @@ public static partial class LabScene
         Panel<UI_Panel_OptionsMenu>("OptionsMenu", lab).mainMenuPanel = lab.mainMenuPanel;
 
         // The creature overview's scroll view; the customiser's file adds its creature elements.
-        UI_ScrollView_Customiser creatures = lab.scrollViewCustomiser = ScrollView<UI_ScrollView_Customiser>("ScrollView Customiser", lab.creatureOverviewPanel);
+        UI_ScrollView_Customiser creatures = ScrollView<UI_ScrollView_Customiser>("ScrollView Customiser", lab.creatureOverviewPanel);
+        lab.scrollViewCustomiser = creatures;
         creatures.mainLabController = lab;
         creatures.spliceOmaticAnimator = lab.spliceOmaticAnimator;
         creatures.creatureCustomiser = lab.creatureCustomiser;
@@ -338,7 +340,8 @@ public static partial class LabScene
         customisation.mainLabController = lab;
         customisation.attachmentCustomiser = attachments;
         customisation.scrollViewMainMenu = menu;
-        customisation.tutorialCanvas = TutorialCanvas("CustomisationTutorial", ui, 34, out customisation.handPointerAnimator, out customisation.tutorialPanels);
+        customisation.tutorialCanvas = TutorialCanvas("CustomisationTutorial", ui, 34,
+            out customisation.handPointerAnimator, out customisation.tutorialPanels);
         for (int i = 0; i < customisation.starterCreaturePrefabs.Length; i++)
         {
             GameObject prefab = Scenes.FindAll("Starter Creature " + i) ?? Scenes.Child("Starter Creature " + i, Scenes.Prefabs);
@@ -349,7 +352,8 @@ public static partial class LabScene
         randomisation.mainLabController = lab;
         randomisation.attachmentCustomiser = attachments;
         randomisation.scrollViewMainMenu = menu;
-        randomisation.tutorialCanvas = TutorialCanvas("RandomisationTutorial", ui, 36, out randomisation.handPointerAnimator, out randomisation.randomisationPanels);
+        randomisation.tutorialCanvas = TutorialCanvas("RandomisationTutorial", ui, 36,
+            out randomisation.handPointerAnimator, out randomisation.randomisationPanels);
 
         AfterTutorialTalk talk = lab.afterTutorialTalk = Scenes.Child<AfterTutorialTalk>("AfterTutorialTalk", tutorials);
         talk.mainLabController = lab;
