@@ -1,4 +1,5 @@
-// Stands in for CodeStage's Advanced FPS Counter: averages the frame loop's frame rate (FPSLevel, OperationMode and LabelAnchor are in src/).
+// Stands in for CodeStage's Advanced FPS Counter: averages the frame loop's frame rate and, like the counter, keeps itself across
+// scene loads (FPSLevel, OperationMode and LabelAnchor are in src/).
 using System;
 using UnityEngine;
 
@@ -25,7 +26,7 @@ namespace CodeStage.AdvancedFPSCounter
             }
         }
 
-        void Awake() { if (instance == null) instance = this; }
+        void Awake() { if (instance == null) { instance = this; DontDestroyOnLoad(gameObject); } }
 
         void Update()
         {

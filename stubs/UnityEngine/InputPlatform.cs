@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's Screen, Resolution, SleepTimeout and QualitySettings: a fixed 1920x1080 display that keeps what it is told.
+// Stands in for UnityEngine's Screen, Resolution, SleepTimeout, QualitySettings and ShadowQuality: a fixed 1920x1080 display that keeps what it is told.
 namespace UnityEngine
 {
     public struct Resolution
@@ -30,9 +30,13 @@ namespace UnityEngine
         }
     }
 
+    public enum ShadowQuality { Disable, HardOnly, All }
+
     public static class QualitySettings
     {
         static int level = 5;
+
+        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
 
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { level = index; }

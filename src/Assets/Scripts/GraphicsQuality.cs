@@ -49,6 +49,7 @@ public static class GraphicsQuality
 
     public static void ToggleShadows(bool disableShadows)
     {
+        QualitySettings.shadows = disableShadows ? ShadowQuality.Disable : ShadowQuality.All;
     }
 
 

@@ -243,7 +243,7 @@ public class PlayerInfo : MonoBehaviour
 
 			GraphicsQuality.ChangeGraphicsQuality((int)optionsData.graphicsQualitySetting);
 			GraphicsQuality.SetBatterySavingMode(optionsData.batterySavingMode); 
-			GraphicsQuality.ToggleShadows(optionsData.batterySavingMode) ;
+			GraphicsQuality.ToggleShadows(optionsData.disableShadows) ;
 		}
 		catch
 		{
