@@ -76,6 +76,7 @@ namespace Fabric
             {
                 case EventAction.PlaySound: active.Add(Key(eventName, parentGameObject)); break;
                 case EventAction.StopSound:
+                case EventAction.SetFadeOut:       // fades to silence: the stand-in has no fade, so the event ends at once
                 case EventAction.StopSoundAfterFade: active.Remove(Key(eventName, parentGameObject)); break;
                 case EventAction.StopAll: active.RemoveWhere(k => k.StartsWith(eventName + "@")); break;
             }

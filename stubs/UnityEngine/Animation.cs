@@ -41,8 +41,14 @@ namespace UnityEngine
             Enter(Graph != null && Graph.triggers.TryGetValue(NameOf(id), out target) ? StringToHash(target) : id, 0f);
         }
 
-        public void SetBool(string name, bool value) { _params[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { _params[id] = value; }
+        // A bool set true leads, like a trigger, to the state the controller names for it (a transition on that bool's condition).
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        public void SetBool(int id, bool value)
+        {
+            _params[id] = value;
+            string target;
+            if (value && Graph != null && Graph.triggers.TryGetValue(NameOf(id), out target) && StringToHash(target) != _state) Enter(StringToHash(target), 0f);
+        }
         public bool GetBool(int id) { object v; return _params.TryGetValue(id, out v) && (bool)v; }
         public void SetFloat(int id, float value) { _params[id] = value; }
         public float GetFloat(int id) { object v; return _params.TryGetValue(id, out v) ? (float)v : 0f; }
