@@ -46,7 +46,7 @@ public static class ArenaScene
         battle.AddComponent<MatchInfo>();
         BattleController battleController = battle.AddComponent<BattleController>();
         battleController.creatureNameGenerator = battle.AddComponent<CreatureNameGenerator>();
-        battleController.shapeCustomiser = Customiser("AI Customiser", battle);
+        battleController.shapeCustomiser = LabScene.Customiser("AI Customiser", battle, null, false);
 
         GameObject cameraObject = Scenes.Root("Battle Camera");
         cameraObject.AddComponent<Camera>();
@@ -152,15 +152,23 @@ public static class ArenaScene
             FieldInfo field = typeof(GUIController).GetField(name);
             field.SetValue(gui, Scenes.Child(name, gui.uiPausePanel).AddComponent(field.FieldType));
         }
-        gui.graphicsQualitySlider.maxValue = 4f;
         foreach (string name in new[] { "spendXdnaButton", "spendYdnaButton", "spendZdnaButton", "nextBattleActualButton" })
             typeof(GUIController).GetField(name).SetValue(gui, Scenes.Child<Button>(name, gui.uiPostBattlePanel));
         Scenes.Leaves(gui, hud);
+        gui.graphicsQualitySlider.maxValue = 4f;
         foreach (Slider slider in new[] { gui.playerCreatureEnergySlider, gui.playerCreatureEnergyShockSlider, gui.playerDashBarLeftSlider,
             gui.playerDashBarRightSlider, gui.opponentEnergySlider, gui.opponentCreatureEnergyShockSlider })
             slider.fillRect = (RectTransform)Scenes.Child<Image>("Fill", slider.gameObject).transform;
 
-        // The buttons' listeners, as the scene's inspector held them.
+        // The controls' listeners, as the scene's inspector held them.
+        gui.graphicsQualitySlider.wholeNumbers = true;
+        gui.roundTimer.onValueChanged.AddListener(v => gui.OnRoundTimerSliderValueChange());
+        gui.musicVolumeSlider.onValueChanged.AddListener(v => gui.OnSlideMusicVolume());
+        gui.sfxVolumeSlider.onValueChanged.AddListener(v => gui.OnSlideSFXVolume());
+        gui.graphicsQualitySlider.onValueChanged.AddListener(v => gui.OnSlideGraphicsQuality());
+        gui.batterySavingToggle.onValueChanged.AddListener(v => gui.ToggleBatterySavingMode());
+        gui.disableShadowsToggle.onValueChanged.AddListener(v => gui.ToggleDisableShadows());
+        Click(gui.uiSharWindow, gui.OnClickShareContinue);
         Click(gui.uiDNAWinningsContinueButton, gui.OnClickDNAWinningsButton);
         Click(gui.uiDNADistributionContinueButton, gui.OnClickDNADistributionButton);
         gui.nextBattleActualButton.onClick.AddListener(gui.OnClickNextBattle);
@@ -216,7 +224,7 @@ public static class ArenaScene
         level.nextLevel = Scenes.Child<Text>("nextLevel", level.gameObject);
         level.prizeWindow = Scenes.Child("prizeWindow", level.gameObject);
         level.prizeWindow.SetActive(false);
-        level.prizeCustomiser = Customiser("Prize Customiser", Scenes.Child("Prize Turntable", level.prizeWindow)).gameObject;
+        level.prizeCustomiser = LabScene.Customiser("Prize Customiser", Scenes.Child("Prize Turntable", level.prizeWindow), null, false).gameObject;
         Scenes.Leaves(level, level.prizeWindow);
         level.fillBarValueFilled = 300;
         level.prizeRotationSpeed = 30f;
@@ -224,26 +232,6 @@ public static class ArenaScene
     }
 
     // ---- creatures ----
-
-    // A creature customiser: the shape's mesh with its blend-shape collider, colours, patterns, and the attachments'
-    // fifteen raycast points. The creature prefabs, the opponent generator and the prize window each hold one.
-    public static ShapeCustomiser Customiser(string name, GameObject parent)
-    {
-        GameObject go = Scenes.Child(name, parent);
-        SkinnedMeshRenderer mesh = go.AddComponent<SkinnedMeshRenderer>();
-        BlendShapeCollider blend = go.AddComponent<BlendShapeCollider>();
-        go.AddComponent<ColourDatabase>().colours = Enumerable.Range(0, 80).Select(i => new Color(i / 80f, 1f - i / 80f, (i % 8) / 8f)).ToArray();
-        go.AddComponent<CreatureSkinDatabase>().skins = Enumerable.Range(0, 33).Select(i => new CreatureSkin { texture = new Texture2D(2, 2) }).ToArray();
-        AttachmentCustomiser attachments = go.AddComponent<AttachmentCustomiser>();
-        foreach (FieldInfo point in typeof(AttachmentCustomiser).GetFields().Where(f => f.FieldType == typeof(AttachmentRaycastPoint)))
-            point.SetValue(attachments, Scenes.Child<AttachmentRaycastPoint>(point.Name, go));
-        ShapeCustomiser shape = go.AddComponent<ShapeCustomiser>();
-        shape.creatureMesh = mesh;
-        shape.blendShapeCollider = blend;
-        shape.attachmentCustomiser = attachments;
-        shape.maxShapePoints = 300;
-        return shape;
-    }
 
     // The root stays inactive, so the copies ArenaController makes sleep until LoadCreatureFromCreatureInfo activates one.
     static T Prefab<T>(string name) where T : Creature
@@ -260,7 +248,7 @@ public static class ArenaScene
         collider.isTrigger = true;
         // Creatures move by their agents, not by physics; the body lets their trigger meet skill effects that have no body.
         go.AddComponent<Rigidbody>();
-        ShapeCustomiser shape = Customiser("Creature Customiser", go);
+        ShapeCustomiser shape = LabScene.Customiser("Creature Customiser", go, null, false);
         if (typeof(T) == typeof(PlayerCreature)) go.AddComponent<CreatureBattleInput>().lineMarker = Scenes.FindAll("Line Marker") ?? Scenes.Child("Line Marker", Scenes.Prefabs);
         T creature = go.AddComponent<T>();
         creature.creatureCollider = collider;

@@ -1,0 +1,125 @@
+// Issue 10's battles: a quick match set up as the lab's BattleController leaves it, played in the arena that host/ builds.
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ArenaTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "arena-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+    CBLManager cbl;
+    ArenaController arena;
+
+    public ArenaTests()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        Console.SetOut(log);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        Directory.Delete(folder, true);
+    }
+
+    // A save past the tutorials with one creature (the customisation tutorial's skills and unlocks), a launch, then a single
+    // beginner match in the Lab arena, set up through BattleController as the quick-battle panels call it.
+    void StartMatch()
+    {
+        Scenes.Launch();
+        PlayerInfo player = Object.FindObjectOfType<CBLManager>().playerInfo;
+        FrameLoop.RunSeconds(FrameLoop.StepSeconds);
+        player.completedTutorial = player.completedCustomisingTutorial = player.completedAfterTutorialTalk = true;
+        var creature = new CreatureInfo { creatureName = "Blob" };
+        creature.skillIndices = new[] { 1, 13, 20, 31, 39 };
+        creature.stats.attackLevel = 6;
+        player.playerCreatures.Add(creature);
+        player.unlockedItemData.shapes.AddRange(new[] { 0, 1, 2, 3, 4 });
+        player.unlockedItemData.patterns.Add(0);
+        player.stats.levelPoints = 2;   // level 0.99: the next win reaches level 1
+        player.stats.winPoints = 1;
+        player.EncryptedXmlSave();
+
+        Scenes.Launch();
+        FrameLoop.RunSeconds(FrameLoop.StepSeconds);
+        cbl = Object.FindObjectOfType<CBLManager>();
+        GameObject lab = Scenes.Root("Battle Controller");
+        lab.AddComponent<MatchInfo>();
+        BattleController battle = lab.AddComponent<BattleController>();
+        battle.creatureNameGenerator = lab.AddComponent<CreatureNameGenerator>();
+        battle.shapeCustomiser = LabScene.Customiser("AI Customiser", lab, null, false);
+        Scenes.Wake(lab);
+        battle.PrepareNormalBattle(MatchCreatureCount.Single);
+        battle.SetBattleDifficulty(MatchDifficulty.Beginner);
+        battle.SetArena(0);
+        battle.matchInfo.playerCreatures[0] = cbl.playerInfo.playerCreatures[0];
+        for (int i = 0; i < 3; i++) battle.matchInfo.opponentCreatures[i] = battle.GenerateOpponentCreature(MatchDifficulty.Beginner);
+        battle.PassMatchInfoToCBLmanager();
+        SceneManager.LoadScene(cbl.sceneDatabase.battleArenas[0]);
+        FrameLoop.RunSeconds(0.1f);
+        arena = Object.FindObjectOfType<ArenaController>();
+        Assert.Equal("Blob", arena.currentPlayerCreature.creatureInfo.creatureName);
+        Assert.Equal(cbl.matchInfo.opponentCreatures[0].creatureName, arena.currentOpponentCreature.creatureNameText.text);
+    }
+
+    // Plays until the match is over: each round of lines is the player's, then 2 game seconds.
+    void PlayMatch(params string[] lines)
+    {
+        for (int i = 0; i < 60 && arena.matchController.matchState != MatchState.PostMatch; i++)
+            foreach (string line in lines) Clicks.Run(line);
+        Assert.Equal(MatchState.PostMatch, arena.matchController.matchState);
+    }
+
+    [Fact]
+    public void APlayerWhoAttacksWinsAndTheRewardsAreCountedSavedAndTheLabComesBack()
+    {
+        StartMatch();
+        PlayMatch("click SkillButton1", "SkillButton@SkillButton2.OnClickSkillButton");
+        PlayerInfo player = cbl.playerInfo;
+        Assert.Equal(new[] { 2, 0 }, new[] { arena.matchController.playerWin, arena.matchController.opponentWin });
+        Assert.Equal(MatchOutcome.PlayerWin, cbl.matchInfo.matchOutcome);
+        Assert.Equal(new[] { 1, 2, 5 }, new[] { player.stats.wins, player.stats.winPoints, player.stats.levelPoints });
+        Assert.Equal(1, player.arenaData[0].arenaRating[(int)MatchCreatureCount.Single]);
+
+        foreach (string line in new[] { "wait 3", "click uiSharWindow", "wait 10", "click uiDNAWinningsContinueButton", "wait 10" }) Clicks.Run(line);
+        GUIController gui = arena.guiController;
+        float bonus = arena.matchController.matchPayout.matchBonus;
+        Assert.Equal(bonus.ToString(), gui.uiDNAWinningsTexts[5].text);
+        int[] split = { Mathf.RoundToInt(bonus / 100 * 49), Mathf.RoundToInt(bonus / 100 * 17), Mathf.RoundToInt(bonus / 100 * 34) };
+        Assert.Equal(split, new[] { 1, 2, 3 }.Select(i => int.Parse(gui.uiDNADistriubtionTexts[i].text)));
+        Assert.True(gui.uiPostBattlePanel.activeSelf);   // no ad on offer
+        Assert.Equal(1.57f, player.stats.level);
+        Assert.True(Scenes.FindAll("prizeWindow").activeSelf);
+
+        Clicks.Run("click uiDNADistributionContinueButton");
+        Assert.Contains("Game Saved", log.ToString());
+        Assert.Equal(cbl.sceneDatabase.lab, SceneManager.GetActiveScene().name);
+        PlayerInfoSave save;
+        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
+            save = (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY")));
+        Assert.Equal(split, new[] { save.xDNA, save.yDNA, save.zDNA });
+        MainLabController_v2 lab = Object.FindObjectOfType<MainLabController_v2>();
+        Assert.Same(lab.mainMenuPanel, lab.currentPanel);   // returning from the arena: straight to the main menu
+        Assert.Null(Scenes.FindAll("ArenaController"));
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
+    public void APlayerWhoDoesNothingLosesTheMatchToTheAi()
+    {
+        StartMatch();
+        PlayMatch("wait 8");
+        Assert.Equal(new[] { 0, 2 }, new[] { arena.matchController.playerWin, arena.matchController.opponentWin });
+        Assert.Equal(MatchOutcome.OpponentWin, cbl.matchInfo.matchOutcome);
+        Assert.Equal(new[] { 0, 1, 3 }, new[] { cbl.playerInfo.stats.wins, cbl.playerInfo.stats.losses, cbl.playerInfo.stats.levelPoints });
+        Assert.Equal(0, cbl.playerInfo.arenaData[0].arenaRating[(int)MatchCreatureCount.Single]);
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+}
