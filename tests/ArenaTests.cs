@@ -87,6 +87,7 @@ public class ArenaTests : IDisposable
         Assert.Equal(MatchOutcome.PlayerWin, cbl.matchInfo.matchOutcome);
         Assert.Equal(new[] { 1, 2, 5 }, new[] { player.stats.wins, player.stats.winPoints, player.stats.levelPoints });
         Assert.Equal(1, player.arenaData[0].arenaRating[(int)MatchCreatureCount.Single]);
+        Assert.True(arena.guiController.opponentEnergySlider.value < arena.guiController.opponentEnergySlider.maxValue);
 
         foreach (string line in new[] { "wait 3", "click uiSharWindow", "wait 10", "click uiDNAWinningsContinueButton", "wait 10" }) Clicks.Run(line);
         GUIController gui = arena.guiController;
@@ -120,6 +121,7 @@ public class ArenaTests : IDisposable
         Assert.Equal(MatchOutcome.OpponentWin, cbl.matchInfo.matchOutcome);
         Assert.Equal(new[] { 0, 1, 3 }, new[] { cbl.playerInfo.stats.wins, cbl.playerInfo.stats.losses, cbl.playerInfo.stats.levelPoints });
         Assert.Equal(0, cbl.playerInfo.arenaData[0].arenaRating[(int)MatchCreatureCount.Single]);
+        Assert.True(arena.guiController.playerCreatureEnergySlider.value < arena.guiController.playerCreatureEnergySlider.maxValue);
         Assert.DoesNotContain("Exception", log.ToString());
     }
 }
