@@ -151,6 +151,24 @@ public static class SkillPrefabs
                 SkillEffectEvadeCast evade = Effect<SkillEffectEvadeCast>(skill, "Cast", 1.2f);
                 evade.evadeType = SkillEffectEvadeCast.EvadeType.Jump;
                 evade.evadeSpeed = 4f;
+                // Half the evades run along the floor and leave objects on the way that hurt whoever walks into them.
+                if (t % 2 == 1)
+                {
+                    evade.evadeType = SkillEffectEvadeCast.EvadeType.Navigation;
+                    evade.evadeObjectDistance = 0.3f;
+                    Damage(evade, type, 6f, 0.3f);
+                    GameObject trail = Scenes.Child("Evade Objects", evade.gameObject);
+                    evade.evadeObjects = new SkillEffectEvadeObject[3];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        SkillEffectEvadeObject left = evade.evadeObjects[i] = Scenes.Child<SkillEffectEvadeObject>("Evade Object " + i, trail);
+                        left.skillEffectEvadeCast = evade;   // a hidden field the prefab holds; no code sets it
+                        left.evadeObjectDelay = 0.3f;
+                        left.gameObject.AddComponent<ParticleSystem>();
+                        Trigger<SphereCollider>(left.gameObject).radius = 0.2f;
+                        left.GetComponent<Collider>().enabled = false;
+                    }
+                }
                 evade.evadeAcceleration = 20f;
                 evade.evadeDuration = 1f;
                 evade.evadeCreatureAnimationTime = 0.2f;
