@@ -206,6 +206,9 @@ public static partial class LabScene
                 field.SetValue(lab, Panel(type, name, lab, name.StartsWith("AttractMode") ? attract : name == "Career" ? CareerCanvas : MainCanvas));
             }
         lab.initialPanel = lab.mainMenuPanel;
+        // The main menu leaves at once: its scroll view turns the camera with the menu for as long as it is enabled, and a
+        // place's camera move starts as it leaves.
+        lab.mainMenuPanel.exitAnimation = false;
         Panel<UI_Panel>("RealQuickBattle", lab);
         Panel<UI_Panel_QuickBattleMatchType>("QuickBattleMatchType", lab);
         Panel<UI_Panel>("Community", lab);

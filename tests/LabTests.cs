@@ -64,6 +64,7 @@ public class LabTests : IDisposable
         Click("click \"Element Shop\"");    // highlights it
         Click("click \"Element Shop\"");    // selects it
         AssertOn(lab.shopMenuPanel, "Shop");
+        Assert.True(lab.labCameraAnimator.GetCurrentAnimatorStateInfo(0).IsName("Shop"));
         Click("MainLabController_v2.BackToPreviousPanel");
         AssertOn(lab.mainMenuPanel, "Main Menu");
 
