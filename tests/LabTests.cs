@@ -89,6 +89,23 @@ public class LabTests : IDisposable
     }
 
     [Fact]
+    public void ThePanelTitlesReadInTheLanguageThePlayerPicksAtOnceAndAfterARelaunch()
+    {
+        LaunchLab();
+        Click("LabCameraController.RotateToCustomiser");
+        Click("MainLabController_v2.ReceiveNextPanel \"@Panel OptionsMenu\"");
+        AssertOn(lab.currentPanel, "Options");
+        Click("click \"Button Welsh\"");
+        AssertOn(lab.currentPanel, "Dewisiadau");
+
+        Scenes.Launch();
+        Run(1.5f);
+        Click("GameIntro.LoadCurrentLabScene");
+        lab = Object.FindObjectOfType<MainLabController_v2>();
+        AssertOn(lab.attractModeWelshPanel, "Dechrau");
+    }
+
+    [Fact]
     public void ASceneSwitchDropsWhatWasNotKeptAndBuildsTheNextSceneAwakeAndStarted()
     {
         LaunchLab();
