@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class ArenaScene
 {
@@ -23,12 +22,21 @@ public static class ArenaScene
 
     public static ArenaController Build(int arena)
     {
+        GameObject[] roots = Parts((ArenaController.ArenaType)arena);
+        Scenes.Wake(roots);
+        return roots[0].GetComponent<ArenaController>();
+    }
+
+    /// <summary>An arena's roots, not yet awake: the ArenaController (with its MatchController, GUIController and "Battle Controller"),
+    /// then the battle camera, the AI player, the music controller, GenericArenaObjects and the arena's objects (spawns, floor, plinth).</summary>
+    public static GameObject[] Parts(ArenaController.ArenaType type)
+    {
         GameObject root = Scenes.Root("ArenaController");
         ArenaController arenaController = root.AddComponent<ArenaController>();
-        arenaController.arenaType = (ArenaController.ArenaType)arena;
+        arenaController.arenaType = type;
         arenaController.creatureInstantiatePosition = Scenes.Child("Creature Instantiate Position", root).transform;
-        arenaController.playerCreaturePrefab = Prefab<PlayerCreature>("PlayerCreature");
-        arenaController.opponentCreaturePrefab = Prefab<AiCreature>("AiCreature");
+        arenaController.playerCreaturePrefab = CreaturePrefab<PlayerCreature>("PlayerCreature");
+        arenaController.opponentCreaturePrefab = CreaturePrefab<AiCreature>("AiCreature");
         arenaController.playerCreatures = new Creature[3];   // as long as the lab's matchInfo arrays
         arenaController.opponentCreatures = new AiCreature[3];
         arenaController.creatureMaterialBoost = arenaController.attachmentMaterialBoost = 1f;
@@ -87,17 +95,16 @@ public static class ArenaScene
         GameObject floor = Tagged("Arena Floor", "ArenaFloor", arenaObjects);
         floor.AddComponent<BoxCollider>().size = new Vector3(8f, 0.1f, 8f);
         floor.transform.position = new Vector3(0f, -0.05f, 0f);
-        if (arena > 0)
+        if (type != ArenaController.ArenaType.Lab)
         {
             Plinth plinth = Scenes.Child<Plinth>("Plinth", arenaObjects);
-            plinth.type = (SkillEffectType)arena;
+            plinth.type = (SkillEffectType)(int)type;   // the types share their order
             plinth.gameObject.AddComponent<BoxCollider>().isTrigger = true;
             plinth.transform.position = new Vector3(1.5f, 0f, 0f);
             arenaController.plinths = new[] { plinth };
         }
 
-        Scenes.Wake(root, cameraObject, ai, music, generic, arenaObjects);
-        return arenaController;
+        return new[] { root, cameraObject, ai, music, generic, arenaObjects };
     }
 
     static GameObject Tagged(string name, string tag, GameObject parent)
@@ -109,7 +116,8 @@ public static class ArenaScene
 
     // ---- the battle GUI ----
 
-    static GUIController Gui(GameObject root, MatchController match)
+    /// <summary>The GUIController child of the arena's root, with every element it reads.</summary>
+    public static GUIController Gui(GameObject root, MatchController match)
     {
         GUIController gui = Scenes.Child<GUIController>("GUIController", root);
         GameObject go = gui.gameObject;
@@ -233,8 +241,9 @@ public static class ArenaScene
 
     // ---- creatures ----
 
-    // The root stays inactive, so the copies ArenaController makes sleep until LoadCreatureFromCreatureInfo activates one.
-    static T Prefab<T>(string name) where T : Creature
+    /// <summary>A creature prefab (built once): its root stays inactive, so the copies ArenaController makes sleep until
+    /// LoadCreatureFromCreatureInfo activates one.</summary>
+    public static T CreaturePrefab<T>(string name) where T : Creature
     {
         GameObject found = Scenes.FindAll(name);
         if (found != null) return found.GetComponent<T>();
@@ -249,7 +258,7 @@ public static class ArenaScene
         // Creatures move by their agents, not by physics; the body lets their trigger meet skill effects that have no body.
         go.AddComponent<Rigidbody>();
         ShapeCustomiser shape = LabScene.Customiser("Creature Customiser", go, null, false);
-        if (typeof(T) == typeof(PlayerCreature)) go.AddComponent<CreatureBattleInput>().lineMarker = Scenes.FindAll("Line Marker") ?? Scenes.Child("Line Marker", Scenes.Prefabs);
+        if (typeof(PlayerCreature).IsAssignableFrom(typeof(T))) go.AddComponent<CreatureBattleInput>().lineMarker = Scenes.FindAll("Line Marker") ?? Scenes.Child("Line Marker", Scenes.Prefabs);
         T creature = go.AddComponent<T>();
         creature.creatureCollider = collider;
         creature.shapeCustomiser = shape;
