@@ -64,6 +64,7 @@ public static class Clicks
         var data = Pointer();
         foreach (IBeginDragHandler h in dragged.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
         foreach (IDragHandler h in dragged.GetComponents<IDragHandler>()) h.OnDrag(data);
+        FrameLoop.RunSeconds(0.1f);    // the pointer takes some frames to reach the target (a drag may wait to see where it goes)
         foreach (IPointerEnterHandler h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
         foreach (IEndDragHandler h in dragged.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
     }

@@ -20,6 +20,7 @@ public class PlayerLevelManager : MonoBehaviour
 	public	GameObject				prizeCustomiser;
 
 	private Canvas 					activeCanvas;
+	private Coroutine 				incrementLevel;
 	float 							lvlValue;
 	int 							angle;
 	
@@ -33,11 +34,11 @@ public class PlayerLevelManager : MonoBehaviour
 		{
 			levelPanel.gameObject.SetActive(false);
 		}
-		else if (NewLevelValue())
+		else if (incrementLevel == null && NewLevelValue())
 		{
 			playerLevelCanvas.gameObject.SetActive(true);
 			levelPanel.gameObject.SetActive(true);
-			StartCoroutine(IncrementLevel(lvlValue));
+			incrementLevel = StartCoroutine(IncrementLevel(lvlValue));
 		}
 		
 	}
@@ -87,9 +88,10 @@ public class PlayerLevelManager : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 		}
 
-		activeCanvas.gameObject.SetActive(true);
+		if (activeCanvas != null) activeCanvas.gameObject.SetActive(true);
 		playerLevelCanvas.gameObject.SetActive(false);
 		cblManager.playerInfo.EncryptedXmlSave();
+		incrementLevel = null;
 		yield break;
 	}
 
