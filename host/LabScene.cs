@@ -21,6 +21,8 @@ public static partial class LabScene
 
     /// <summary>The canvas of most panels, and the career's (PlayerLevelManager switches between them).</summary>
     public static Canvas MainCanvas, CareerCanvas;
+    /// <summary>The lab's battle controller (quick battle, try before you buy, career matches).</summary>
+    public static BattleController Battle;
     static Animator mainUI;
 
     // The main menu's seven places, in scroll view order: the element, the quick menu button (and camera pose) that goes
@@ -65,12 +67,12 @@ public static partial class LabScene
 
         // The battle controller generates opponents in a customiser of its own, so the player's creature stays as it is.
         GameObject battle = Scenes.Root("Battle Controller");
-        BattleController battleController = battle.AddComponent<BattleController>();
-        battleController.mainLabController = lab;
-        battleController.matchInfo = battle.AddComponent<MatchInfo>();
-        battleController.creatureNameGenerator = battle.AddComponent<CreatureNameGenerator>();
-        battleController.shapeCustomiser = Customiser("AI Creature Customiser", battle, lab, false);
-        battleController.creatureScreenshot = Screenshot(battle, battleController.shapeCustomiser.gameObject);
+        Battle = battle.AddComponent<BattleController>();
+        Battle.mainLabController = lab;
+        Battle.matchInfo = battle.AddComponent<MatchInfo>();
+        Battle.creatureNameGenerator = battle.AddComponent<CreatureNameGenerator>();
+        Battle.shapeCustomiser = Customiser("AI Creature Customiser", battle, lab, false);
+        Battle.creatureScreenshot = Screenshot(battle, Battle.shapeCustomiser.gameObject);
 
         GameObject purchaser = Scenes.Root("InAppPurchaser");
         purchaser.AddComponent<InAppPurchaser>();
@@ -78,7 +80,7 @@ public static partial class LabScene
         GameObject ui = BuildPanels(lab);
         BuildNavigation(lab);
         GameObject tutorials = BuildTutorialObjects(lab, ui);
-        BuildCareerManager(lab, battleController);
+        BuildCareerManager(lab);
         GameObject levels = BuildPlayerLevelManager(lab, props);
 
         BuildQuickBattle(lab);
@@ -194,7 +196,8 @@ public static partial class LabScene
 
         // Every panel field but the current, previous and initial ones (the main menu, used only when testing the UI).
         foreach (FieldInfo field in typeof(MainLabController_v2).GetFields())
-            if (typeof(UI_Panel).IsAssignableFrom(field.FieldType) && field.Name != "currentPanel" && field.Name != "previousPanel" && field.Name != "initialPanel")
+            if (typeof(UI_Panel).IsAssignableFrom(field.FieldType)
+                && Array.IndexOf(new[] { "currentPanel", "previousPanel", "initialPanel" }, field.Name) < 0)
             {
                 string name;
                 if (!panelNames.TryGetValue(field.Name, out name)) name = char.ToUpper(field.Name[0]) + field.Name.Substring(1, field.Name.Length - 6);
@@ -209,7 +212,8 @@ public static partial class LabScene
         Panel<UI_Panel_OptionsMenu>("OptionsMenu", lab).mainMenuPanel = lab.mainMenuPanel;
 
         // The creature overview's scroll view; the customiser's file adds its creature elements.
-        UI_ScrollView_Customiser creatures = lab.scrollViewCustomiser = ScrollView<UI_ScrollView_Customiser>("ScrollView Customiser", lab.creatureOverviewPanel);
+        UI_ScrollView_Customiser creatures = ScrollView<UI_ScrollView_Customiser>("ScrollView Customiser", lab.creatureOverviewPanel);
+        lab.scrollViewCustomiser = creatures;
         creatures.mainLabController = lab;
         creatures.spliceOmaticAnimator = lab.spliceOmaticAnimator;
         creatures.creatureCustomiser = lab.creatureCustomiser;
@@ -271,7 +275,7 @@ public static partial class LabScene
         return element;
     }
 
-    static UI_Panel Place(MainLabController_v2 lab, int place)
+    static UI_Panel Place(int place)
     {
         return Scenes.FindAll("Panel " + places[place, 2]).GetComponent<UI_Panel>();
     }
@@ -294,7 +298,7 @@ public static partial class LabScene
             UI_Element_MainMenu element = Element<UI_Element_MainMenu>("Element " + places[i, 0], menu);
             element.mainLabController = lab;
             element.cameraState = "MainMenu_" + places[i, 0];
-            element.onSelectedPanel = Place(lab, i);
+            element.onSelectedPanel = Place(i);
             element.creatureOverviewPanel = lab.creatureOverviewPanel;
             element.scrollViewCustomiser = lab.scrollViewCustomiser;
 
@@ -303,11 +307,12 @@ public static partial class LabScene
             UI_QuickMenuButton button = go.AddComponent<UI_QuickMenuButton>();
             button.quickMenuPanel = quickMenu;
             button.quickMenuButtonType = (UI_QuickMenuButton.QuickMenuButtonType)Enum.Parse(typeof(UI_QuickMenuButton.QuickMenuButtonType), places[i, 1]);
-            button.buttonPanel = Place(lab, i);
+            button.buttonPanel = Place(i);
         }
 
-        // The match type panel reads its three elements as it opens (which of them the player's creatures unlock); a highlighted
-        // element lights its screen in the lab, the first also the multi-screen. The quick battle's file wires what choosing one needs.
+        // The match type panel reads its three elements as it opens (which of them the player's creatures unlock); a
+        // highlighted element lights its screen in the lab, the first also the multi-screen. The quick battle's file wires
+        // the panels that choosing one opens.
         UI_Panel_QuickBattleMatchType matchType = Scenes.FindAll("Panel QuickBattleMatchType").GetComponent<UI_Panel_QuickBattleMatchType>();
         UI_ScrollView matchTypes = ScrollView<UI_ScrollView>("ScrollView MatchType", matchType);
         MeshRenderer multiScreen = Scenes.Child<MeshRenderer>("Multi Screen", matchType.gameObject);
@@ -316,6 +321,7 @@ public static partial class LabScene
         {
             UI_Element_QuickBattleMatchType element = Element<UI_Element_QuickBattleMatchType>("Element " + count, matchTypes);
             element.mainLabController = lab;
+            element.battleController = Battle;
             element.creatureCount = count;
             element.screenRenderer = Scenes.Child<MeshRenderer>("Screen", element.gameObject);
             element.multiScreenRenderer = multiScreen;
@@ -334,7 +340,8 @@ public static partial class LabScene
         customisation.mainLabController = lab;
         customisation.attachmentCustomiser = attachments;
         customisation.scrollViewMainMenu = menu;
-        customisation.tutorialCanvas = TutorialCanvas("CustomisationTutorial", ui, 34, out customisation.handPointerAnimator, out customisation.tutorialPanels);
+        customisation.tutorialCanvas = TutorialCanvas("CustomisationTutorial", ui, 34,
+            out customisation.handPointerAnimator, out customisation.tutorialPanels);
         for (int i = 0; i < customisation.starterCreaturePrefabs.Length; i++)
         {
             GameObject prefab = Scenes.FindAll("Starter Creature " + i) ?? Scenes.Child("Starter Creature " + i, Scenes.Prefabs);
@@ -345,7 +352,8 @@ public static partial class LabScene
         randomisation.mainLabController = lab;
         randomisation.attachmentCustomiser = attachments;
         randomisation.scrollViewMainMenu = menu;
-        randomisation.tutorialCanvas = TutorialCanvas("RandomisationTutorial", ui, 36, out randomisation.handPointerAnimator, out randomisation.randomisationPanels);
+        randomisation.tutorialCanvas = TutorialCanvas("RandomisationTutorial", ui, 36,
+            out randomisation.handPointerAnimator, out randomisation.randomisationPanels);
 
         AfterTutorialTalk talk = lab.afterTutorialTalk = Scenes.Child<AfterTutorialTalk>("AfterTutorialTalk", tutorials);
         talk.mainLabController = lab;
@@ -370,11 +378,11 @@ public static partial class LabScene
 
     // The career panel holds the CareerManager, its menu holder and the team-name panel it opens on a first visit; the
     // career's file fills them.
-    static void BuildCareerManager(MainLabController_v2 lab, BattleController battleController)
+    static void BuildCareerManager(MainLabController_v2 lab)
     {
         CareerManager career = Scenes.Child<CareerManager>("CareerManager", lab.careerPanel.gameObject);
         career.labController = lab;
-        career.battleController = battleController;
+        career.battleController = Battle;
         Scenes.Child("Holder CareerMenu", career.gameObject).SetActive(false);
         career.panelTeamName = Scenes.Child("TeamName", career.gameObject);
         career.panelTeamName.SetActive(false);
