@@ -181,7 +181,7 @@ public class UI_Panel_Random : UI_Panel
         else
         {
             confirmChangesNoDNApanel.SetCreaturePreviewImage();
-            confirmChangesHasDNApanel.purchasePriceText.text = costOfUnpurchasedItems.ToString();
+            confirmChangesNoDNApanel.purchasePriceText.text = costOfUnpurchasedItems.ToString();
             mainLabController.ReceiveNextPanel(confirmChangesNoDNApanel);
             purchaseInfo.noYDnaPanel.TransitionToShop = false;
         }
