@@ -13,7 +13,8 @@ public static partial class LabScene
     static partial void BuildSkills(MainLabController_v2 lab)
     {
         GameObject[] containers = Object.FindObjectOfType<CBLManager>().skillDatabase.skillContainers;
-        UI_Window_PurchaseInfo purchaseInfo = PurchaseInfo(lab);
+        // The lab's purchase window and the panels it opens (LabScene.Customiser.cs).
+        UI_Window_PurchaseInfo purchaseInfo = Scenes.FindAll("Window PurchaseInfo").GetComponent<UI_Window_PurchaseInfo>();
         UI_Panel_Skills skills = lab.skillsPanel;
         Scenes.Leaves(skills);
         skills.skillCustomiser = lab.creatureCustomiser.GetComponent<SkillCustomiser>() ?? lab.creatureCustomiser.AddComponent<SkillCustomiser>();
@@ -146,33 +147,5 @@ public static partial class LabScene
         Button button = go.AddComponent<Button>();
         button.onClick.AddListener(onClick);
         return button;
-    }
-
-    // The purchase window with its confirm and not-enough-DNA panels is the customiser's (LabScene.Customiser.cs); until it is
-    // built there, the panels that buying a skill or an upgrade goes through.
-    static UI_Window_PurchaseInfo PurchaseInfo(MainLabController_v2 lab)
-    {
-        UI_Window_PurchaseInfo window = FrameLoop.Objects().Select(go => go.GetComponent<UI_Window_PurchaseInfo>()).FirstOrDefault(w => w != null);
-        if (window != null) return window;
-        window = Scenes.Child<UI_Window_PurchaseInfo>("Window PurchaseInfo", MainCanvas.gameObject);
-        window.gameObject.SetActive(false);
-        window.mainLabController = lab;
-        Scenes.Leaves(window);
-        UI_Panel_ConfirmPurchase confirm = window.confirmPurchasePanel = Panel<UI_Panel_ConfirmPurchase>("ConfirmPurchase", lab);
-        Scenes.Leaves(confirm);
-        Button(confirm, "Button Confirm", confirm.OnClickConfirmButton);
-        Button(confirm, "Button Cancel", confirm.OnClickCancelButton);
-        window.noXDnaPanel = NotEnoughDna("NotEnoughXDNA", lab);
-        window.noYDnaPanel = NotEnoughDna("NotEnoughYDNA", lab);
-        return window;
-    }
-
-    static UI_Panel_NotEnoughDNA NotEnoughDna(string name, MainLabController_v2 lab)
-    {
-        UI_Panel_NotEnoughDNA panel = Panel<UI_Panel_NotEnoughDNA>(name, lab);
-        panel.scrollViewCreatures = lab.scrollViewCustomiser;
-        panel.cancelPanel = lab.editCreaturePanel;
-        Button(panel, "Button Cancel", panel.OnClickCancel);
-        return panel;
     }
 }

@@ -71,6 +71,7 @@ public class UI_Panel_Skills : UI_Panel
     {
         ClearAndFillEquippedSkills = true;
         ClearSkillsPanel();
+        skillCustomiser.Load(mainLabController.cblManager.playerInfo.playerCreatures[mainLabController.cblManager.playerInfo.currentCreatureID]);
         for (int i = 1; i < skillDraggerReceivers.Length; i++)
         {
             int currentSkilldrer = mainLabController.cblManager.playerInfo.playerCreatures[mainLabController.cblManager.playerInfo.currentCreatureID].skillIndices[i];
