@@ -42,7 +42,8 @@ public static partial class LabScene
             return slot;
         }).ToArray();
 
-        // The skills, shown by the highlighted skill type: the creature's starter skills (filled as the panel opens), then a type a medium.
+        // The skills (an element a skill of a medium: none for the dash and the empty slots), shown by the highlighted skill type:
+        // the creature's starter skills (filled as the panel opens), then a type a medium.
         UI_ScrollView_Skills list = skills.scrollViewSkills = ScrollView<UI_ScrollView_Skills>("ScrollView Skills", skills.gameObject);
         list.elementSize = 200;
         skills.skillElements = containers.Select(c => c.GetComponent<Skill>()).Select(skill => skill.medium == SkillMedium.Dash || skill.medium == SkillMedium.None ? null : SkillElement(skill, skills, dragger, purchaseInfo)).ToArray();
