@@ -21,7 +21,7 @@ public static class ArenaScene
         }
     }
 
-    public static ArenaController Build(int arena)
+    public static ArenaController Build(int arena, bool asleep = false)
     {
         GameObject root = Scenes.Root("ArenaController");
         ArenaController arenaController = root.AddComponent<ArenaController>();
@@ -96,7 +96,9 @@ public static class ArenaScene
             arenaController.plinths = new[] { plinth };
         }
 
-        Scenes.Wake(root, cameraObject, ai, music, generic, arenaObjects);
+        // Lab_Tutorial holds two arenas, each asleep under its ArenaController object until TutorialTryHelper wakes one.
+        if (asleep) foreach (GameObject go in new[] { cameraObject, ai, music, generic, arenaObjects }) { go.transform.SetParent(root.transform, false); go.SetActive(true); }
+        else Scenes.Wake(root, cameraObject, ai, music, generic, arenaObjects);
         return arenaController;
     }
 
@@ -246,7 +248,7 @@ public static class ArenaScene
     }
 
     // The root stays inactive, so the copies ArenaController makes sleep until LoadCreatureFromCreatureInfo activates one.
-    static T Prefab<T>(string name) where T : Creature
+    internal static T Prefab<T>(string name) where T : Creature
     {
         GameObject found = Scenes.FindAll(name);
         if (found != null) return found.GetComponent<T>();
@@ -261,7 +263,7 @@ public static class ArenaScene
         // Creatures move by their agents, not by physics; the body lets their trigger meet skill effects that have no body.
         go.AddComponent<Rigidbody>();
         ShapeCustomiser shape = Customiser("Creature Customiser", go);
-        if (typeof(T) == typeof(PlayerCreature)) go.AddComponent<CreatureBattleInput>().lineMarker = Scenes.FindAll("Line Marker") ?? Scenes.Child("Line Marker", Scenes.Prefabs);
+        if (typeof(PlayerCreature).IsAssignableFrom(typeof(T))) go.AddComponent<CreatureBattleInput>().lineMarker = Scenes.FindAll("Line Marker") ?? Scenes.Child("Line Marker", Scenes.Prefabs);
         T creature = go.AddComponent<T>();
         creature.creatureCollider = collider;
         creature.shapeCustomiser = shape;

@@ -25,8 +25,7 @@ public static class FirstScene
         intro.languageSelectPanel = Child("LanguageSelect", introObject);
         intro.languageSelectPanel.SetActive(false);
         intro.enableTutorial = true;
-        intro.tutorialMatchInfo = Child("TutorialMatchInfo", introObject).AddComponent<MatchInfo>();
-        intro.tutorialMatchInfo.matchType = MatchType.Tutorial;
+        intro.tutorialMatchInfo = TutorialScene.MatchInfo(introObject);
 
         if (kept == null) Scenes.Wake(intro.cblManager.gameObject);
         Scenes.Wake(introObject);

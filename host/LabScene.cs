@@ -82,12 +82,12 @@ public static partial class LabScene
         GameObject levels = BuildPlayerLevelManager(lab, props);
 
         BuildQuickBattle(lab);
-        BuildTutorials(lab);
         BuildCustomiser(lab);
         BuildSkills(lab);
         BuildShop(lab);
         BuildOptions(lab);
         BuildCareer(lab);
+        BuildTutorials(lab);   // last: the tutorials point into the other areas' panels
 
         Scenes.Wake(controller, props, battle, tutorials, purchaser, ui, levels);
         return lab;

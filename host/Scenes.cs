@@ -18,6 +18,7 @@ public static class Scenes
         builders[scenes.feedback] = () => FeedbackScene.Build();
         builders[scenes.beta] = () => BetaScene.Build();
         builders[scenes.lab] = () => LabScene.Build();
+        builders[scenes.tutorial] = () => TutorialScene.Build();
         ArenaScene.AddBuilders(builders);
         return builders;
     }
