@@ -25,7 +25,9 @@ public static class FirstScene
         intro.languageSelectPanel = Child("LanguageSelect", introObject);
         intro.languageSelectPanel.SetActive(false);
         intro.enableTutorial = true;
-        intro.tutorialMatchInfo = TutorialScene.MatchInfo(introObject);
+        intro.tutorialMatchInfo = Child("TutorialMatchInfo", introObject).AddComponent<MatchInfo>();
+        intro.tutorialMatchInfo.matchType = MatchType.Tutorial;
+        TutorialScene.PrefabCreatures(intro.tutorialMatchInfo);
 
         if (kept == null) Scenes.Wake(intro.cblManager.gameObject);
         Scenes.Wake(introObject);

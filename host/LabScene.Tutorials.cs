@@ -42,7 +42,7 @@ public static partial class LabScene
 
         // The skill description's try, practice and cancel buttons and the creature overview's new-creature button, which the
         // tutorials lock and give back; try and practice take the current creature into Lab_Tutorial.
-        BattleController battle = Scenes.FindAll("Battle Controller").GetComponent<BattleController>();
+        BattleController battle = Battle;
         battle.tryBeforeYouBuyCreature = TutorialScene.OpponentCreature();
         GameObject description = lab.skillsDescriptionPanel.gameObject;
         customisation.tryBeforeYouBuyButton = randomisation.tryBeforeYouBuyButton = TutorialButton("Button TryBeforeYouBuy", description, battle.PrepareTryBeforeYouBuy);
@@ -50,9 +50,8 @@ public static partial class LabScene
         customisation.cancelBuySkillButtonl = randomisation.cancelBuySkillButtonl = TutorialButton("Button CancelBuySkill", description, randomisation.OnCancelBuySkill);
         customisation.newCreatureButton = TutorialButton("Button NewCreature", lab.creatureOverviewPanel.gameObject, null);
 
-        // Options' "Replay tutorial" starts the battle tutorial from a match info of its own.
-        UI_Panel_OptionsMenu options = Scenes.FindAll("Panel OptionsMenu").GetComponent<UI_Panel_OptionsMenu>();
-        if (options.tutorialMatchInfo == null) options.tutorialMatchInfo = TutorialScene.MatchInfo(options.gameObject);
+        // Options' "Replay tutorial" starts the battle tutorial from a match info of its own, of the tutorial's creatures.
+        TutorialScene.PrefabCreatures(Scenes.FindAll("Panel OptionsMenu").GetComponent<UI_Panel_OptionsMenu>().tutorialMatchInfo);
 
         // What the other areas built: the appearance list (shape 0, mouth 3, arms 6, random 10), the shape, mouth and arms panels.
         UI_ScrollView appearance = customisation.scrollViewAppearance = TutorialView(lab.appearancePanel);

@@ -137,14 +137,11 @@ public static class TutorialScene
         return info;
     }
 
-    /// <summary>The tutorial's match info, as the intro and the options panel hold it: a tutorial match of the prefab creatures.</summary>
-    public static MatchInfo MatchInfo(GameObject parent)
+    /// <summary>The tutorial's match info, as the intro and the options panel hold it: a match of the tutorial's prefab creatures.</summary>
+    public static void PrefabCreatures(MatchInfo info)
     {
-        MatchInfo info = Scenes.Child<MatchInfo>("TutorialMatchInfo", parent);
-        info.matchType = MatchType.Tutorial;
         info.usePrefabCreatures = true;
         info.prefabPlayerCreatures = new Creature[] { PlayerCreature() };
         info.prefabOpponentCreatures = new AiCreature[] { OpponentCreature() };
-        return info;
     }
 }
