@@ -27,6 +27,7 @@ public static class FirstScene
         intro.enableTutorial = true;
         intro.tutorialMatchInfo = Child("TutorialMatchInfo", introObject).AddComponent<MatchInfo>();
         intro.tutorialMatchInfo.matchType = MatchType.Tutorial;
+        TutorialScene.PrefabCreatures(intro.tutorialMatchInfo);
 
         if (kept == null) Scenes.Wake(intro.cblManager.gameObject);
         Scenes.Wake(introObject);
