@@ -6,19 +6,22 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class LabScene
 {
-    // The shop sells creatures up to 99 (UI_Element_ShopNewCreature); the overview holds an element for each.
-    const int MaxCreatures = 99;
-
     static partial void BuildCustomiser(MainLabController_v2 lab)
     {
         ShapeCustomiser shapes = lab.creatureCustomiser.GetComponent<ShapeCustomiser>();
         AttachmentCustomiser attachments = shapes.attachmentCustomiser;
+        foreach (string[] title in new[] { new[] { "ReadyToName", "ID_MessageReadyToNameCreature" }, new[] { "SaveChanges", "ID_MessageSaveChanges" },
+            new[] { "NotEnoughXDNA", "ID_MessageNotEnoughXDna" }, new[] { "NotEnoughYDNA", "ID_MessageNotEnoughDna" }, new[] { "Random", "ID_ButtonRandom" },
+            new[] { "ConfirmPurchase", "ID_WindowHeaderConfirmPurchase" }, new[] { "ConfirmRandomHasDNA", "ID_WindowHeaderConfirmPurchase" },
+            new[] { "ConfirmRandomNoDNA", "ID_WindowHeaderConfirmPurchase" } })
+            titles[title[0]] = title[1];
         UI_Window_PurchaseInfo purchaseInfo = PurchaseWindow(lab);
 
-        for (int i = 0; i < MaxCreatures; i++)
+        for (int i = 0; i < Object.FindObjectOfType<PlayerInfo>().playerCreatures.Count; i++)
         {
             UI_Element_Creature creature = Element<UI_Element_Creature>("Creature " + i, lab.scrollViewCustomiser);
             creature.mainLabController = lab;
@@ -101,7 +104,7 @@ public static partial class LabScene
         {
             UI_Element_Shape shape = Element<UI_Element_Shape>("Shape " + i, shapeList);
             shape.purchaseInfo = purchaseInfo;
-            Scenes.Leaves(shape);
+            shape.fillImage = Scenes.Child<Image>("fillImage", shape.gameObject);
         }
         UI_Slider_Shape goo = Scenes.Child<UI_Slider_Shape>("ShapeSlider", lab.shapePanel.gameObject);
         goo.slider = goo.gameObject.AddComponent<Slider>();
@@ -121,7 +124,6 @@ public static partial class LabScene
             pattern.attachmentCustomiser = attachments;
             pattern.tweakButton = lab.patternPanel.tweakButton;
             pattern.purchaseInfo = purchaseInfo;
-            Scenes.Leaves(pattern);
         }
         appearance.sizePatternSlider = PatternSlider("sizePatternSlider", UI_Slider_PatternTweak.PatternTweakType.Size, 1f, lab, attachments);
         appearance.posXPatternSlider = PatternSlider("posXPatternSlider", UI_Slider_PatternTweak.PatternTweakType.PosX, 0f, lab, attachments);
