@@ -29,6 +29,7 @@ public class UI_Panel_NotEnoughDNA : UI_Panel
         }
         else {
             //go to the real money panel;
+            realMoneyPurchasePanel.SetPreviousPanel(this);
             mainLabController.ReceiveNextPanel(realMoneyPurchasePanel);
         }
         
