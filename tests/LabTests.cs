@@ -64,6 +64,7 @@ public class LabTests : IDisposable
         Click("click \"Element Shop\"");    // highlights it
         Click("click \"Element Shop\"");    // selects it
         AssertOn(lab.shopMenuPanel, "Shop");
+        Assert.True(lab.labCameraAnimator.GetCurrentAnimatorStateInfo(0).IsName("Shop"));
         Click("MainLabController_v2.BackToPreviousPanel");
         AssertOn(lab.mainMenuPanel, "Main Menu");
 
@@ -85,6 +86,23 @@ public class LabTests : IDisposable
         Click("click \"Button Career\"");
         AssertOn(lab.careerPanel, "Career");
         Assert.False(lab.mainMenuPanel.canvas.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThePanelTitlesReadInTheLanguageThePlayerPicksAtOnceAndAfterARelaunch()
+    {
+        LaunchLab();
+        Click("LabCameraController.RotateToCustomiser");
+        Click("MainLabController_v2.ReceiveNextPanel \"@Panel OptionsMenu\"");
+        AssertOn(lab.currentPanel, "Options");
+        Click("click \"Button Welsh\"");
+        AssertOn(lab.currentPanel, "Dewisiadau");
+
+        Scenes.Launch();
+        Run(1.5f);
+        Click("GameIntro.LoadCurrentLabScene");
+        lab = Object.FindObjectOfType<MainLabController_v2>();
+        AssertOn(lab.attractModeWelshPanel, "Dechrau");
     }
 
     [Fact]
