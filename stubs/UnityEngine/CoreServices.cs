@@ -12,7 +12,13 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+        // The exception and the first line of its stack.
+        public static void LogException(Exception exception)
+        {
+            string stack = (exception.StackTrace ?? "").Trim();
+            int end = stack.IndexOf('\n');
+            Console.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message + (stack.Length > 0 ? "\n  " + (end < 0 ? stack : stack.Substring(0, end).TrimEnd()) : ""));
+        }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
