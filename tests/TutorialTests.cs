@@ -19,7 +19,8 @@ public class TutorialTests : IDisposable
     CBLManager cbl;
 
     // The battle tutorial as the README plays it: the intro, the lessons (move to three targets, dash, melee, projectile,
-    // area of effect, wall), then the practice fight, won with melee and area attacks.
+    // area of effect, wall), then the practice fight, won by walking up to the wandering opponent (where it stands on
+    // screen) for a melee and an area attack each time.
     static readonly string[] battleTutorial = new[] {
         "GameIntro.OnClickLanguage _EN", "GameIntro.LoadCurrentLabScene", "wait 3",
         "GameplayTutorial.OnButtonContinue 0.5", "GameplayTutorial.OnButtonContinue 0.5", "GameplayTutorial.OnButtonContinue 0.5", "GameplayTutorial.OnButtonContinue 0.5",
@@ -31,8 +32,9 @@ public class TutorialTests : IDisposable
         "GameplayTutorial.OnButtonContinue 0.5", "wait 1", "click SkillButton3", "wait 1", "PlayerCreatureTutorial.ReceiveTargetPosition 0,0,0.5", "wait 3",
         "GameplayTutorial.OnButtonContinue 0.5", "wait 2", "GameplayTutorial.OnButtonContinue 0.5", "click SkillButton4", "wait 5",
         "GameplayTutorial.OnButtonContinue 0.5", "wait 3", "GameplayTutorial.OnButtonContinue 0.5", "wait 1", "PlayerCreatureTutorial.ReceiveTargetPosition 0,0,0.8" }
-        .Concat(Enumerable.Repeat(new[] { "click SkillButton1", "click SkillButton3", "PlayerCreatureTutorial.ReceiveTargetPosition 0,0,1" }, 8).SelectMany(l => l))
-        .Concat(new[] { "click SkillButton1", "wait 3" }).ToArray();
+        .Concat(new[] { "0,0,1.2", "-0.6,0,0.4", "-0.7,0,0.1", "-0.5,0,-0.4", "-0.8,0,-1.2", "-0.5,0,-0.9", "-0.1,0,0.3" }
+            .SelectMany(to => new[] { "PlayerCreatureTutorial.ReceiveTargetPosition " + to, "click SkillButton1", "click SkillButton3" }))
+        .Concat(new[] { "PlayerCreatureTutorial.ReceiveTargetPosition -0.1,0,1.2", "click SkillButton1", "wait 3" }).ToArray();
 
     public TutorialTests()
     {
