@@ -21,7 +21,8 @@ public static partial class LabScene
             titles[title[0]] = title[1];
         UI_Window_PurchaseInfo purchaseInfo = PurchaseWindow(lab);
 
-        for (int i = 0; i < Object.FindObjectOfType<PlayerInfo>().playerCreatures.Count; i++)
+        // One element a creature, and no fewer than the customisation tutorial's starter creatures, which it lists to choose from.
+        for (int i = 0; i < Mathf.Max(Object.FindObjectOfType<PlayerInfo>().playerCreatures.Count, lab.customisationTutorial.starterCreaturePrefabs.Length); i++)
         {
             UI_Element_Creature creature = Element<UI_Element_Creature>("Creature " + i, lab.scrollViewCustomiser);
             creature.mainLabController = lab;

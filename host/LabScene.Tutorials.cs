@@ -62,7 +62,13 @@ public static partial class LabScene
             customisation.armsUIelement = appearance.elements[6];
         }
         customisation.shapeScrollview = TutorialView(lab.shapePanel);
-        if (customisation.shapeScrollview != null) customisation.shapeScrollRect = customisation.shapeScrollview.GetComponent<ScrollRect>();
+        if (customisation.shapeScrollview != null)
+        {
+            customisation.shapeScrollRect = customisation.shapeScrollview.GetComponent<ScrollRect>();
+            // The shape list opens on its last element, shape 0 (a starter shape): the goo lesson pumps it, then points left (panel 11).
+            customisation.shapeScrollview.useInitialSelectedElement = true;
+            customisation.shapeScrollview.initialSelectedElement = customisation.shapeScrollview.elements.Count - 1;
+        }
         customisation.shapeGooSlider = lab.shapePanel.GetComponentInChildren<UI_Slider_Shape>(true);
         customisation.scrollViewMouth = TutorialView(lab.mouthPanel);
         customisation.scrollViewArms = TutorialView(lab.armsPanel);
