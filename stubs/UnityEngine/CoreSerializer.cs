@@ -19,6 +19,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (t.Assembly != engine && Unserializable(f.FieldType)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || (t.Assembly == engine && !f.Name.Contains("BackingField") && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(Transform) && t != typeof(RectTransform)))
                         yield return f;
                 }
@@ -35,6 +36,14 @@ namespace UnityEngine
             return t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
         static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+        // Unity's serializer leaves out multi-dimensional and nested arrays or lists, dictionaries and interfaces.
+        static bool Unserializable(Type t)
+        {
+            if (t.IsArray && t.GetArrayRank() > 1) return true;
+            Type e = t.IsArray ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : null;
+            if (e != null) return e.IsArray || IsList(e) || Unserializable(e);
+            return t.IsInterface || t.IsClass && t.IsGenericType;
+        }
 
         internal static void FillSerializedFields(object obj) { Fill(obj, 0); }
 

@@ -1,0 +1,4 @@
+public enum DayOfWeek
+{
+	Monday, Tuesday, Wednesday, Thursday, Friday
+}
