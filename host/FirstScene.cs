@@ -47,9 +47,11 @@ public static class FirstScene
             typeof(Trans_BattleUI), typeof(Trans_ToolTip), typeof(Trans_TutorialCust), typeof(Attachment_StatBoosts), typeof(Name_Generation),
             typeof(Arms), typeof(Backs), typeof(Ears), typeof(Eyes), typeof(Legs), typeof(Mouths), typeof(Noses), typeof(Tails) })
             cblManager.google2uDatabase.AddComponent(table);
+        TranslationRows.Load(cblManager.google2uDatabase);
         cblManager.playerInfo = Child("PlayerInfo", manager).AddComponent<PlayerInfo>();
         cblManager.matchInfo = Child("MatchInfo", manager).AddComponent<MatchInfo>();
         cblManager.attachmentDatabase = Child("AttachmentDatabase", manager).AddComponent<AttachmentDatabase>();
+        AttachmentPrefabs.Fill(cblManager.attachmentDatabase);
         cblManager.skillDatabase = Child("SkillDatabase", manager).AddComponent<SkillDatabase>();
         cblManager.sceneDatabase = Child("SceneDatabase", manager).AddComponent<SceneDatabase>();
         cblManager.purchaseDatabase = Child("PurchaseDatabase", manager).AddComponent<CBL_PurchaseDatabase>();
