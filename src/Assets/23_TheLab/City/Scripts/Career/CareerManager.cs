@@ -57,10 +57,9 @@ public class CareerManager : MonoBehaviour {
 	{
 		cblManager = UnityEngine.Object.FindObjectOfType<CBLManager> ();
 		if (UnifiedIO.File.Exists ("Player/Career.cblsave")) {
-			while (true) {
-				if (LoadCareer ()) {
-					break;
-				}
+			if (!LoadCareer ()) {
+				File.Delete (Application.persistentDataPath + "/Player/Career.cblsave");
+				return;
 			}
 			if (inBattle) {
 				UpdateMatchResults ();
@@ -250,6 +249,7 @@ public class CareerManager : MonoBehaviour {
 		currentDivision = ci.currentDivision;
 		inBattle = ci.inBattle;
 		currentLeagueInfo = ci.currentLeagueInfo;
+		playerTeam = ci.currentLeagueInfo.playerTeam.name;
 		currentCupInfo = ci.currentCupInfo;
 		alreadyPlayedCupTypes = ci.alreadyPlayedCupTypes;
 		currentSuperCupInfo = ci.currentSuperCupInfo;

@@ -191,6 +191,7 @@ public class CareerOverviewManager : MonoBehaviour
 
         CupInfo cupInfo = _cup.GetCupInfo();
         int cupArena = cupInfo.cupArenas[(int)cupInfo.currentStage - 1];
+        careerManager.battleController.matchInfo.arenaToLoad = cupArena;
         string path = careerManager.cblManager.sceneDatabase.battleArenasImagesPath[cupArena];
         Texture2D im = Resources.Load<Texture2D>(path);
         todayWindow.arenaImage.sprite = Sprite.Create(im, new Rect(0, 0, im.width, im.height), new Vector2(0.5f, 0.5f));
@@ -215,6 +216,7 @@ public class CareerOverviewManager : MonoBehaviour
 
                 Texture2D im = Resources.Load<Texture2D>(careerManager.cblManager.sceneDatabase.battleArenasImagesPath[_match.awayArenaID]);
                 todayWindow.arenaImage.sprite = Sprite.Create(im, new Rect(0, 0, im.width, im.height), new Vector2(0.5f, 0.5f));
+                careerManager.battleController.matchInfo.arenaToLoad = _match.awayArenaID;
                 todayWindow.arenaName.text = careerManager.cblManager.sceneDatabase.battleArenas[_match.awayArenaID];
             }
         }
@@ -224,6 +226,7 @@ public class CareerOverviewManager : MonoBehaviour
             string path = careerManager.cblManager.sceneDatabase.battleArenasImagesPath[_match.awayArenaID];
             Texture2D im = Resources.Load<Texture2D>(path);
             todayWindow.arenaImage.sprite = Sprite.Create(im, new Rect(0, 0, im.width, im.height), new Vector2(0.5f, 0.5f));
+            careerManager.battleController.matchInfo.arenaToLoad = _match.awayArenaID;
             todayWindow.arenaName.text = careerManager.cblManager.sceneDatabase.battleArenasNames[_match.awayArenaID];
         }
 
@@ -390,7 +393,7 @@ public class CareerOverviewManager : MonoBehaviour
                 break;
 
             case EventVariety.SuperCup:
-                if (careerManager.cblManager.playerInfo.creatures.Length < 3)
+                if (careerManager.cblManager.playerInfo.playerCreatures.Count < 3)
                 {
                     notEnoughCreatures.gameObject.SetActive(true);
                     return;

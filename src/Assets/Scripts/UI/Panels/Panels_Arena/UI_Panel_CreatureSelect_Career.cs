@@ -90,8 +90,7 @@ public class UI_Panel_CreatureSelect_Career : UI_Panel
         statusHolder.SetActive(true);
         searchingText.enabled = true;
 
-        // Generate the first opponent
-        battleController.PrepareCreaturesForNomalBattle(battleController.matchInfo.matchDifficulty);
+        // The opponents are the career's, set by CareerOverviewManager.OnClickBattleButton
         while (battleController.generatingCreaturesNormalBattle.running)
         {
             yield return null;
