@@ -1,0 +1,283 @@
+// Issue 17: the career in the lab, from a save past the tutorials with three creatures, through the player's clicks. A
+// match's result comes back as the arena leaves it (MatchController.PostMatch's outcome in the CBLManager's match info,
+// ArenaController.TransitionToCareer's reload of the lab); a career save edited as CareerManager.SaveCareer writes it
+// may stand for the weeks before.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class CareerTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "career-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+    CareerManager career;
+
+    public CareerTests()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        Console.SetOut(log);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        Directory.Delete(folder, true);
+    }
+
+    CBLManager cbl { get { return Object.FindObjectOfType<CBLManager>(); } }
+    CareerOverviewManager overview { get { return career.overviewManager; } }
+    string careerPath { get { return Path.Combine(folder, "Player", "Career.cblsave"); } }
+
+    void Play(params string[] lines)
+    {
+        foreach (string line in lines) Clicks.Run(line);
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Error", log.ToString());
+    }
+
+    // The launch (a save past the tutorials with three creatures the first time), then the lab, its main menu and the career.
+    void OpenCareer()
+    {
+        Scenes.Launch();
+        PlayerInfo player = cbl.playerInfo;
+        if (player.playerCreatures.Count == 0)
+        {
+            player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
+            for (int i = 0; i < 3; i++) player.playerCreatures.Add(new CreatureInfo { creatureName = "Creature" + i, creatureIndex = i });
+            player.playerCreatures[0].GetNewIcon();    // the customiser's pictures of them
+            player.EncryptedXmlSave();
+            Scenes.Launch();
+        }
+        Play("GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
+            "click \"Element Career\"", "click \"Element Career\"");
+        career = Object.FindObjectOfType<CareerManager>();
+    }
+
+    void StartCareer()
+    {
+        OpenCareer();
+        Play("type inputField Blobs", "click \"Button ConfirmTeamName\"");
+    }
+
+    // Battle, the creatures, Go; the arena's result; back in the lab on the career's overview.
+    void PlayMatch(MatchOutcome outcome, params int[] creatures)
+    {
+        Play("click BattleButton");
+        foreach (int i in creatures)
+        {
+            string element = "click \"Career Creature " + i + "\"";
+            Play(element);
+            if (!Scenes.FindAll("Career Creature " + i).GetComponent<UI_Element_Creature_CreatureSelect_Career>().InUse) Play(element);
+        }
+        Play("click \"Button Go\"");
+        Assert.Equal(cbl.sceneDatabase.battleArenas[cbl.matchInfo.arenaToLoad], SceneManager.GetActiveScene().name);
+        Assert.Equal(MatchType.Career, cbl.matchInfo.matchType);
+        cbl.matchInfo.matchOutcome = outcome;
+        cbl.returningFromArena = true;
+        SceneManager.LoadScene(cbl.sceneDatabase.lab);
+        Play("wait 2");
+        career = Object.FindObjectOfType<CareerManager>();
+    }
+
+    CareerInfo ReadCareer()
+    {
+        using (var reader = new BinaryReader(File.OpenRead(careerPath)))
+            return (CareerInfo)new XmlSerializer(typeof(CareerInfo)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY")));
+    }
+
+    void WriteCareer(CareerInfo info)
+    {
+        var xml = new MemoryStream();
+        using (XmlWriter writer = XmlWriter.Create(xml, new XmlWriterSettings { Encoding = Encoding.ASCII }))
+            new XmlSerializer(typeof(CareerInfo)).Serialize(writer, info);
+        using (var file = new BinaryWriter(File.Create(careerPath)))
+            file.Write(Encrypt.KeyEncrypt(Encoding.ASCII.GetString(xml.ToArray()), "SAVE_ENCRYPTION_KEY"));
+    }
+
+    float SavedEnergy(int creature)
+    {
+        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
+            return ((PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY"))))
+                .playerCreatures[creature].stats.careerEnergy;
+    }
+
+    string Shown(string name) { return Scenes.FindAll(name).GetComponent<Text>().text; }
+
+    [Fact]
+    public void StartingACareerNamesTheTeamSetsUpTheFirstSeasonAndSavesIt()
+    {
+        OpenCareer();
+        Assert.True(career.panelTeamName.activeInHierarchy);
+        Play("type inputField \"\"");
+        Assert.False(Scenes.FindAll("Window ConfirmTeamName").activeSelf);
+        Play("type inputField Blobs");
+        Assert.Equal("Blobs", Shown("confirmNameText"));
+        Play("click \"Button ConfirmTeamName\"");
+
+        Assert.False(career.panelTeamName.activeSelf);
+        CareerInfo saved = ReadCareer();
+        Assert.Equal(new object[] { 1, 3, 0, DayOfWeek.Monday, false }, new object[] { saved.currentSeason, saved.currentDivision, saved.currentWeek, saved.currentDay, saved.qualifiedSuperCup });
+        Assert.Equal("Blobs", saved.currentLeagueInfo.playerTeam.name);
+        Assert.Equal(9, saved.currentLeagueInfo.opponents.Count);
+        Assert.Equal(new[] { 5 }, saved.playerCalendar.Select(week => week.Length).Distinct());
+        // League on Mondays (no game in weeks 9 and 19), the cup on Wednesdays of weeks 2-8, the super cup cancelled for a team not qualified.
+        Assert.Equal(EventVariety.League, saved.playerCalendar[0][(int)DayOfWeek.Monday]);
+        Assert.Equal(EventVariety.RestDay, saved.playerCalendar[9][(int)DayOfWeek.Monday]);
+        Assert.Equal(EventVariety.Cup, saved.playerCalendar[2][(int)DayOfWeek.Wednesday]);
+        Assert.Equal(EventVariety.SuperCup, saved.careerCalendar[1][(int)DayOfWeek.Thursday]);
+        Assert.Equal(EventVariety.RestDay, saved.playerCalendar[1][(int)DayOfWeek.Thursday]);
+        // The month's 20 slots: week 2's Wednesday is slot 12.
+        Image[] slots = career.calendarManager.CalendarGrid.GetComponentsInChildren<Image>();
+        Assert.Equal(new[] { "League", "Rest", "Cup" }, new[] { slots[0], slots[1], slots[12] }.Select(s => s.sprite.name));
+        Assert.Equal("League Match", overview.MatchTypeText.text);
+        Assert.Equal(saved.currentLeagueInfo.opponents[saved.currentLeagueInfo.matches[0].opponent].name, overview.todayWindow.opponentName.text);
+        Assert.Equal(100f, SavedEnergy(1));
+    }
+
+    [Fact]
+    public void ALeagueMatchWonAgainstTheLeaguesOpponentIsReadBackAsTheLabReopens()
+    {
+        StartCareer();
+        string opponent = overview.todayWindow.opponentName.text;
+        PlayMatch(MatchOutcome.PlayerWin, 1);
+        Assert.Equal(opponent, cbl.matchInfo.opponentCreatures[0].creatureName);
+
+        CareerInfo saved = ReadCareer();
+        Assert.False(saved.inBattle);
+        Assert.Equal(DayOfWeek.Tuesday, saved.currentDay);
+        Assert.Equal(new[] { 2, 1, 0 }, new[] { saved.currentLeagueInfo.playerTeam.points, saved.currentLeagueInfo.playerTeam.wonMatches, saved.currentLeagueInfo.playerTeam.lostMatches });
+        Assert.Equal(1, saved.currentLeagueInfo.opponents.Single(team => team.name == opponent).lostMatches);
+        Assert.Equal(10f, SavedEnergy(1));    // 100 - 100 for the match, + 10 for the day
+        Assert.Equal(100f, SavedEnergy(0));
+        Play("click \"Tab Tables\"");
+        Assert.Equal(new[] { "Blobs", "2", "1" }, new[] { Shown("teamName 0"), Shown("teamPoints 0"), Shown("wonBattles 0") });
+    }
+
+    [Fact]
+    public void ACupTieWonTakesTheTeamToTheQuarterFinalsWithTheOtherWinners()
+    {
+        StartCareer();
+        CareerInfo saved = ReadCareer();
+        saved.currentWeek = 2;
+        saved.currentDay = DayOfWeek.Wednesday;
+        WriteCareer(saved);
+        OpenCareer();
+        Assert.Equal("Cup Match", overview.MatchTypeText.text);
+
+        PlayMatch(MatchOutcome.PlayerWin, 0, 1);
+        Assert.Equal(saved.currentCupInfo.cupArenas[0], cbl.matchInfo.arenaToLoad);
+        CupInfo cup = ReadCareer().currentCupInfo;
+        Assert.Equal(CupStage.QuarterFinals, cup.currentStage);
+        Assert.False(cup.opponents[0].stillInCup);    // the player's opponent in the last 16
+        Assert.Equal(20, cup.quarterfinals[0]);
+        Assert.Equal(8, cup.quarterfinals.Count);
+        // Of each other tie of the last 16, one went through.
+        for (int tie = 1; tie < 8; tie++)
+            Assert.Equal(1, cup.quarterfinals.Count(team => team == cup.last16[2 * tie] || team == cup.last16[2 * tie + 1]));
+
+        Play("click \"Tab Tables\"", "CareerTablesManager.ShowCup");
+        Assert.Equal(new[] { "Blobs" }.Concat(cup.quarterfinals.Skip(1).Select(team => cup.opponents[team].name)),
+            Enumerable.Range(0, 8).Select(i => Shown("cupQuarterFinal " + i)));
+        Assert.True(Scenes.FindAll("Cup QuarterFinals").activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheSeasonEndsInWeek19CountingTheTitlesThenANewSeasonStarts()
+    {
+        StartCareer();
+        CareerInfo saved = ReadCareer();
+        saved.currentWeek = 19;
+        saved.currentDay = DayOfWeek.Friday;
+        saved.currentLeagueInfo.playerTeam.points = 36;
+        saved.cupsWon = new System.Collections.Generic.List<ArenaElementType> { ArenaElementType.Rock };
+        WriteCareer(saved);
+        OpenCareer();
+        Play("click NextDayButton");
+
+        saved = ReadCareer();
+        Assert.Equal(new object[] { 2, 2, 0, DayOfWeek.Monday, true }, new object[] { saved.currentSeason, saved.currentDivision, saved.currentWeek, saved.currentDay, saved.qualifiedSuperCup });
+        Assert.Equal(new[] { 3 }, saved.leaguesWon);
+        Assert.Equal(0, saved.currentLeagueInfo.playerTeam.points);
+        // Promoted, qualified, won the league: three messages, one popup after another.
+        Assert.Equal(new[] { "Fantastic!!!", "Well Done!!!", "Congratulation!!!" }, saved.messages.Select(m => m.title));
+        foreach (string title in new[] { "Congratulation!!!", "Well Done!!!", "Fantastic!!!" })
+        {
+            Assert.True(career.messageManager.popupMessageWindow.activeSelf);
+            Assert.Equal(title, Shown("popUpMessageTitle"));
+            Play("click \"Button ClosePopup\"");
+        }
+        Assert.False(career.messageManager.popupMessageWindow.activeSelf);
+        Play("click \"Tab Messages\"");
+        Assert.Equal("Congratulation!!!", Shown("title 0"));
+
+        // The trophies won; looking through all fifteen, the Lab cup's (no cup is of the Lab type) among them.
+        Play("click \"Tab Trophies\"");
+        Assert.Equal(new[] { "Division 3", "Rock Cup", "?" }, new[] { Shown("trophyText 0"), Shown("trophyText 11"), Shown("trophyText 14") });
+        foreach (int trophy in new[] { 9, 11 }) Play("click \"Trophy " + trophy + "\"");
+        Assert.True(Scenes.FindAll("Rock Cup Trophy").activeSelf);
+    }
+
+    [Fact]
+    public void ASuperCupGroupGameOnceQualifiedShowsInTheGroupTables()
+    {
+        StartCareer();
+        CareerInfo saved = ReadCareer();
+        saved.currentWeek = 19;
+        saved.currentDay = DayOfWeek.Friday;
+        saved.currentLeagueInfo.playerTeam.points = 36;
+        WriteCareer(saved);
+        OpenCareer();
+        Play("click NextDayButton", "click \"Button ClosePopup\"", "click \"Button ClosePopup\"", "click \"Button ClosePopup\"");
+        while (career.GetWeek() < 1 || career.GetDay() < DayOfWeek.Thursday)    // league games on the Mondays, rest days
+            if (overview.BattleButton.activeSelf) PlayMatch(MatchOutcome.PlayerWin, 0); else Play("click NextDayButton");
+        Assert.Equal("Super Cup Match", overview.MatchTypeText.text);
+        PlayMatch(MatchOutcome.PlayerWin, 0, 1, 2);
+
+        SuperCupInfo superCup = ReadCareer().currentSuperCupInfo;
+        Assert.Equal(new[] { 1, 2, 1 }, new[] { superCup.nGroupTurn, superCup.playerTeam.points, superCup.playerTeam.wonMatches });
+        Play("click \"Tab Tables\"", "CareerTablesManager.ShowSuperCup");
+        SuperCupTeam[] group = career.GetCurrentSuperCup().GetGroupTables()[0];
+        Assert.Equal(group.Select(team => team.name), Enumerable.Range(0, 4).Select(i => Shown("groupTeam 0." + i)));
+        Assert.Equal(group.Select(team => team.points.ToString()), Enumerable.Range(0, 4).Select(i => Shown("groupPoints 0." + i)));
+        Assert.Contains("Blobs", group.Select(team => team.name));
+        Assert.Equal(2, group.Sum(team => team.wonMatches));    // the player's game and the group's other game
+    }
+
+    [Fact]
+    public void RestDaysRunFromTuesdayToFridayThenTheNextWeeksMondayAndAreReadBackOnARelaunch()
+    {
+        StartCareer();
+        CareerInfo saved = ReadCareer();
+        saved.currentWeek = 3;
+        saved.currentDay = DayOfWeek.Tuesday;
+        WriteCareer(saved);
+        cbl.playerInfo.playerCreatures[2].stats.careerEnergy = 50f;
+        cbl.playerInfo.EncryptedXmlSave();
+        OpenCareer();
+        foreach (DayOfWeek day in new[] { DayOfWeek.Wednesday, DayOfWeek.Thursday, DayOfWeek.Friday })
+        {
+            Play("click NextDayButton");
+            Assert.Equal(new object[] { 3, day }, new object[] { ReadCareer().currentWeek, ReadCareer().currentDay });
+        }
+        Play("click NextDayButton");
+        saved = ReadCareer();
+        Assert.Equal(new object[] { 4, DayOfWeek.Monday, 1 }, new object[] { saved.currentWeek, saved.currentDay, saved.currentMonth });
+        Assert.Equal("Month: 2", career.calendarManager.Month.text);
+        Assert.Equal(90f, SavedEnergy(2));
+
+        OpenCareer();
+        Assert.Equal(new object[] { 4, DayOfWeek.Monday }, new object[] { career.GetWeek(), career.GetDay() });
+        Assert.Equal("League Match", overview.MatchTypeText.text);
+        Assert.Equal("Month: 2", career.calendarManager.Month.text);
+    }
+}
