@@ -2,6 +2,7 @@
 // team-name panel, the season's three templates, the calendar, and in "Holder CareerMenu" the career menu's tabs,
 // each opening its window (team, tables, overview, messages, trophies, leaderboard); and the career's own arena
 // select, creature select and battle overview panels on the career canvas.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,8 +34,10 @@ public static partial class LabScene
         Scenes.Leaves(calendar);
         calendar.NextMonth.onClick.AddListener(calendar.ShowNextMonth);
         calendar.PreviousMonth.onClick.AddListener(calendar.ShowPreviousMonth);
-        calendar.CalendarGrid = CareerRow("CalendarGrid", calendar.gameObject, 20, "Day ").Item1;
-        calendar.currentWeekGrid = CareerRow("CurrentWeekGrid", calendar.gameObject, 5, "Weekday ").Item1;
+        calendar.CalendarGrid = Scenes.Child("CalendarGrid", calendar.gameObject);
+        for (int i = 0; i < 20; i++) Scenes.Child<Image>("Day " + i, calendar.CalendarGrid);
+        calendar.currentWeekGrid = Scenes.Child("CurrentWeekGrid", calendar.gameObject);
+        for (int i = 0; i < 5; i++) Scenes.Child<Image>("Weekday " + i, calendar.currentWeekGrid);
         calendar.leagueSprite = CareerSprite("League");
         calendar.cupSprite = CareerSprite("Cup");
         calendar.superCupSprite = CareerSprite("SuperCup");
@@ -116,10 +119,10 @@ public static partial class LabScene
         CupTable cup = Scenes.Child<CupTable>("Cup Table", window);
         cup.careerManager = career;
         Scenes.Leaves(cup);
-        var cupStage = CareerRow("Cup Last16", cup.gameObject, 16, "cupLast16 ", true); cup.last16 = cupStage.Item1; cup.last16Texts = cupStage.Item2;
-        cupStage = CareerRow("Cup QuarterFinals", cup.gameObject, 8, "cupQuarterFinal ", true); cup.quartefinals = cupStage.Item1; cup.quarterfinalsTexts = cupStage.Item2;
-        cupStage = CareerRow("Cup Semis", cup.gameObject, 4, "cupSemi ", true); cup.semifinals = cupStage.Item1; cup.semisTexts = cupStage.Item2;
-        cupStage = CareerRow("Cup Final", cup.gameObject, 2, "cupFinal ", true); cup.final = cupStage.Item1; cup.finalTexts = cupStage.Item2;
+        cup.last16Texts = CareerTexts(cup.last16 = Scenes.Child("Cup Last16", cup.gameObject), 16, "cupLast16 ");
+        cup.quarterfinalsTexts = CareerTexts(cup.quartefinals = Scenes.Child("Cup QuarterFinals", cup.gameObject), 8, "cupQuarterFinal ");
+        cup.semisTexts = CareerTexts(cup.semifinals = Scenes.Child("Cup Semis", cup.gameObject), 4, "cupSemi ");
+        cup.finalTexts = CareerTexts(cup.final = Scenes.Child("Cup Final", cup.gameObject), 2, "cupFinal ");
 
         // The super cup: 8 groups of 4 (name, points, played, won, lost) under the group stage, the knockout stages apart.
         SupercupTables superCup = Scenes.Child<SupercupTables>("SuperCup Table", window);
@@ -132,14 +135,15 @@ public static partial class LabScene
         {
             GameObject group = Scenes.Child("Group " + g, superCup.stageObjects[0]);
             superCup.groupObjects.Add(group);
-            superCup.groups.Add(new SuperCupGroup { teams = CareerRow("Teams", group, 4, "groupTeam " + g + ".", true).Item2,
-                points = CareerRow("Points", group, 4, "groupPoints " + g + ".", true).Item2, played = CareerRow("Played", group, 4, "groupPlayed " + g + ".", true).Item2,
-                won = CareerRow("Won", group, 4, "groupWon " + g + ".", true).Item2, lost = CareerRow("Lost", group, 4, "groupLost " + g + ".", true).Item2 });
+            superCup.groups.Add(new SuperCupGroup { teams = CareerTexts(group, 4, "groupTeam " + g + "."), points = CareerTexts(group, 4, "groupPoints " + g + "."),
+                played = CareerTexts(group, 4, "groupPlayed " + g + "."), won = CareerTexts(group, 4, "groupWon " + g + "."), lost = CareerTexts(group, 4, "groupLost " + g + ".") });
         }
-        var stage = CareerRow("SuperCup Last16", superCup.scrollviewEliminatories, 16, "superCupLast16 ", true); superCup.stageObjects.Add(stage.Item1); superCup.last16Texts = stage.Item2;
-        stage = CareerRow("SuperCup QuarterFinals", superCup.scrollviewEliminatories, 8, "superCupQuarterFinal ", true); superCup.stageObjects.Add(stage.Item1); superCup.quarterfinalsTexts = stage.Item2;
-        stage = CareerRow("SuperCup Semis", superCup.scrollviewEliminatories, 4, "superCupSemi ", true); superCup.stageObjects.Add(stage.Item1); superCup.semisTexts = stage.Item2;
-        stage = CareerRow("SuperCup Final", superCup.scrollviewEliminatories, 2, "superCupFinal ", true); superCup.stageObjects.Add(stage.Item1); superCup.finalTexts = stage.Item2;
+        string[] stages = { "Last16", "QuarterFinals", "Semis", "Final" };
+        foreach (string name in stages) superCup.stageObjects.Add(Scenes.Child("SuperCup " + name, superCup.scrollviewEliminatories));
+        superCup.last16Texts = CareerTexts(superCup.stageObjects[1], 16, "superCupLast16 ");
+        superCup.quarterfinalsTexts = CareerTexts(superCup.stageObjects[2], 8, "superCupQuarterFinal ");
+        superCup.semisTexts = CareerTexts(superCup.stageObjects[3], 4, "superCupSemi ");
+        superCup.finalTexts = CareerTexts(superCup.stageObjects[4], 2, "superCupFinal ");
 
         tables.WindowLeague = league.gameObject;
         tables.WindowsCup = cup.gameObject;
@@ -264,7 +268,7 @@ public static partial class LabScene
         TrophiesManager trophies = window.AddComponent<TrophiesManager>();
         trophies.careerManager = career;
         UI_ScrollView_Trophies tabs = trophies.scrollView = ScrollView<UI_ScrollView_Trophies>("ScrollView Trophies", window);
-        var images = new System.Collections.Generic.List<Image>();
+        var images = new List<Image>();
         for (int i = 0; i < 15; i++)
         {
             UI_Element_Trophies element = Element<UI_Element_Trophies>("Trophy " + i, tabs);
@@ -301,15 +305,9 @@ public static partial class LabScene
         return window;
     }
 
-    /// <summary>An object holding a row of count children, each an Image (calendar slots) or a Text.</summary>
-    static System.Tuple<GameObject, System.Collections.Generic.List<Text>> CareerRow(string name, GameObject parent, int count, string childName, bool texts = false)
+    static List<Text> CareerTexts(GameObject parent, int count, string name)
     {
-        GameObject row = Scenes.Child(name, parent);
-        var list = new System.Collections.Generic.List<Text>();
-        for (int i = 0; i < count; i++)
-            if (texts) list.Add(Scenes.Child<Text>(childName + i, row));
-            else Scenes.Child<Image>(childName + i, row);
-        return System.Tuple.Create(row, list);
+        return Enumerable.Range(0, count).Select(i => Scenes.Child<Text>(name + i, parent)).ToList();
     }
 
     static DayOverviewWindow CareerDay(string name, GameObject parent)

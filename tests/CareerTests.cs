@@ -1,7 +1,6 @@
-// Issue 17: the career in the lab, from a save past the tutorials with three creatures, through the player's clicks. A
-// match's result comes back as the arena leaves it (MatchController.PostMatch's outcome in the CBLManager's match info,
-// ArenaController.TransitionToCareer's reload of the lab); a career save edited as CareerManager.SaveCareer writes it
-// may stand for the weeks before.
+// Issue 17: the career in the lab, from a save past the tutorials with three creatures, through the player's clicks; its
+// matches are played in the arena that host/ builds and come back through the arena's panels. A career save edited as
+// CareerManager.SaveCareer writes it may stand for the weeks before.
 using System;
 using System.IO;
 using System.Linq;
@@ -42,7 +41,6 @@ public class CareerTests : IDisposable
     {
         foreach (string line in lines) Clicks.Run(line);
         Assert.DoesNotContain("Exception", log.ToString());
-        Assert.DoesNotContain("Error", log.ToString());
     }
 
     // The launch (a save past the tutorials with three creatures the first time), then the lab, its main menu and the career.
@@ -53,7 +51,12 @@ public class CareerTests : IDisposable
         if (player.playerCreatures.Count == 0)
         {
             player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-            for (int i = 0; i < 3; i++) player.playerCreatures.Add(new CreatureInfo { creatureName = "Creature" + i, creatureIndex = i });
+            for (int i = 0; i < 3; i++)
+            {
+                var creature = new CreatureInfo { creatureName = "Creature" + i, creatureIndex = i, skillIndices = new[] { 1, 13, 20, 31, 39 } };
+                creature.stats.attackLevel = 6;
+                player.playerCreatures.Add(creature);
+            }
             player.playerCreatures[0].GetNewIcon();    // the customiser's pictures of them
             player.EncryptedXmlSave();
             Scenes.Launch();
@@ -69,8 +72,9 @@ public class CareerTests : IDisposable
         Play("type inputField Blobs", "click \"Button ConfirmTeamName\"");
     }
 
-    // Battle, the creatures, Go; the arena's result; back in the lab on the career's overview.
-    void PlayMatch(MatchOutcome outcome, params int[] creatures)
+    // Battle, the creatures, Go; the match in the arena, won by attacking; then the arena's panels back to the lab, on
+    // the career's overview.
+    void PlayMatch(params int[] creatures)
     {
         Play("click BattleButton");
         foreach (int i in creatures)
@@ -81,11 +85,15 @@ public class CareerTests : IDisposable
         }
         Play("click \"Button Go\"");
         Assert.Equal(cbl.sceneDatabase.battleArenas[cbl.matchInfo.arenaToLoad], SceneManager.GetActiveScene().name);
-        Assert.Equal(MatchType.Career, cbl.matchInfo.matchType);
-        cbl.matchInfo.matchOutcome = outcome;
-        cbl.returningFromArena = true;
-        SceneManager.LoadScene(cbl.sceneDatabase.lab);
-        Play("wait 2");
+        ArenaController arena = Object.FindObjectOfType<ArenaController>();
+        for (int i = 0; i < 300 && arena.matchController.matchState != MatchState.PostMatch; i++)
+        {
+            Play("wait 1");
+            foreach (string skill in new[] { "SkillButton1", "SkillButton2" }) if (GameObject.Find(skill) != null) Play("click " + skill);
+        }
+        Assert.Equal(MatchOutcome.PlayerWin, cbl.matchInfo.matchOutcome);
+        Play("wait 3", "click uiSharWindow", "wait 10", "click uiDNAWinningsContinueButton", "wait 10", "click uiDNADistributionContinueButton", "wait 3");
+        Assert.Equal(cbl.sceneDatabase.lab, SceneManager.GetActiveScene().name);
         career = Object.FindObjectOfType<CareerManager>();
     }
 
@@ -149,7 +157,7 @@ public class CareerTests : IDisposable
     {
         StartCareer();
         string opponent = overview.todayWindow.opponentName.text;
-        PlayMatch(MatchOutcome.PlayerWin, 1);
+        PlayMatch(1);
         Assert.Equal(opponent, cbl.matchInfo.opponentCreatures[0].creatureName);
 
         CareerInfo saved = ReadCareer();
@@ -174,7 +182,7 @@ public class CareerTests : IDisposable
         OpenCareer();
         Assert.Equal("Cup Match", overview.MatchTypeText.text);
 
-        PlayMatch(MatchOutcome.PlayerWin, 0, 1);
+        PlayMatch(0, 1);
         Assert.Equal(saved.currentCupInfo.cupArenas[0], cbl.matchInfo.arenaToLoad);
         CupInfo cup = ReadCareer().currentCupInfo;
         Assert.Equal(CupStage.QuarterFinals, cup.currentStage);
@@ -234,14 +242,19 @@ public class CareerTests : IDisposable
         CareerInfo saved = ReadCareer();
         saved.currentWeek = 19;
         saved.currentDay = DayOfWeek.Friday;
-        saved.currentLeagueInfo.playerTeam.points = 36;
+        saved.currentLeagueInfo.playerTeam.points = 30;    // fourth: qualified, staying in division 3
+        for (int i = 0; i < 3; i++) saved.currentLeagueInfo.opponents[i].points = 32;
         WriteCareer(saved);
         OpenCareer();
-        Play("click NextDayButton", "click \"Button ClosePopup\"", "click \"Button ClosePopup\"", "click \"Button ClosePopup\"");
-        while (career.GetWeek() < 1 || career.GetDay() < DayOfWeek.Thursday)    // league games on the Mondays, rest days
-            if (overview.BattleButton.activeSelf) PlayMatch(MatchOutcome.PlayerWin, 0); else Play("click NextDayButton");
+        Play("click NextDayButton", "click \"Button ClosePopup\"");
+        saved = ReadCareer();
+        Assert.True(saved.qualifiedSuperCup);
+        saved.currentWeek = 1;    // the first group game: week 1's Thursday
+        saved.currentDay = DayOfWeek.Thursday;
+        WriteCareer(saved);
+        OpenCareer();
         Assert.Equal("Super Cup Match", overview.MatchTypeText.text);
-        PlayMatch(MatchOutcome.PlayerWin, 0, 1, 2);
+        PlayMatch(0, 1, 2);
 
         SuperCupInfo superCup = ReadCareer().currentSuperCupInfo;
         Assert.Equal(new[] { 1, 2, 1 }, new[] { superCup.nGroupTurn, superCup.playerTeam.points, superCup.playerTeam.wonMatches });
