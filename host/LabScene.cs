@@ -83,9 +83,9 @@ public static partial class LabScene
         BuildCareerManager(lab);
         GameObject levels = BuildPlayerLevelManager(lab, props);
 
-        BuildQuickBattle(lab);
         BuildTutorials(lab);
         BuildCustomiser(lab);
+        BuildQuickBattle(lab);
         BuildSkills(lab);
         BuildShop(lab);
         BuildOptions(lab);

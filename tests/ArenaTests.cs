@@ -1,4 +1,5 @@
-// Issue 10's battles: a quick match set up as the lab's BattleController leaves it, played in the arena that host/ builds.
+// Issue 10: the lab's quick-battle set-up up to the arena asked for; battles, a quick match set up as the lab's
+// BattleController leaves it, played in the arena that host/ builds.
 using System;
 using System.IO;
 using System.Linq;
@@ -29,9 +30,8 @@ public class ArenaTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    // A save past the tutorials with one creature (the customisation tutorial's skills and unlocks), a launch, then a single
-    // beginner match in the Lab arena, set up through BattleController as the quick-battle panels call it.
-    void StartMatch()
+    // A save past the tutorials with one creature (the customisation tutorial's skills and unlocks), then a launch.
+    void LaunchOnSave()
     {
         Scenes.Launch();
         PlayerInfo player = Object.FindObjectOfType<CBLManager>().playerInfo;
@@ -49,6 +49,12 @@ public class ArenaTests : IDisposable
 
         Scenes.Launch();
         FrameLoop.RunSeconds(FrameLoop.StepSeconds);
+    }
+
+    // A single beginner match in the Lab arena, set up through BattleController as the quick-battle panels call it.
+    void StartMatch()
+    {
+        LaunchOnSave();
         cbl = Object.FindObjectOfType<CBLManager>();
         GameObject lab = Scenes.Root("Battle Controller");
         lab.AddComponent<MatchInfo>();
@@ -67,6 +73,38 @@ public class ArenaTests : IDisposable
         arena = Object.FindObjectOfType<ArenaController>();
         Assert.Equal("Blob", arena.currentPlayerCreature.creatureInfo.creatureName);
         Assert.Equal(cbl.matchInfo.opponentCreatures[0].creatureName, arena.currentOpponentCreature.creatureNameText.text);
+    }
+
+    [Fact]
+    public void TheLabsQuickBattleSetUpUnlocksAnArenaAndStartsTheMatchChosen()
+    {
+        LaunchOnSave();
+        foreach (string line in new[] { "GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser",
+            "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"", "click \"Element QuickBattle\"", "click \"Element QuickBattle\"",
+            "click \"Element Single\"", "click \"Element SemiPro\"", "click \"Element SemiPro\"", "click \"Arena Animal\"", "click \"Arena Animal\"" })
+            Clicks.Run(line);
+        MainLabController_v2 lab = Object.FindObjectOfType<MainLabController_v2>();
+        cbl = lab.cblManager;
+        Assert.Equal("Panel NotEnoughXDNA", lab.currentPanel.name);   // locked, and no X DNA to unlock it
+        Clicks.Run("MainLabController_v2.BackToPreviousPanel");
+        cbl.playerInfo.UpdateXdna(1200);
+        Clicks.Run("click \"Arena Animal\"");
+        Assert.Equal("Panel ConfirmPurchase", lab.currentPanel.name);
+        Clicks.Run("UI_Panel_ConfirmPurchase.OnClickConfirmButton");
+        Assert.True(cbl.playerInfo.arenaData[1].unlocked);
+        Assert.Equal(0, cbl.playerInfo.xDNA);
+
+        foreach (string line in new[] { "click \"Arena Animal\"", "wait 3", "click \"Creature Select 0\"", "click \"Button Battle\"" }) Clicks.Run(line);
+        MatchInfo match = cbl.matchInfo;
+        Assert.Equal(new object[] { MatchType.Battle, MatchCreatureCount.Single, MatchDifficulty.SemiPro, 1, 1.5f },
+            new object[] { match.matchType, match.matchCreatureCount, match.matchDifficulty, match.arenaToLoad, match.matchRewards.difficultyMultiplier });
+        Assert.Same(cbl.playerInfo.playerCreatures[0], match.playerCreatures[0]);
+        Assert.InRange(match.opponentCreatures[0].stats.level, 15, 35);
+        Assert.NotEmpty(match.opponentCreatures[0].creatureName);
+        Assert.Contains("Scene loaded: Arena_Animal", log.ToString());
+        arena = Object.FindObjectOfType<ArenaController>();
+        Assert.Equal(match.opponentCreatures[0].creatureName, arena.currentOpponentCreature.creatureNameText.text);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     // Plays until the match is over: each round of lines is the player's, then 2 game seconds.
