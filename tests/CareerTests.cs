@@ -119,7 +119,7 @@ public class CareerTests : IDisposable
                 .playerCreatures[creature].stats.careerEnergy;
     }
 
-    string Shown(string name) { return Scenes.FindAll(name).GetComponent<Text>().text; }
+    string Shown(string name) { return FrameLoop.Objects().First(go => go.name == name && go.activeInHierarchy).GetComponent<Text>().text; }
 
     [Fact]
     public void StartingACareerNamesTheTeamSetsUpTheFirstSeasonAndSavesIt()
