@@ -83,8 +83,8 @@ public static partial class LabScene
         BuildCareerManager(lab);
         GameObject levels = BuildPlayerLevelManager(lab, props);
 
-        BuildQuickBattle(lab);
         BuildCustomiser(lab);
+        BuildQuickBattle(lab);
         BuildSkills(lab);
         BuildShop(lab);
         BuildOptions(lab);
