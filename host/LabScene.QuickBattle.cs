@@ -104,7 +104,7 @@ public static partial class LabScene
         creatures.mainLabController = lab;
         creatures.elementSize = 400;
         creatures.gameObject.SetActive(false);
-        for (int i = 0; i < UnityEngine.Object.FindObjectOfType<PlayerInfo>().playerCreatures.Count; i++)   // a card a saved creature, as the overview has
+        for (int i = 0; i < lab.scrollViewCustomiser.elements.Count; i++)   // a card a creature element of the overview
             CreatureCard(Element<Card>("Creature Select " + i, creatures), select);
 
         // The battle overview: the two teams' windows, three previews a side, and the battle button.

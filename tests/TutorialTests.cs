@@ -108,6 +108,53 @@ public class TutorialTests : IDisposable
         Assert.Equal(new[] { cbl.sceneDatabase.tutorial, cbl.sceneDatabase.lab }, scenes);
     }
 
+    // The customisation tutorial's other route, as a player picks: a starter creature looked at and put back (cancel), another
+    // taken and named, then the real quick match the tutorial points to, whose start saves the flag.
+    [Fact]
+    public void CustomisationTutorialWithAPickedStarterCreatureSavesItsFlagAsItsQuickMatchStarts()
+    {
+        Launch(p => p.completedTutorial = true);
+        Play(new[] { "GameIntro.LoadCurrentLabScene", "wait 3" }.Concat(Enumerable.Repeat("CustomisationTutorial.GoToNextPanel", 5)).Concat(new[] {
+            "CustomisationTutorial.OnClickPickCreature", "wait 4", "click \"Creature 2\"", "click \"Creature 2\"", "CustomisationTutorial.OnClickCancelCreature",
+            "click \"Creature 3\"", "click \"Creature 3\"", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel", "type InputField Fuzzy",
+            "UI_Panel_NameCreature.ConfirmName", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel",
+            "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"", "CustomisationTutorial.GoToNextPanel", "click \"Element RealQuickBattle\"",
+            "click \"Button StartQuickBattle\"" }).ToArray());
+        PlayerInfoSave save = ReadSave();
+        Assert.True(save.completedCustomisingTutorial);
+        Assert.Equal("Fuzzy", save.playerCreatures.Single().creatureName);
+        Assert.Equal(41, save.playerCreatures[0].features.baseShapeColours.primaryColourIndex);   // starter creature 3's colour, not 2's
+        Assert.StartsWith("Arena_", scenes.Last());
+    }
+
+    // The randomisation tutorial on the next lab visit: a creature bought in the shop, spliced, given four bought skills and
+    // named, then a double battle set up with both creatures; the battle button saves the flag.
+    [Fact]
+    public void RandomisationTutorialTakesABoughtCreatureThroughSplicingSkillsAndNamingToADoubleBattleAndSavesItsFlag()
+    {
+        Launch(p => p.completedTutorial = p.completedCustomisingTutorial = true);
+        string[] skills = { "OneInchPeck", "LightningBolt", "Blizzard", "Scrap" };
+        Play(new[] { "GameIntro.LoadCurrentLabScene", "wait 1", "RandomisationTutorial.GoToNextPanel", "wait 1", "click \"Element Shop\"",
+            "click \"Element NewCreatures\"", "click \"Element NewCreatures\"", "click \"Element NewCreature\"", "UI_Panel_ConfirmPurchase.OnClickConfirmButton", "wait 3",
+            "RandomisationTutorial.GoToNextPanel", "click \"Element Random\"", "click \"Element Random\"", "RandomisationTutorial.GoToNextPanel",
+            "RandomisationTutorial.GoToNextPanel", "click \"Random Randomise\"", "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel",
+            "click \"Button Back\"", "click \"Button Confirm\"", "UI_Panel_Appearance.OnClickBackAppearancePanel", "click \"Button Skills\"",
+            "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel" }
+            .Concat(skills.SelectMany((skill, i) => new[] { "click \"Skill " + skill + "\"", "click \"Button Buy\"" }
+                .Concat(i == 0 ? new[] { "RandomisationTutorial.OnBuySkill", "click \"Button Confirm\"", "RandomisationTutorial.OnBuySkill" } : new[] { "click \"Button Confirm\"" })
+                .Concat(new[] { "drag \"Skill " + skill + "\" \"Slot " + (i + 1) + "\"" }).Concat(i == 0 ? new[] { "RandomisationTutorial.GoToNextPanel" } : new string[0])))
+            .Concat(new[] { "RandomisationTutorial.GoToNextPanel", "click \"Button Back\"", "type InputField Zippy", "UI_Panel_NameCreature.ConfirmName",
+            "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
+            "click \"Element QuickBattle\"", "click \"Element QuickBattle\"", "click \"Element Double\"", "click \"Element Double\"",
+            "RandomisationTutorial.GoToNextPanel", "click \"Element Beginner\"", "RandomisationTutorial.GoToNextPanel", "click \"Arena Random\"", "wait 2",
+            "click \"Creature Select 1\"", "wait 2", "click \"Creature Select 0\"", "click \"Creature Select 0\"", "click \"Button Battle\"" }).ToArray());
+        PlayerInfoSave save = ReadSave();
+        Assert.True(save.completedRandomCreatureTutorial);
+        Assert.Equal(new[] { "Blob", "Zippy" }, save.playerCreatures.Select(c => c.creatureName));
+        Assert.Equal(new[] { 10, 20, 30, 41 }, save.playerCreatures[1].skillIndices.Skip(1));
+        Assert.StartsWith("Arena_", scenes.Last());
+    }
+
     [Fact]
     public void AfterTutorialTalkSavesItsFlagAndTheNextLaunchSkipsTheLanguagePanel()
     {
