@@ -104,7 +104,10 @@ public static partial class LabScene
         GameObject unlock = description.unlockSkillWindow = Scenes.Child("Window UnlockSkill", description.gameObject);
         unlock.SetActive(false);
         description.unlockSkillNameText = Scenes.Child<Text>("unlockSkillNameText", unlock);
-        description.unlockSkillNameText.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessagePurchaseSkill";
+        // The translator only holds the row: UI_Panel_Skills writes the line from it with the skill's name, so it is disabled.
+        UI_Translator unlockLine = description.unlockSkillNameText.gameObject.AddComponent<UI_Translator>();
+        unlockLine.stringID = "ID_MessagePurchaseSkill";
+        unlockLine.enabled = false;
         description.youNeedMoreDNAtext = Scenes.Child<Text>("youNeedMoreDNAtext", unlock);
         description.youNeedMoreDNAtext.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessageYouWillNeedMoreXDNA";
         description.earnMoreDNAtext = Button(unlock, "Button EarnMoreDNA", purchaseInfo.ShowNotEnoughXDnaPanel).gameObject.AddComponent<Text>();

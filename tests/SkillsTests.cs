@@ -86,10 +86,13 @@ public class SkillsTests : IDisposable
             new[] { description.skillNameText.text, description.skillDescriptionText.text, description.skillPrice.text });
         Click("click \"Button Buy\"");
         Assert.False(description.unlockConfirmButton.activeInHierarchy);
+        Assert.Equal("BushBarrier", description.unlockSkillNameText.text);
         Click("click \"Button EarnMoreDNA\"");
         Assert.Same(lab.skillsPanel.purchaseInfo.noXDnaPanel, lab.currentPanel);
 
-        Click("UI_Panel_NotEnoughDNA.OnClickCancel", "MainLabController_v2.OnClickMoreDNA", "click \"Skill BushBarrier\"", "click \"Button Buy\"", "click \"Button Confirm\"");
+        Click("UI_Panel_NotEnoughDNA.OnClickCancel", "MainLabController_v2.OnClickMoreDNA", "click \"Skill BushBarrier\"", "click \"Button Buy\"");
+        Assert.Equal("Ydych chi eisiau datgloi BushBarrier?", description.unlockSkillNameText.text);
+        Click("click \"Button Confirm\"");
         Assert.Same(lab.skillsPanel, lab.currentPanel);
         Assert.False(lab.skillsPanel.skillElements[43].locked);
         Assert.Equal(650, player.xDNA);
