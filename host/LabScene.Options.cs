@@ -57,6 +57,10 @@ public static partial class LabScene
         Scenes.Animate(lab.spliceOmaticAnimator.gameObject, "InjectStart=>Splice_O_Matic_ShapeGoo",
             "Splice_O_Matic_ShapeGoo>Splice_O_Matic_ShapeGoo", "InjectEnd=>Splice_O_Matic_FloatingBeam");
         States<SMB_ShapeGoo>(lab.spliceOmaticAnimator, "Splice_O_Matic_ShapeGoo");
+        // Its doors and platform sound as they move: animation events on its states, sent to SpliceOMaticAudio.
+        lab.spliceOmaticAnimator.gameObject.AddComponent<SpliceOMaticAudio>().mainLabController = lab;
+        Scenes.Animate(lab.spliceOmaticAnimator.gameObject, "Splice_O_Matic_Doors_ClosedForSwap@0=DoorClose",
+            "Splice_O_Matic_Doors_Open@0=DoorOpen", "Splice_O_Matic_New_Creature@0=PlatformUp");
     }
 
     static void OptionsButton(string name, GameObject panel, UnityAction onClick)

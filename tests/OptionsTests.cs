@@ -135,6 +135,7 @@ public class OptionsTests : IDisposable
         Click("click \"Button Customiser\"");
         Assert.Same(lab.creatureOverviewPanel, lab.currentPanel);
         Assert.Equal(new[] { false, true, false }, Array.ConvertAll(themes, Playing));
+        Assert.True(Playing("SpliceNewDoorClose"));    // the Splice-o-matic closed its doors to swap the creature in
 
         Click("MainLabController_v2.ReceiveNextPanel \"@Panel QuickMenu\"");
         Click("click \"Button QuickBattle_MatchType\"");
