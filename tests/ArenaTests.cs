@@ -3,51 +3,30 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ArenaTests : IDisposable
+public class ArenaTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "arena-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     CBLManager cbl;
     ArenaController arena;
-
-    public ArenaTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // A save past the tutorials with one creature (the customisation tutorial's skills and unlocks), then a launch.
     void LaunchOnSave()
     {
-        Scenes.Launch();
-        PlayerInfo player = Object.FindObjectOfType<CBLManager>().playerInfo;
-        FrameLoop.RunSeconds(FrameLoop.StepSeconds);
-        player.completedTutorial = player.completedCustomisingTutorial = player.completedAfterTutorialTalk = true;
-        var creature = new CreatureInfo { creatureName = "Blob" };
-        creature.skillIndices = new[] { 1, 13, 20, 31, 39 };
-        creature.stats.attackLevel = 6;
-        player.playerCreatures.Add(creature);
-        player.unlockedItemData.shapes.AddRange(new[] { 0, 1, 2, 3, 4 });
-        player.unlockedItemData.patterns.Add(0);
-        player.stats.levelPoints = 2;   // level 0.99: the next win reaches level 1
-        player.stats.winPoints = 1;
-        player.EncryptedXmlSave();
-
-        Scenes.Launch();
+        LaunchPastTutorials(player =>
+        {
+            var creature = new CreatureInfo { creatureName = "Blob" };
+            creature.skillIndices = new[] { 1, 13, 20, 31, 39 };
+            creature.stats.attackLevel = 6;
+            player.playerCreatures.Add(creature);
+            player.unlockedItemData.shapes.AddRange(new[] { 0, 1, 2, 3, 4 });
+            player.unlockedItemData.patterns.Add(0);
+            player.stats.levelPoints = 2;   // level 0.99: the next win reaches level 1
+            player.stats.winPoints = 1;
+        });
         FrameLoop.RunSeconds(FrameLoop.StepSeconds);
     }
 
@@ -140,9 +119,7 @@ public class ArenaTests : IDisposable
         Clicks.Run("click uiDNADistributionContinueButton");
         Assert.Contains("Game Saved", log.ToString());
         Assert.Equal(cbl.sceneDatabase.lab, SceneManager.GetActiveScene().name);
-        PlayerInfoSave save;
-        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
-            save = (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY")));
+        PlayerInfoSave save = ReadSave();
         Assert.Equal(split, new[] { save.xDNA, save.yDNA, save.zDNA });
         MainLabController_v2 lab = Object.FindObjectOfType<MainLabController_v2>();
         Assert.Same(lab.mainMenuPanel, lab.currentPanel);   // returning from the arena: straight to the main menu

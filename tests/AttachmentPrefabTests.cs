@@ -6,24 +6,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class AttachmentPrefabTests : IDisposable
+public class AttachmentPrefabTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "attach-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
-
-    public AttachmentPrefabTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // Attachment.Awake needs each part's child and the shader; the database's Start needs a prefab for every row.
     [Fact]

@@ -13,25 +13,9 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class CareerTests : IDisposable
+public class CareerTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "career-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     CareerManager career;
-
-    public CareerTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     CBLManager cbl { get { return Object.FindObjectOfType<CBLManager>(); } }
     CareerOverviewManager overview { get { return career.overviewManager; } }
@@ -46,11 +30,9 @@ public class CareerTests : IDisposable
     // The launch (a save past the tutorials with three creatures the first time), then the lab, its main menu and the career.
     void OpenCareer()
     {
-        Scenes.Launch();
-        PlayerInfo player = cbl.playerInfo;
-        if (player.playerCreatures.Count == 0)
+        if (File.Exists(Path.Combine(folder, "Player", "Player.cblsave"))) Scenes.Launch();
+        else LaunchPastTutorials(player =>
         {
-            player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
             for (int i = 0; i < 3; i++)
             {
                 var creature = new CreatureInfo { creatureName = "Creature" + i, creatureIndex = i, skillIndices = new[] { 1, 13, 20, 31, 39 } };
@@ -58,9 +40,7 @@ public class CareerTests : IDisposable
                 player.playerCreatures.Add(creature);
             }
             player.playerCreatures[0].GetNewIcon();    // the customiser's pictures of them
-            player.EncryptedXmlSave();
-            Scenes.Launch();
-        }
+        });
         Play("GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element Career\"", "click \"Element Career\"");
         career = Object.FindObjectOfType<CareerManager>();
@@ -112,12 +92,7 @@ public class CareerTests : IDisposable
             file.Write(Encrypt.KeyEncrypt(Encoding.ASCII.GetString(xml.ToArray()), "SAVE_ENCRYPTION_KEY"));
     }
 
-    float SavedEnergy(int creature)
-    {
-        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
-            return ((PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY"))))
-                .playerCreatures[creature].stats.careerEnergy;
-    }
+    float SavedEnergy(int creature) { return ReadSave().playerCreatures[creature].stats.careerEnergy; }
 
     string Shown(string name) { return FrameLoop.Objects().First(go => go.name == name && go.activeInHierarchy).GetComponent<Text>().text; }
 

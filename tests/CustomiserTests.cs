@@ -6,36 +6,30 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CustomiserTests : IDisposable
+public class CustomiserTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "customiser-" + Guid.NewGuid().ToString("N"));
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
     MainLabController_v2 lab;
     PlayerInfo player { get { return UnityEngine.Object.FindObjectOfType<PlayerInfo>(); } }
     AttachmentCustomiser customiser { get { return lab.creatureCustomiser.GetComponent<AttachmentCustomiser>(); } }
 
-    public CustomiserTests() { Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder); Console.SetOut(log); }
-    public void Dispose() { Console.SetOut(console); Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null); Directory.Delete(folder, true); }
 
     // The save the tutorials leave: one unnamed creature with the items a new creature unlocks (AttachmentCustomiser.
     // CreatureNewCreature), and Y DNA; a relaunch, the intro's button to the lab, its main menu to the creature overview,
     // the creature chosen and its appearance panel.
     void LaunchAppearance(int yDna)
     {
-        Scenes.Launch();
-        player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-        player.playerCreatures.Add(new CreatureInfo());
-        player.playerCreatures[0].features.selectedEyes = 2;
-        UnlockedItemsData items = player.unlockedItemData;
-        items.shapes.AddRange(new[] { 0, 1, 2, 3, 4 });
-        items.patterns.Add(0);
-        items.eyeAttachments.Add(2);
-        foreach (var unlocked in new[] { items.earAttachments, items.noseAttachments, items.mouthAttachments, items.armAttachments, items.legAttachments, items.backAttachments, items.tailAttachments })
-            unlocked.Add(0);
-        player.UpdateYdna(yDna);
-        player.EncryptedXmlSave();
-        Scenes.Launch();
+        LaunchPastTutorials(saved =>
+        {
+            saved.playerCreatures.Add(new CreatureInfo());
+            saved.playerCreatures[0].features.selectedEyes = 2;
+            UnlockedItemsData items = saved.unlockedItemData;
+            items.shapes.AddRange(new[] { 0, 1, 2, 3, 4 });
+            items.patterns.Add(0);
+            items.eyeAttachments.Add(2);
+            foreach (var unlocked in new[] { items.earAttachments, items.noseAttachments, items.mouthAttachments, items.armAttachments, items.legAttachments, items.backAttachments, items.tailAttachments })
+                unlocked.Add(0);
+            saved.UpdateYdna(yDna);
+        });
         FrameLoop.RunSeconds(1.5f);
         Click("GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element Customiser\"", "click \"Element Customiser\"", "click \"Creature 0\"",

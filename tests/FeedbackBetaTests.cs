@@ -6,35 +6,15 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class FeedbackBetaTests : IDisposable
+public class FeedbackBetaTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "community-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     SceneDatabase scenes;
-
-    public FeedbackBetaTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // A save past the tutorials, relaunched into the lab; then the community panel's button (MainLabController_v2.OnClickFeedbackButton /
     // OnClickBetaButton) asks the CBLManager's SceneDatabase for the scene.
     T Open<T>(bool feedback) where T : Component
     {
-        Scenes.Launch();
-        PlayerInfo player = Object.FindObjectOfType<CBLManager>().playerInfo;
-        player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-        player.EncryptedXmlSave();
-        Scenes.Launch();
+        LaunchPastTutorials(player => { });
         scenes = Object.FindObjectOfType<CBLManager>().sceneDatabase;
         Clicks.Run("GameIntro.LoadCurrentLabScene");
         Assert.Equal(scenes.lab, SceneManager.GetActiveScene().name);

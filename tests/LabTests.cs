@@ -6,25 +6,15 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class LabTests : IDisposable
+public class LabTests : GameTest
 {
     MainLabController_v2 lab;
-    readonly string folder = Path.Combine(Path.GetTempPath(), "lab-" + Guid.NewGuid().ToString("N"));
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
-    public LabTests() { Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder); Console.SetOut(log); }
-    public void Dispose() { Console.SetOut(console); Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null); Directory.Delete(folder, true); }
 
     // The save that the four tutorials leave (written through PlayerInfo), a relaunch, then the intro's button to the lab.
     void LaunchLab()
     {
-        Scenes.Launch();
-        PlayerInfo player = Object.FindObjectOfType<PlayerInfo>();
-        player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-        player.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" });
-        player.EncryptedXmlSave();
-        Scenes.Launch();
+        LaunchPastTutorials(player => player.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" }));
         Run(1.5f);
         Click("GameIntro.LoadCurrentLabScene");
         lab = Object.FindObjectOfType<MainLabController_v2>();

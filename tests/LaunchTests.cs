@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,29 +11,13 @@ using Object = UnityEngine.Object;
 // The engine stand-in is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class LaunchTests : IDisposable
+public class LaunchTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "launch-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     readonly List<string> scenesAskedFor = new List<string>();
     GameIntro intro;
 
     PlayerInfo player { get { return intro.cblManager.playerInfo; } }
     string savePath { get { return Path.Combine(folder, "Player", "Player.cblsave"); } }
-
-    public LaunchTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // Starts the game: the first scene built and awake, then one frame, which runs the Starts.
     void Launch()
@@ -49,15 +32,6 @@ public class LaunchTests : IDisposable
     {
         FrameLoop.RunSeconds(seconds);
         Assert.DoesNotContain("Exception:", log.ToString());
-    }
-
-    PlayerInfoSave ReadSave()
-    {
-        using (var reader = new BinaryReader(File.OpenRead(savePath)))
-        {
-            string xml = Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY");
-            return (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(xml));
-        }
     }
 
     void AssertNewGame()

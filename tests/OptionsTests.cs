@@ -7,39 +7,17 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class OptionsTests : IDisposable
+public class OptionsTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     MainLabController_v2 lab;
-
-    public OptionsTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     PlayerInfo player { get { return Object.FindObjectOfType<PlayerInfo>(); } }
 
     // A launch on the save the tutorials leave (written once), the intro's button to the lab, then its start to the main menu.
     void LaunchToMainMenu()
     {
-        Scenes.Launch();
-        if (!player.completedAfterTutorialTalk)
-        {
-            player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-            player.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" });
-            player.EncryptedXmlSave();
-            Scenes.Launch();
-        }
+        if (File.Exists(Path.Combine(folder, "Player", "Player.cblsave"))) Scenes.Launch();
+        else LaunchPastTutorials(saved => saved.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" }));
         Click("wait 1.5");
         Click("GameIntro.LoadCurrentLabScene");
         lab = Object.FindObjectOfType<MainLabController_v2>();

@@ -2,45 +2,26 @@
 // unless the test itself approves the purchase.
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ShopTests : IDisposable
+public class ShopTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     MainLabController_v2 lab;
 
     PlayerInfo player { get { return lab.cblManager.playerInfo; } }
-
-    public ShopTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // A save past the tutorials with one creature and that much Y DNA, relaunched into the lab, then the main menu's shop
     // and one of its places.
     void OpenShop(int yDNA, string place)
     {
-        Scenes.Launch();
-        PlayerInfo saved = Object.FindObjectOfType<CBLManager>().playerInfo;
-        saved.completedTutorial = saved.completedCustomisingTutorial = saved.completedRandomCreatureTutorial = saved.completedAfterTutorialTalk = true;
-        saved.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" });
-        saved.UpdateYdna(yDNA);
-        saved.EncryptedXmlSave();
-        Scenes.Launch();
+        LaunchPastTutorials(saved =>
+        {
+            saved.playerCreatures.Add(new CreatureInfo { creatureName = "Blob" });
+            saved.UpdateYdna(yDNA);
+        });
         Play("GameIntro.LoadCurrentLabScene");
         lab = Object.FindObjectOfType<MainLabController_v2>();
         Play("LabCameraController.RotateToCustomiser", "MainLabController_v2.ReceiveNextPanel @\"Panel MainMenu\"",
@@ -53,15 +34,6 @@ public class ShopTests : IDisposable
         foreach (string line in lines) Clicks.Run(line);
         Assert.DoesNotContain("Exception", log.ToString());
         Assert.DoesNotContain("Error", log.ToString());
-    }
-
-    PlayerInfoSave ReadSave()
-    {
-        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
-        {
-            string xml = Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY");
-            return (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(xml));
-        }
     }
 
     [Fact]

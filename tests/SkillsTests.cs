@@ -1,40 +1,31 @@
 // Issue 14: skills equipped by dragging, a skill bought, a creature's stat raised or refused, from the lab's edit panel.
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class SkillsTests : IDisposable
+public class SkillsTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "skills-" + Guid.NewGuid().ToString("N"));
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
     MainLabController_v2 lab;
     PlayerInfo player;
 
-    public SkillsTests() { Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder); Console.SetOut(log); }
-    public void Dispose() { Console.SetOut(console); Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null); Directory.Delete(folder, true); }
 
     // The save the tutorials leave (written through PlayerInfo): Blob with the customisation tutorial's starter skills, four
     // of them bought but none equipped, and Spike with skills of its own; a relaunch, then the main menu to Blob's edit panel.
     void LaunchEditPanel(int xDna, int zDna, Language language = Language._EN)
     {
-        Scenes.Launch();
-        player = Object.FindObjectOfType<PlayerInfo>();
-        player.completedTutorial = player.completedCustomisingTutorial = player.completedRandomCreatureTutorial = player.completedAfterTutorialTalk = true;
-        player.language = language;
-        var blob = new CreatureInfo { creatureName = "Blob", starterSkillIndices = new[] { 13, 20, 31, 39, 43, 56, 58, 70 } };
-        blob.unlockedSkillsData.unlockedSkills.AddRange(new[] { 0, 13, 20, 31, 39 });
-        var spike = new CreatureInfo { creatureName = "Spike", creatureIndex = 1, starterSkillIndices = new[] { 9, 17, 25, 33, 41, 49, 57, 65 } };
-        spike.unlockedSkillsData.unlockedSkills.AddRange(new[] { 0, 9 });
-        player.playerCreatures.AddRange(new[] { blob, spike });
-        player.UpdateXdna(xDna);
-        player.UpdateZdna(zDna);
-        player.EncryptedXmlSave();
-        Scenes.Launch();
-        player = Object.FindObjectOfType<PlayerInfo>();
+        player = LaunchPastTutorials(saved =>
+        {
+            saved.language = language;
+            var blob = new CreatureInfo { creatureName = "Blob", starterSkillIndices = new[] { 13, 20, 31, 39, 43, 56, 58, 70 } };
+            blob.unlockedSkillsData.unlockedSkills.AddRange(new[] { 0, 13, 20, 31, 39 });
+            var spike = new CreatureInfo { creatureName = "Spike", creatureIndex = 1, starterSkillIndices = new[] { 9, 17, 25, 33, 41, 49, 57, 65 } };
+            spike.unlockedSkillsData.unlockedSkills.AddRange(new[] { 0, 9 });
+            saved.playerCreatures.AddRange(new[] { blob, spike });
+            saved.UpdateXdna(xDna);
+            saved.UpdateZdna(zDna);
+        });
         FrameLoop.RunSeconds(1.5f);
         Click("GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element Customiser\"", "click \"Element Customiser\"", "click \"Creature 0\"");
@@ -48,15 +39,6 @@ public class SkillsTests : IDisposable
         Assert.DoesNotContain("Error", log.ToString());
     }
 
-    CreatureInfo Saved(int creature)
-    {
-        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
-        {
-            string xml = Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY");
-            return ((PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(xml))).playerCreatures[creature];
-        }
-    }
-
     // Dragging onto a slot that holds a skill puts the old one back; the next creature's panel starts from its own skills.
     [Fact]
     public void SkillsDraggedOntoTheSlotsAreSavedForTheirCreatureOnly()
@@ -65,13 +47,13 @@ public class SkillsTests : IDisposable
         Click("click \"Button Skills\"", "drag \"Skill Splash\" \"Slot 1\"", "drag \"Skill LightningBolt\" \"Slot 2\"",
             "drag \"Skill LavaPalaver\" \"Slot 3\"", "drag \"Skill HotStuff\" \"Slot 1\"", "click \"Button Back\"");
         Assert.Same(lab.editCreaturePanel, lab.currentPanel);
-        Assert.Equal(new[] { 1, 39, 20, 31, 0 }, Saved(0).skillIndices);
+        Assert.Equal(new[] { 1, 39, 20, 31, 0 }, ReadSave().playerCreatures[0].skillIndices);
         Assert.False(lab.skillsPanel.skillElements[13].inUse);
 
         Click("UI_Panel_EditCreature.OnClickBackEditCreature", "click \"Creature 1\"", "wait 2", "click \"Creature 1\"",
             "click \"Button Skills\"", "drag \"Skill Slash\" \"Slot 1\"", "click \"Button Back\"");
-        Assert.Equal(new[] { 1, 9, 0, 0, 0 }, Saved(1).skillIndices);
-        Assert.Equal(new[] { 1, 39, 20, 31, 0 }, Saved(0).skillIndices);
+        Assert.Equal(new[] { 1, 9, 0, 0, 0 }, ReadSave().playerCreatures[1].skillIndices);
+        Assert.Equal(new[] { 1, 39, 20, 31, 0 }, ReadSave().playerCreatures[0].skillIndices);
     }
 
     // The description in the player's language and the price (100 X DNA a skill already unlocked); too little X DNA leads
@@ -96,7 +78,7 @@ public class SkillsTests : IDisposable
         Assert.Same(lab.skillsPanel, lab.currentPanel);
         Assert.False(lab.skillsPanel.skillElements[43].locked);
         Assert.Equal(650, player.xDNA);
-        Assert.Equal(new[] { 0, 13, 20, 31, 39, 43 }, Saved(0).unlockedSkillsData.unlockedSkills);
+        Assert.Equal(new[] { 0, 13, 20, 31, 39, 43 }, ReadSave().playerCreatures[0].unlockedSkillsData.unlockedSkills);
     }
 
     [Fact]
@@ -109,7 +91,7 @@ public class SkillsTests : IDisposable
         Assert.Same(lab.levelUpPanel, lab.currentPanel);
         Assert.Equal(560, player.zDNA);
         Assert.Equal(new[] { "560", "920 Z DNA" }, new[] { lab.levelUpPanel.zDNAamountText.text, lab.levelUpPanel.nextAttackAmountText.text });
-        Assert.Equal(new[] { 1, 1, 0 }, new[] { Saved(0).stats.attackLevel, (int)Saved(0).stats.level, Saved(0).stats.energyLevel });
+        Assert.Equal(new[] { 1, 1, 0 }, new[] { ReadSave().playerCreatures[0].stats.attackLevel, (int)ReadSave().playerCreatures[0].stats.level, ReadSave().playerCreatures[0].stats.energyLevel });
     }
 
     // The raise buttons the Z DNA can't pay for are not interactable.
@@ -121,6 +103,6 @@ public class SkillsTests : IDisposable
         Assert.Same(lab.levelUpPanel, lab.currentPanel);
         Assert.False(lab.levelUpPanel.speedLevelUpButton.interactable);
         Assert.Equal(439, player.zDNA);
-        Assert.Equal(0, Saved(0).stats.speedAndAccelerationLevel);
+        Assert.Equal(0, ReadSave().playerCreatures[0].stats.speedAndAccelerationLevel);
     }
 }

@@ -6,22 +6,8 @@ using Google2u;
 using UnityEngine;
 using Xunit;
 
-public class TranslationTests : IDisposable
+public class TranslationTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "translation-" + Guid.NewGuid().ToString("N"));
-
-    public TranslationTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
-    }
-
     [Fact]
     public void EveryTableHasARowPerRowIdWithEnglishAndWelsh()
     {

@@ -4,17 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class TutorialTests : IDisposable
+public class TutorialTests : GameTest
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     readonly List<string> scenes = new List<string>();
     CBLManager cbl;
 
@@ -35,19 +31,6 @@ public class TutorialTests : IDisposable
         .Concat(new[] { "0,0,1.2", "-0.6,0,0.4", "-0.7,0,0.1", "-0.5,0,-0.4", "-0.8,0,-1.2", "-0.5,0,-0.9", "-0.1,0,0.3" }
             .SelectMany(to => new[] { "PlayerCreatureTutorial.ReceiveTargetPosition " + to, "click SkillButton1", "click SkillButton3" }))
         .Concat(new[] { "PlayerCreatureTutorial.ReceiveTargetPosition -0.1,0,1.2", "click SkillButton1", "wait 3" }).ToArray();
-
-    public TutorialTests()
-    {
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-        Directory.Delete(folder, true);
-    }
 
     // Launches the game; with flags, first a save that far (the tutorials done before, one creature), then a relaunch.
     void Launch(params Action<PlayerInfo>[] saved)
@@ -75,12 +58,6 @@ public class TutorialTests : IDisposable
         foreach (string line in lines) Clicks.Run(line);
         Assert.DoesNotContain("Exception", log.ToString());
         Assert.DoesNotContain("Error:", log.ToString());
-    }
-
-    PlayerInfoSave ReadSave()
-    {
-        using (var reader = new BinaryReader(File.OpenRead(Path.Combine(folder, "Player", "Player.cblsave"))))
-            return (PlayerInfoSave)new XmlSerializer(typeof(PlayerInfoSave)).Deserialize(new StringReader(Encrypt.KeyDecrypt(reader.ReadString(), "SAVE_ENCRYPTION_KEY")));
     }
 
     [Fact]
