@@ -2,7 +2,7 @@
 // creatures and its choose-a-creature panels, the texts and windows the tutorials show, the buttons they lock and give back,
 // the try-before-you-buy opponent of the lab's BattleController, and the references into the other areas' panels (scroll
 // views, elements, the shape slider, the tweak and colour buttons, the quick battle's elements), taken as those areas built
-// them. UI_Tutorial_DisableElements sits, disabled, on the mouth and arms panels, which enable it in the tutorial.
+// them. UI_Tutorial_DisableElements on the mouth and arms panels gets the tutorial's range.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -76,8 +76,8 @@ public static partial class LabScene
         if (lab.mouthPanel.colourButton != null) customisation.mouthColourButton = lab.mouthPanel.colourButton.gameObject;
         if (lab.armsPanel.tweakButton != null) customisation.armsTweakButton = lab.armsPanel.tweakButton.gameObject;
         if (lab.armsPanel.colourButton != null) customisation.armsColourButton = lab.armsPanel.colourButton.gameObject;
-        TutorialDisableElements(lab, lab.mouthPanel, 1, 6);
-        TutorialDisableElements(lab, lab.armsPanel, 4, 7);
+        TutorialDisableElements(lab.mouthPanel, 1, 6);
+        TutorialDisableElements(lab.armsPanel, 4, 7);
 
         randomisation.scrollViewBattleMatchType = Scenes.FindAll("ScrollView MatchType").GetComponent<UI_ScrollView>();
         randomisation.doubleUIElement = randomisation.scrollViewBattleMatchType.elements.FirstOrDefault(e => ((UI_Element_QuickBattleMatchType)e).creatureCount == MatchCreatureCount.Double);
@@ -124,14 +124,11 @@ public static partial class LabScene
         return panel.scrollViews.Length > 0 ? panel.scrollViews[0] : null;
     }
 
-    // Greys out all but the elements the tutorial lets the player pick; the panel enables it once it has built its elements.
-    static void TutorialDisableElements(MainLabController_v2 lab, UI_Panel_Attachment panel, int first, int last)
+    // The elements the tutorial lets the player pick, on the panel's UI_Tutorial_DisableElements (the customiser's file puts it
+    // there, disabled; the panel enables it once it has built its elements and greys out the others).
+    static void TutorialDisableElements(UI_Panel_Attachment panel, int first, int last)
     {
-        UI_Tutorial_DisableElements disable = panel.tutorialDisableElements = panel.gameObject.AddComponent<UI_Tutorial_DisableElements>();
-        disable.enabled = false;
-        disable.mainLabController = lab;
-        disable.scrollView = TutorialView(panel);
-        disable.firstTutorialElement = first;
-        disable.lastTutorialElement = last;
+        panel.tutorialDisableElements.firstTutorialElement = first;
+        panel.tutorialDisableElements.lastTutorialElement = last;
     }
 }
