@@ -90,8 +90,8 @@ public static partial class LabScene
         panel.inputField = Scenes.Child<InputField>("inputField", panel.nameCreatureWindow.gameObject);
         panel.inputField.onEndEdit.AddListener(text => panel.InputFinished());
         panel.confirmNameText = Scenes.Child<Text>("confirmNameText", panel.confirmNameWindow.gameObject);
-        CareerButton("Button ConfirmTeamName", panel.confirmNameWindow.gameObject, panel.ConfirmName);
-        CareerButton("Button EditTeamName", panel.confirmNameWindow.gameObject, panel.EditName);
+        Scenes.Button("Button ConfirmTeamName", panel.confirmNameWindow.gameObject, panel.ConfirmName);
+        Scenes.Button("Button EditTeamName", panel.confirmNameWindow.gameObject, panel.EditName);
         Scenes.Leaves(panel);
         panel.dim.enabled = false;
     }
@@ -165,10 +165,10 @@ public static partial class LabScene
         overview.animationTodayWindow = CareerDay("Animation Today", overview.animationHolder);
         overview.animationTomorrowWindow = CareerDay("Animation Tomorrow", overview.animationHolder);
         overview.nextDayAnimationSpeed = 2000f;
-        overview.BattleButton = CareerButton("BattleButton", window, overview.OnClickBattleButton);
-        overview.nextDayButton = CareerButton("NextDayButton", window, overview.AnimateToNextDay);
-        overview.WinButton = CareerButton("WinButton", window, career.WonButton);
-        overview.LooseButton = CareerButton("LooseButton", window, career.LostButton);
+        overview.BattleButton = Scenes.Button("BattleButton", window, overview.OnClickBattleButton).gameObject;
+        overview.nextDayButton = Scenes.Button("NextDayButton", window, overview.AnimateToNextDay).gameObject;
+        overview.WinButton = Scenes.Button("WinButton", window, career.WonButton).gameObject;
+        overview.LooseButton = Scenes.Button("LooseButton", window, career.LostButton).gameObject;
         overview.notEnoughCreatures = CareerWindow("Window NotEnoughCreatures", window, false);
 
         BattleController battleController = career.battleController;
@@ -229,7 +229,7 @@ public static partial class LabScene
         battle.playerTeamWindow = CareerWindow("Window PlayerTeam", battle.gameObject, true);
         battle.opponentTeamWindow = CareerWindow("Window OpponentTeam", battle.gameObject, true);
         battle.creaturePlayerPreviews = Enumerable.Range(0, 3).Select(i => CareerPreview("Player Preview " + i, battle.playerTeamWindow.gameObject)).ToArray();
-        CareerButton("Button Go", battle.gameObject, overview.OnClickGoToBattleButton);
+        Scenes.Button("Button Go", battle.gameObject, overview.OnClickGoToBattleButton);
         battle.opponentPlayerPreviews = Enumerable.Range(0, 3).Select(i => CareerPreview("Opponent Preview " + i, battle.opponentTeamWindow.gameObject)).ToArray();
     }
 
@@ -248,7 +248,7 @@ public static partial class LabScene
         // The popup shows over whichever window is open (a match's result pops a message up on the way back).
         messages.popupMessageWindow = Scenes.Child("Popup Message", career.gameObject);
         Scenes.Leaves(messages, messages.popupMessageWindow);
-        CareerButton("Button ClosePopup", messages.popupMessageWindow, messages.ClosePopUpMessageWindow);
+        Scenes.Button("Button ClosePopup", messages.popupMessageWindow, messages.ClosePopUpMessageWindow);
         messages.popupMessageWindow.SetActive(false);
         messages.read = CareerSprite("Read");
         messages.unread = CareerSprite("Unread");
@@ -290,13 +290,6 @@ public static partial class LabScene
     }
 
     // ---- the career's small pieces ----
-
-    static GameObject CareerButton(string name, GameObject parent, UnityEngine.Events.UnityAction onClick)
-    {
-        Button button = Scenes.Child<Button>(name, parent);
-        button.onClick.AddListener(onClick);
-        return button.gameObject;
-    }
 
     static UI_Window CareerWindow(string name, GameObject parent, bool active)
     {

@@ -3,7 +3,6 @@
 // the lab camera's and the Splice-o-matic's states, which play the lab's music and the shape goo's loop.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class LabScene
@@ -39,13 +38,13 @@ public static partial class LabScene
         options.batterySavingToggle.onValueChanged.AddListener(on => options.ToggleBatterySavingMode());
         options.disableShadowsToggle.onValueChanged.AddListener(on => options.ToggleDisableShadows());
         options.autoRecordEveryplayBattlesToggle.onValueChanged.AddListener(on => options.ToggleEveryplayAutoRecordBattles());
-        OptionsButton("Button Sound", panel, options.SetSoundSlidersToCorrectValues);
-        OptionsButton("Button Graphics", panel, options.SetGraphicsOptionsToCorrectValues);
-        OptionsButton("Button Apply", panel, options.ApplyGraphicsSettings);
-        OptionsButton("Button English", panel, () => options.OnClickLanguage("_EN"));
-        OptionsButton("Button Welsh", panel, () => options.OnClickLanguage("_WSH"));
-        OptionsButton("Button Replay Tutorial", panel, options.ReplayBattleTutorial);
-        OptionsButton("Button Back", panel, options.BackToPreviousPanel);
+        Scenes.Button("Button Sound", panel, options.SetSoundSlidersToCorrectValues);
+        Scenes.Button("Button Graphics", panel, options.SetGraphicsOptionsToCorrectValues);
+        Scenes.Button("Button Apply", panel, options.ApplyGraphicsSettings);
+        Scenes.Button("Button English", panel, () => options.OnClickLanguage("_EN"));
+        Scenes.Button("Button Welsh", panel, () => options.OnClickLanguage("_WSH"));
+        Scenes.Button("Button Replay Tutorial", panel, options.ReplayBattleTutorial);
+        Scenes.Button("Button Back", panel, options.BackToPreviousPanel);
 
         // The lab music follows the camera: the main theme at the main menu, the customising theme at the customiser and the
         // creature's edit pose, the quick battle and career theme at the quick battle's poses and the career's.
@@ -61,11 +60,6 @@ public static partial class LabScene
         lab.spliceOmaticAnimator.gameObject.AddComponent<SpliceOMaticAudio>().mainLabController = lab;
         Scenes.Animate(lab.spliceOmaticAnimator.gameObject, "Splice_O_Matic_Doors_ClosedForSwap@0=DoorClose",
             "Splice_O_Matic_Doors_Open@0=DoorOpen", "Splice_O_Matic_New_Creature@0=PlatformUp");
-    }
-
-    static void OptionsButton(string name, GameObject panel, UnityAction onClick)
-    {
-        Scenes.Child<Button>(name, panel).onClick.AddListener(onClick);
     }
 
     // Each state holds its own instance of the behaviour, as Unity makes one a state.

@@ -26,8 +26,8 @@ public static partial class LabScene
         skills.shopMenuPanel = lab.shopMenuPanel;
         skills.purchaseInfo = purchaseInfo;
         skills.skillTypeSprites = Enumerable.Range(0, 8).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToArray();
-        Button(skills, "Button Back", skills.OnClickBackSkillsPanel);
-        Button(skills, "Button Overview", skills.OnClickSkillsOverviewButton);
+        Scenes.Button("Button Back", skills.gameObject, skills.OnClickBackSkillsPanel);
+        Scenes.Button("Button Overview", skills.gameObject, skills.OnClickSkillsOverviewButton);
 
         // The dragger follows the pointer with the dragged skill's icon; the slots take it (slot 0 holds the dash).
         UI_SkillDragger dragger = Scenes.Child<UI_SkillDragger>("SkillDragger", skills.gameObject);
@@ -58,14 +58,14 @@ public static partial class LabScene
         overview.creatureOverviewPanel = lab.creatureOverviewPanel;
         overview.skillLockedColour = new Color(0.3f, 0.3f, 0.3f, 1f);
         overview.skillIcons = skills.skillElements.Select(e => e == null ? null : Scenes.Child<Image>("Icon " + e.skill.skillName, overview.gameObject)).ToArray();
-        Button(overview, "Button Back", () => lab.ReceiveNextPanel(skills));
+        Scenes.Button("Button Back", overview.gameObject, () => lab.ReceiveNextPanel(skills));
 
         BuildSkillDescription(lab, purchaseInfo);
         BuildLevelUp(lab, purchaseInfo);
 
         // The edit panel leads to both; the skills panel then shows the creature's equipped skills.
-        Button(lab.editCreaturePanel, "Button Skills", () => { skills.ClearAndFillEquippedSkills = true; lab.ReceiveNextPanel(skills); });
-        Button(lab.editCreaturePanel, "Button LevelUp", () => lab.ReceiveNextPanel(lab.levelUpPanel));
+        Scenes.Button("Button Skills", lab.editCreaturePanel.gameObject, () => { skills.ClearAndFillEquippedSkills = true; lab.ReceiveNextPanel(skills); });
+        Scenes.Button("Button LevelUp", lab.editCreaturePanel.gameObject, () => lab.ReceiveNextPanel(lab.levelUpPanel));
     }
 
     static UI_Element_Skill SkillElement(Skill skill, UI_Panel_Skills skills, UI_SkillDragger dragger, UI_Window_PurchaseInfo purchaseInfo)
@@ -110,13 +110,13 @@ public static partial class LabScene
         unlockLine.enabled = false;
         description.youNeedMoreDNAtext = Scenes.Child<Text>("youNeedMoreDNAtext", unlock);
         description.youNeedMoreDNAtext.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessageYouWillNeedMoreXDNA";
-        description.earnMoreDNAtext = Button(unlock, "Button EarnMoreDNA", purchaseInfo.ShowNotEnoughXDnaPanel).gameObject.AddComponent<Text>();
+        description.earnMoreDNAtext = Scenes.Button("Button EarnMoreDNA", unlock, purchaseInfo.ShowNotEnoughXDnaPanel).gameObject.AddComponent<Text>();
         description.earnMoreDNAtext.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessageEarnXDNA";
-        description.unlockConfirmButton = Button(unlock, "Button Confirm", () => { unlock.SetActive(false); purchaseInfo.PurchaseConfirmed(); }).gameObject;
-        description.unlockCancelButton = Button(unlock, "Button Cancel", () => unlock.SetActive(false)).gameObject;
+        description.unlockConfirmButton = Scenes.Button("Button Confirm", unlock, () => { unlock.SetActive(false); purchaseInfo.PurchaseConfirmed(); }).gameObject;
+        description.unlockCancelButton = Scenes.Button("Button Cancel", unlock, () => unlock.SetActive(false)).gameObject;
         Scenes.Leaves(description);
-        Button(description, "Button Back", lab.BackToPreviousPanel);
-        Button(description.tryOrBuyWindow, "Button Buy", () => unlock.SetActive(true));
+        Scenes.Button("Button Back", description.gameObject, lab.BackToPreviousPanel);
+        Scenes.Button("Button Buy", description.tryOrBuyWindow, () => unlock.SetActive(true));
     }
 
     static readonly string[] stats = { "Health", "Attack", "Defence", "Speed" };
@@ -134,22 +134,10 @@ public static partial class LabScene
         {
             GameObject row = Scenes.Child("Row " + stats[s], levelUp.gameObject);
             typeof(UI_Panel_LevelUp).GetField(stats[s].ToLower() + "Segments").SetValue(levelUp, Enumerable.Range(0, 10).Select(i => Scenes.Child<Image>("Segment " + i, row)).ToArray());
-            typeof(UI_Panel_LevelUp).GetField(stats[s].ToLower() + "LevelUpButton").SetValue(levelUp, Button(Scenes.Child("Holder", row), "Button Increase" + stats[s], raise[s]));
+            typeof(UI_Panel_LevelUp).GetField(stats[s].ToLower() + "LevelUpButton").SetValue(levelUp, Scenes.Button("Button Increase" + stats[s], Scenes.Child("Holder", row), raise[s]));
         }
-        levelUp.skillsLevelUpButton = Button(Scenes.Child("Holder Skills", levelUp.gameObject), "Button Skills", () => { lab.skillsPanel.ClearAndFillEquippedSkills = true; lab.ReceiveNextPanel(lab.skillsPanel); });
-        Button(levelUp, "Button Back", levelUp.OnClickBackLevelUpPanel);
+        levelUp.skillsLevelUpButton = Scenes.Button("Button Skills", Scenes.Child("Holder Skills", levelUp.gameObject), () => { lab.skillsPanel.ClearAndFillEquippedSkills = true; lab.ReceiveNextPanel(lab.skillsPanel); });
+        Scenes.Button("Button Back", levelUp.gameObject, levelUp.OnClickBackLevelUpPanel);
         Scenes.Leaves(levelUp);
-    }
-
-    static Button Button(Component parent, string name, UnityAction onClick) { return Button(parent.gameObject, name, onClick); }
-
-    static Button Button(GameObject parent, string name, UnityAction onClick) { return Button(Scenes.Child(name, parent), onClick); }
-
-    /// <summary>A button on the object, its onClick wired as the inspector held it.</summary>
-    static Button Button(GameObject go, UnityAction onClick)
-    {
-        Button button = go.AddComponent<Button>();
-        button.onClick.AddListener(onClick);
-        return button;
     }
 }

@@ -45,10 +45,10 @@ public static partial class LabScene
         BattleController battle = Battle;
         battle.tryBeforeYouBuyCreature = TutorialScene.OpponentCreature();
         GameObject description = lab.skillsDescriptionPanel.gameObject;
-        customisation.tryBeforeYouBuyButton = randomisation.tryBeforeYouBuyButton = TutorialButton("Button TryBeforeYouBuy", description, battle.PrepareTryBeforeYouBuy);
-        customisation.practiceArenaButton = randomisation.practiceArenaButton = TutorialButton("Button PracticeArena", description, battle.PrepareTryBeforeYouBuy);
-        customisation.cancelBuySkillButtonl = randomisation.cancelBuySkillButtonl = TutorialButton("Button CancelBuySkill", description, randomisation.OnCancelBuySkill);
-        customisation.newCreatureButton = TutorialButton("Button NewCreature", lab.creatureOverviewPanel.gameObject, null);
+        customisation.tryBeforeYouBuyButton = randomisation.tryBeforeYouBuyButton = Scenes.Button("Button TryBeforeYouBuy", description, battle.PrepareTryBeforeYouBuy);
+        customisation.practiceArenaButton = randomisation.practiceArenaButton = Scenes.Button("Button PracticeArena", description, battle.PrepareTryBeforeYouBuy);
+        customisation.cancelBuySkillButtonl = randomisation.cancelBuySkillButtonl = Scenes.Button("Button CancelBuySkill", description, randomisation.OnCancelBuySkill);
+        customisation.newCreatureButton = Scenes.Button("Button NewCreature", lab.creatureOverviewPanel.gameObject, null);
 
         // Options' "Replay tutorial" starts the battle tutorial from a match info of its own, of the tutorial's creatures.
         TutorialScene.PrefabCreatures(Scenes.FindAll("Panel OptionsMenu").GetComponent<UI_Panel_OptionsMenu>().tutorialMatchInfo);
@@ -110,13 +110,6 @@ public static partial class LabScene
         GameObject window = Scenes.Child(name, parent);
         window.SetActive(false);
         return window;
-    }
-
-    static Button TutorialButton(string name, GameObject parent, UnityEngine.Events.UnityAction onClick)
-    {
-        Button button = Scenes.Child<Button>(name, parent);
-        if (onClick != null) button.onClick.AddListener(onClick);
-        return button;
     }
 
     static UI_ScrollView TutorialView(UI_Panel panel)

@@ -58,6 +58,14 @@ public static class Scenes
         return Child(name, parent).AddComponent<T>();
     }
 
+    /// <summary>A button under parent whose click calls onClick (if any), as the scene's inspector wired it.</summary>
+    public static Button Button(string name, GameObject parent, UnityEngine.Events.UnityAction onClick)
+    {
+        Button button = Child<Button>(name, parent);
+        if (onClick != null) button.onClick.AddListener(onClick);
+        return button;
+    }
+
     /// <summary>Wakes the scene's roots in order: Awake and OnEnable; Start follows on the next frame.</summary>
     public static void Wake(params GameObject[] roots)
     {
