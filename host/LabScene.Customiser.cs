@@ -17,7 +17,7 @@ public static partial class LabScene
         foreach (string[] title in new[] { new[] { "ReadyToName", "ID_MessageReadyToNameCreature" }, new[] { "SaveChanges", "ID_MessageSaveChanges" },
             new[] { "NotEnoughXDNA", "ID_MessageNotEnoughXDna" }, new[] { "NotEnoughYDNA", "ID_MessageNotEnoughDna" }, new[] { "Random", "ID_ButtonRandom" },
             new[] { "ConfirmPurchase", "ID_WindowHeaderConfirmPurchase" }, new[] { "ConfirmRandomHasDNA", "ID_WindowHeaderConfirmPurchase" },
-            new[] { "ConfirmRandomNoDNA", "ID_WindowHeaderConfirmPurchase" } })
+            new[] { "ConfirmRandomNoDNA", "ID_WindowHeaderConfirmPurchase" }, new[] { "RealMoneyPurchase", "ID_MessagePurchase" } })
             titles[title[0]] = title[1];
         UI_Window_PurchaseInfo purchaseInfo = PurchaseWindow(lab);
 
@@ -46,6 +46,10 @@ public static partial class LabScene
         naming.inputField = Scenes.Child<InputField>("InputField", naming.nameCreatureWindow.gameObject);
         naming.inputField.onEndEdit.AddListener(text => naming.InputFinished());
         Scenes.Leaves(naming, naming.confirmNameWindow.gameObject);
+        // Confirm names the creature and goes back to the overview (the tutorials on to their next panel); Edit types it again.
+        Scenes.Button("Button Confirm", naming.confirmNameWindow.gameObject, () => { naming.ConfirmName(); edit.OnClickReadyToNameButton(false);
+            lab.customisationTutorial.GoToNextPanel(); lab.randomisationTutorial.GoToNextPanel(); });
+        Scenes.Button("Button Edit", naming.confirmNameWindow.gameObject, naming.EditName);
 
         // The appearance panel lists the places to change, each with its camera pose, in the order the tutorials read them
         // (the mouth third, the arms sixth, the Splice-o-matic tenth).

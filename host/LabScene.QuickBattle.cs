@@ -17,6 +17,7 @@ public static partial class LabScene
         titles["ArenaSelect"] = "ID_TitleArenaSelect";
         titles["CreatureSelect"] = "ID_TitleCreatureSelect";
         titles["BattleOverview"] = "ID_TitleBattleOverview";
+        titles["NotEnoughCreatures"] = "ID_MessageUnlockMoreCreatures";
         UI_Panel difficultyPanel = Panel<UI_Panel>("QuickBattleDifficulty", lab);
         UI_Panel arenaPanel = Panel<UI_Panel>("ArenaSelect", lab);
         UI_Panel_CreatureSelect select = Panel<UI_Panel_CreatureSelect>("CreatureSelect", lab);

@@ -193,6 +193,8 @@ public static partial class LabScene
         MainCanvas = Scenes.Child<Canvas>("Canvas MainMenu", ui);
         CareerCanvas = Scenes.Child<Canvas>("Canvas Career", ui);
         CareerCanvas.gameObject.SetActive(false);
+        // The empty panel (the current one as the lab starts) has a canvas of its own, so the first panel shown turns its own on.
+        Canvas empty = Scenes.Child<Canvas>("Canvas Empty", ui);
 
         // Every panel field but the current, previous and initial ones (the main menu, used only when testing the UI).
         foreach (FieldInfo field in typeof(MainLabController_v2).GetFields())
@@ -203,7 +205,7 @@ public static partial class LabScene
                 if (!panelNames.TryGetValue(field.Name, out name)) name = char.ToUpper(field.Name[0]) + field.Name.Substring(1, field.Name.Length - 6);
                 Type type;
                 if (!panelTypes.TryGetValue(field.Name, out type)) type = field.FieldType;
-                field.SetValue(lab, Panel(type, name, lab, name.StartsWith("AttractMode") ? attract : name == "Career" ? CareerCanvas : MainCanvas));
+                field.SetValue(lab, Panel(type, name, lab, name.StartsWith("AttractMode") ? attract : name == "Career" ? CareerCanvas : name == "Empty" ? empty : MainCanvas));
             }
         lab.initialPanel = lab.mainMenuPanel;
         // The main menu leaves at once: its scroll view turns the camera with the menu for as long as it is enabled, and a

@@ -123,8 +123,7 @@ public class CustomiserTests : GameTest
 
         Click("click \"Button Yes\"", "type InputField Bob");
         Assert.Contains("confirmNameText: Bob\n", Clicks.Show());
-        Click("UI_Panel_NameCreature.ConfirmName", "MainLabController_v2.ReceiveNextCamera Customiser",
-            "MainLabController_v2.ReceiveNextPanel \"@Panel CreatureOverview\"");
+        Click("click \"Button Confirm\"");
         Assert.Contains("creatureNameText: Bob\n", Clicks.Show());
         Scenes.Launch();
         FrameLoop.RunSeconds(FrameLoop.StepSeconds);

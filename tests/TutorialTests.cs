@@ -94,7 +94,7 @@ public class TutorialTests : GameTest
         Play(new[] { "GameIntro.LoadCurrentLabScene", "wait 3" }.Concat(Enumerable.Repeat("CustomisationTutorial.GoToNextPanel", 5)).Concat(new[] {
             "CustomisationTutorial.OnClickPickCreature", "wait 4", "click \"Creature 2\"", "click \"Creature 2\"", "CustomisationTutorial.OnClickCancelCreature",
             "click \"Creature 3\"", "click \"Creature 3\"", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel", "type InputField Fuzzy",
-            "UI_Panel_NameCreature.ConfirmName", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel",
+            "click \"Button Confirm\"", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel",
             "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"", "CustomisationTutorial.GoToNextPanel", "click \"Element RealQuickBattle\"",
             "click \"Button StartQuickBattle\"" }).ToArray());
         PlayerInfoSave save = ReadSave();
@@ -120,8 +120,8 @@ public class TutorialTests : GameTest
             .Concat(skills.SelectMany((skill, i) => new[] { "click \"Skill " + skill + "\"", "click \"Button Buy\"" }
                 .Concat(i == 0 ? new[] { "RandomisationTutorial.OnBuySkill", "click \"Button Confirm\"", "RandomisationTutorial.OnBuySkill" } : new[] { "click \"Button Confirm\"" })
                 .Concat(new[] { "drag \"Skill " + skill + "\" \"Slot " + (i + 1) + "\"" }).Concat(i == 0 ? new[] { "RandomisationTutorial.GoToNextPanel" } : new string[0])))
-            .Concat(new[] { "RandomisationTutorial.GoToNextPanel", "click \"Button Back\"", "type InputField Zippy", "UI_Panel_NameCreature.ConfirmName",
-            "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
+            .Concat(new[] { "RandomisationTutorial.GoToNextPanel", "click \"Button Back\"", "type InputField Zippy", "click \"Button Confirm\"",
+            "RandomisationTutorial.GoToNextPanel", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element QuickBattle\"", "click \"Element QuickBattle\"", "click \"Element Double\"", "click \"Element Double\"",
             "RandomisationTutorial.GoToNextPanel", "click \"Element Beginner\"", "RandomisationTutorial.GoToNextPanel", "click \"Arena Random\"", "wait 2",
             "click \"Creature Select 1\"", "wait 2", "click \"Creature Select 0\"", "click \"Creature Select 0\"", "click \"Button Battle\"" }).ToArray());
@@ -156,5 +156,6 @@ public class TutorialTests : GameTest
         Play("click SkillButton2", "PlayerCreature.ReceiveTargetDirection 0,0,1", "GUIController.OnClickPauseButton");
         Clicks.Run("GUIController.OnClickReturnToLab");
         Assert.Equal(new[] { cbl.sceneDatabase.lab, cbl.sceneDatabase.tutorial, cbl.sceneDatabase.lab }, scenes);
+        Assert.Contains("Text Title: Skills\n", Clicks.Show());    // the lab opens on the skills panel of the creature that tried
     }
 }
