@@ -39,6 +39,13 @@ public static partial class LabScene
             UI_SkillDraggerReceiver slot = Scenes.Child<UI_SkillDraggerReceiver>("Slot " + i, skills.gameObject);
             slot.skillDragger = dragger;
             Scenes.Leaves(slot);
+            if (i > 0)
+            {
+                // A slotted skill can be dragged to another slot or off, or tapped for its description.
+                UI_SkillDraggerRemoval removal = slot.gameObject.AddComponent<UI_SkillDraggerRemoval>();
+                removal.skillDragReceiver = slot;
+                removal.skillDragger = dragger;
+            }
             return slot;
         }).ToArray();
 

@@ -56,6 +56,17 @@ public class SkillsTests : GameTest
         Assert.Equal(new[] { 1, 39, 20, 31, 0 }, ReadSave().playerCreatures[0].skillIndices);
     }
 
+    // A slotted skill dragged onto another slot swaps with the skill there; a tap on a slot describes its skill.
+    [Fact]
+    public void ASlottedSkillIsMovedToAnotherSlotAndDescribedByATap()
+    {
+        LaunchEditPanel(0, 0);
+        Click("click \"Button Skills\"", "drag \"Skill Splash\" \"Slot 1\"", "drag \"Skill LightningBolt\" \"Slot 2\"", "drag \"Slot 1\" \"Slot 2\"", "click \"Slot 2\"");
+        Assert.Equal("Splash", lab.skillsDescriptionPanel.skillNameText.text);
+        Click("click \"Button Back\"", "click \"Button Back\"");
+        Assert.Equal(new[] { 1, 20, 13, 0, 0 }, ReadSave().playerCreatures[0].skillIndices);
+    }
+
     // The description in the player's language and the price (100 X DNA a skill already unlocked); too little X DNA leads
     // to the not-enough panel, enough unlocks the skill.
     [Fact]
