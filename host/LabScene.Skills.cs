@@ -119,11 +119,12 @@ public static partial class LabScene
         description.youNeedMoreDNAtext.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessageYouWillNeedMoreXDNA";
         description.earnMoreDNAtext = Scenes.Button("Button EarnMoreDNA", unlock, purchaseInfo.ShowNotEnoughXDnaPanel).gameObject.AddComponent<Text>();
         description.earnMoreDNAtext.gameObject.AddComponent<UI_Translator>().stringID = "ID_MessageEarnXDNA";
-        description.unlockConfirmButton = Scenes.Button("Button Confirm", unlock, () => { unlock.SetActive(false); purchaseInfo.PurchaseConfirmed(); }).gameObject;
+        description.unlockConfirmButton = Scenes.Button("Button Confirm", unlock, () => { unlock.SetActive(false); purchaseInfo.PurchaseConfirmed(); lab.randomisationTutorial.OnBuySkill(); }).gameObject;
         description.unlockCancelButton = Scenes.Button("Button Cancel", unlock, () => unlock.SetActive(false)).gameObject;
         Scenes.Leaves(description);
         Scenes.Button("Button Back", description.gameObject, lab.BackToPreviousPanel);
-        Scenes.Button("Button Buy", description.tryOrBuyWindow, () => unlock.SetActive(true));
+        // Buy and Confirm also take the randomisation tutorial to its next panel while it runs.
+        Scenes.Button("Button Buy", description.tryOrBuyWindow, () => unlock.SetActive(true)).onClick.AddListener(lab.randomisationTutorial.OnBuySkill);
     }
 
     static readonly string[] stats = { "Health", "Attack", "Defence", "Speed" };

@@ -117,9 +117,8 @@ public class TutorialTests : GameTest
             "RandomisationTutorial.GoToNextPanel", "click \"Random Randomise\"", "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel",
             "click \"Button Back\"", "click \"Button Confirm\"", "UI_Panel_Appearance.OnClickBackAppearancePanel", "click \"Button Skills\"",
             "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel" }
-            .Concat(skills.SelectMany((skill, i) => new[] { "click \"Skill " + skill + "\"", "click \"Button Buy\"" }
-                .Concat(i == 0 ? new[] { "RandomisationTutorial.OnBuySkill", "click \"Button Confirm\"", "RandomisationTutorial.OnBuySkill" } : new[] { "click \"Button Confirm\"" })
-                .Concat(new[] { "drag \"Skill " + skill + "\" \"Slot " + (i + 1) + "\"" }).Concat(i == 0 ? new[] { "RandomisationTutorial.GoToNextPanel" } : new string[0])))
+            .Concat(skills.SelectMany((skill, i) => new[] { "click \"Skill " + skill + "\"", "click \"Button Buy\"", "click \"Button Confirm\"",
+                "drag \"Skill " + skill + "\" \"Slot " + (i + 1) + "\"" }.Concat(i == 0 ? new[] { "RandomisationTutorial.GoToNextPanel" } : new string[0])))
             .Concat(new[] { "RandomisationTutorial.GoToNextPanel", "click \"Button Back\"", "type InputField Zippy", "UI_Panel_NameCreature.ConfirmName",
             "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element QuickBattle\"", "click \"Element QuickBattle\"", "click \"Element Double\"", "click \"Element Double\"",
