@@ -5,6 +5,7 @@
 // them. UI_Tutorial_DisableElements on the mouth and arms panels gets the tutorial's range.
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -36,6 +37,18 @@ public static partial class LabScene
         customisation.nameCreaturePanel = randomisation.nameCreaturePanel = (UI_Panel_NameCreature)lab.nameCreaturePanel;
         customisation.creatureNameText = Scenes.Child<Text>("Text CreatureName", customisation.tutorialPanels[29]);
         randomisation.creatureNameText = Scenes.Child<Text>("Text CreatureName", randomisation.randomisationPanels[25]);
+        // Each panel's instructions: a Text a Trans_TutorialCust row, on the panel its ID names (ID_TutCustP14T3: the customisation
+        // tutorial's panel 14, text 3; ID_TutMessage01: the opening talk, its panel 1; ID_TutRand05, ID_TutAfterTalk01).
+        foreach (string id in Enum.GetNames(typeof(Google2u.Trans_TutorialCust.rowIds)))
+        {
+            Match row = Regex.Match(id, @"^ID_Tut(CustP|Message|Rand|AfterTalk)(\d\d)");
+            if (!row.Success) continue;
+            GameObject[] panels = row.Groups[1].Value == "Rand" ? randomisation.randomisationPanels
+                : row.Groups[1].Value == "AfterTalk" ? lab.afterTutorialTalk.panels : customisation.tutorialPanels;
+            UI_Translator text = Scenes.Child<Text>("Text " + id, panels[int.Parse(row.Groups[2].Value)]).gameObject.AddComponent<UI_Translator>();
+            text.table = UI_Translator.TranslationTable.TutorialCust;
+            text.stringID = id;
+        }
         customisation.mouthPanelWindow = TutorialWindow("Window Mouth", customisation.tutorialCanvas);
         customisation.armsPanelWindow = TutorialWindow("Window Arms", customisation.tutorialCanvas);
         customisation.buyingExtraSkillsPanel = randomisation.buyingExtraSkillsPanel = TutorialWindow("Window BuyingExtraSkills", randomisation.tutorialCanvas);

@@ -135,7 +135,9 @@ public class TutorialTests : GameTest
     public void AfterTutorialTalkSavesItsFlagAndTheNextLaunchSkipsTheLanguagePanel()
     {
         Launch(p => p.completedTutorial = p.completedCustomisingTutorial = p.completedRandomCreatureTutorial = true);
-        Play("GameIntro.LoadCurrentLabScene", "wait 2", "AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "wait 3");
+        Play("GameIntro.LoadCurrentLabScene", "wait 2");
+        Assert.Contains("Well done! You won your first battle.", Clicks.Show());
+        Play("AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "wait 3");
         Assert.True(ReadSave().completedAfterTutorialTalk);
         Launch();
         Assert.False(Object.FindObjectOfType<GameIntro>().languageSelectPanel.activeSelf);
