@@ -38,6 +38,9 @@ public static partial class LabScene
         options.batterySavingToggle.onValueChanged.AddListener(on => options.ToggleBatterySavingMode());
         options.disableShadowsToggle.onValueChanged.AddListener(on => options.ToggleDisableShadows());
         options.autoRecordEveryplayBattlesToggle.onValueChanged.AddListener(on => options.ToggleEveryplayAutoRecordBattles());
+        // The panel's own opening clip (its animator's default state, entered each time it is enabled) reads the saved volumes
+        // into the sliders by an animation event, so that Back saves them unchanged.
+        Scenes.Animate(panel, ">OptionsMenuOpen", "OptionsMenuOpen@0=SetSoundSlidersToCorrectValues");
         Scenes.Button("Button Sound", panel, options.SetSoundSlidersToCorrectValues);
         Scenes.Button("Button Graphics", panel, options.SetGraphicsOptionsToCorrectValues);
         Scenes.Button("Button Apply", panel, options.ApplyGraphicsSettings);

@@ -60,8 +60,9 @@ public class OptionsTests : GameTest
         LaunchToMainMenu();
         Assert.Equal(new[] { 0.3f, 0.6f, 0.6f }, new[] { Channel("Music"), Channel("SFX"), Channel("Ambience") });
         OpenOptions();
-        Click("click \"Button Sound\"");
         Assert.Equal(0.3f, Scenes.FindAll("musicAudioSlider").GetComponent<UnityEngine.UI.Slider>().value);
+        Click("click \"Button Back\"");    // left without "Button Sound": the volumes saved are those read back
+        Assert.Equal(0.3f, ReadSave().optionsData.musicVolume);
     }
 
     [Fact]
