@@ -173,10 +173,7 @@ public static partial class LabScene
 
         BattleController battleController = career.battleController;
         UI_Panel arenaSelect = overview.ArenaSelectPanel = Panel<UI_Panel>("ArenaSelectCareer", lab, CareerCanvas);
-        UI_Window_PurchaseInfo purchaseInfo = Scenes.Child<UI_Window_PurchaseInfo>("Window PurchaseInfo", arenaSelect.gameObject);
-        purchaseInfo.mainLabController = lab;
-        purchaseInfo.purchaseCostText = Scenes.Child<Text>("purchaseCostText", purchaseInfo.gameObject);
-        purchaseInfo.gameObject.SetActive(false);
+        UI_Window_PurchaseInfo purchaseInfo = Scenes.FindAll("Window PurchaseInfo").GetComponent<UI_Window_PurchaseInfo>();
         UI_ScrollView arenas = ScrollView<UI_ScrollView>("ScrollView ArenaSelectCareer", arenaSelect);
         MeshRenderer multiScreen = Scenes.Child<MeshRenderer>("Multi Screen", arenaSelect.gameObject);
         multiScreen.materials = new Material[4];
