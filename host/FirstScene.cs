@@ -51,6 +51,9 @@ public static class FirstScene
         TranslationRows.Load(cblManager.google2uDatabase);
         cblManager.playerInfo = Child("PlayerInfo", manager).AddComponent<PlayerInfo>();
         cblManager.matchInfo = Child("MatchInfo", manager).AddComponent<MatchInfo>();
+        // Its serialized arrays hold an instance each: three creatures a side, as BattleController sizes them.
+        cblManager.matchInfo.playerCreatures = new[] { new CreatureInfo(), new CreatureInfo(), new CreatureInfo() };
+        cblManager.matchInfo.opponentCreatures = new[] { new CreatureInfo(), new CreatureInfo(), new CreatureInfo() };
         cblManager.attachmentDatabase = Child("AttachmentDatabase", manager).AddComponent<AttachmentDatabase>();
         AttachmentPrefabs.Fill(cblManager.attachmentDatabase);
         cblManager.skillDatabase = Child("SkillDatabase", manager).AddComponent<SkillDatabase>();

@@ -147,6 +147,18 @@ public class CareerTests : GameTest
     }
 
     [Fact]
+    public void ACareerLeftInTheArenaOpensOnTheNextLaunchWithThatMatchCountedLost()
+    {
+        StartCareer();
+        Play("click BattleButton", "click \"Career Creature 0\"", "click \"Button Go\"");
+        Assert.True(ReadCareer().inBattle);
+        OpenCareer();    // the game closed in the arena, launched again
+        CareerInfo saved = ReadCareer();
+        Assert.False(saved.inBattle);
+        Assert.Equal(new[] { 0, 1 }, new[] { saved.currentLeagueInfo.playerTeam.points, saved.currentLeagueInfo.playerTeam.lostMatches });
+    }
+
+    [Fact]
     public void ACupTieWonTakesTheTeamToTheQuarterFinalsWithTheOtherWinners()
     {
         StartCareer();
