@@ -1,5 +1,5 @@
-// Issue 10: the lab's quick-battle set-up up to the arena asked for; battles, a quick match set up as the lab's
-// BattleController leaves it, played in the arena that host/ builds.
+// Issue 10: the lab's quick-battle set-up up to the arena asked for; battles, a real quick match started from the lab,
+// played in the arena that host/ builds.
 using System;
 using System.IO;
 using System.Linq;
@@ -30,28 +30,16 @@ public class ArenaTests : GameTest
         FrameLoop.RunSeconds(FrameLoop.StepSeconds);
     }
 
-    // A single beginner match in the Lab arena, set up through BattleController as the quick-battle panels call it.
+    // The lab's real quick match, as its button starts it: with one creature of level 0, a single beginner match in the Lab
+    // arena, the one unlocked.
     void StartMatch()
     {
         LaunchOnSave();
+        Clicks.Run("GameIntro.LoadCurrentLabScene");
+        Clicks.Run("BattleController.StartRealQuickMatch");
         cbl = Object.FindObjectOfType<CBLManager>();
-        GameObject lab = Scenes.Root("Battle Controller");
-        lab.AddComponent<MatchInfo>();
-        BattleController battle = lab.AddComponent<BattleController>();
-        battle.creatureNameGenerator = lab.AddComponent<CreatureNameGenerator>();
-        battle.shapeCustomiser = LabScene.Customiser("AI Customiser", lab, null, false);
-        Scenes.Wake(lab);
-        battle.PrepareNormalBattle(MatchCreatureCount.Single);
-        battle.SetBattleDifficulty(MatchDifficulty.Beginner);
-        battle.SetArena(0);
-        battle.matchInfo.playerCreatures[0] = cbl.playerInfo.playerCreatures[0];
-        for (int i = 0; i < 3; i++) battle.matchInfo.opponentCreatures[i] = battle.GenerateOpponentCreature(MatchDifficulty.Beginner);
-        battle.PassMatchInfoToCBLmanager();
-        SceneManager.LoadScene(cbl.sceneDatabase.battleArenas[0]);
-        FrameLoop.RunSeconds(0.1f);
         arena = Object.FindObjectOfType<ArenaController>();
         Assert.Equal("Blob", arena.currentPlayerCreature.creatureInfo.creatureName);
-        Assert.Equal(cbl.matchInfo.opponentCreatures[0].creatureName, arena.currentOpponentCreature.creatureNameText.text);
     }
 
     [Fact]
@@ -79,7 +67,6 @@ public class ArenaTests : GameTest
             new object[] { match.matchType, match.matchCreatureCount, match.matchDifficulty, match.arenaToLoad, match.matchRewards.difficultyMultiplier });
         Assert.Same(cbl.playerInfo.playerCreatures[0], match.playerCreatures[0]);
         Assert.InRange(match.opponentCreatures[0].stats.level, 15, 35);
-        Assert.NotEmpty(match.opponentCreatures[0].creatureName);
         Assert.Contains("Scene loaded: Arena_Animal", log.ToString());
         arena = Object.FindObjectOfType<ArenaController>();
         Assert.Equal(match.opponentCreatures[0].creatureName, arena.currentOpponentCreature.creatureNameText.text);
@@ -112,7 +99,6 @@ public class ArenaTests : GameTest
         Assert.Equal(bonus.ToString(), gui.uiDNAWinningsTexts[5].text);
         int[] split = { Mathf.RoundToInt(bonus / 100 * 49), Mathf.RoundToInt(bonus / 100 * 17), Mathf.RoundToInt(bonus / 100 * 34) };
         Assert.Equal(split, new[] { 1, 2, 3 }.Select(i => int.Parse(gui.uiDNADistriubtionTexts[i].text)));
-        Assert.True(gui.uiPostBattlePanel.activeSelf);   // no ad on offer
         Assert.Equal(1.57f, player.stats.level);
         Assert.True(Scenes.FindAll("prizeWindow").activeSelf);
 

@@ -10,15 +10,14 @@ public class FeedbackBetaTests : GameTest
 {
     SceneDatabase scenes;
 
-    // A save past the tutorials, relaunched into the lab; then the community panel's button (MainLabController_v2.OnClickFeedbackButton /
-    // OnClickBetaButton) asks the CBLManager's SceneDatabase for the scene.
+    // A save past the tutorials, relaunched into the lab; then the community panel's button for the form.
     T Open<T>(bool feedback) where T : Component
     {
         LaunchPastTutorials(player => { });
         scenes = Object.FindObjectOfType<CBLManager>().sceneDatabase;
         Clicks.Run("GameIntro.LoadCurrentLabScene");
         Assert.Equal(scenes.lab, SceneManager.GetActiveScene().name);
-        Clicks.Run(feedback ? "SceneDatabase.LoadFeedbackScene" : "SceneDatabase.LoadBetaScene");
+        Clicks.Run(feedback ? "MainLabController_v2.OnClickFeedbackButton" : "MainLabController_v2.OnClickBetaButton");
         Assert.Equal(feedback ? "FeedbackScene" : "BetaScene", SceneManager.GetActiveScene().name);
         return Object.FindObjectOfType<T>();
     }

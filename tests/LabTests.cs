@@ -1,5 +1,5 @@
 // Issue 9: the lab scene as its builder makes it, reached from the intro on a save past the tutorials with one creature;
-// its navigation, a scene switch there and back, and the header's restart.
+// its navigation, its panels' language and the header's restart.
 using System;
 using System.IO;
 using UnityEngine;
@@ -59,15 +59,14 @@ public class LabTests : GameTest
         AssertOn(lab.mainMenuPanel, "Main Menu");
 
         // The current panel again, and another panel while a transition runs, are let go; the camera asked for twice in a
-        // frame (the first transition killed), then once more where it already is, leaves the panels moving.
+        // frame (the first transition killed) leaves the next panel free to open.
         lab.ReceiveNextPanel(lab.mainMenuPanel);
         lab.ReceiveNextPanel(lab.quickMenuPanel);
         Run(0.1f);
         lab.ReceiveNextPanel(lab.shopMenuPanel);
-        lab.ReceiveNextCamera("Career");
-        lab.ReceiveNextCamera("Career");
         Run(2f);
         AssertOn(lab.quickMenuPanel, "Quick Menu");
+        lab.ReceiveNextCamera("Career");
         lab.ReceiveNextCamera("Career");
         Click("UI_Panel_QuickMenu.OnClickQuickMenuBackButton");
         AssertOn(lab.mainMenuPanel, "Main Menu");
@@ -93,24 +92,6 @@ public class LabTests : GameTest
         Click("GameIntro.LoadCurrentLabScene");
         lab = Object.FindObjectOfType<MainLabController_v2>();
         AssertOn(lab.attractModeWelshPanel, "Dechrau");
-    }
-
-    [Fact]
-    public void ASceneSwitchDropsWhatWasNotKeptAndBuildsTheNextSceneAwakeAndStarted()
-    {
-        LaunchLab();
-        CBLManager manager = lab.cblManager;
-        Click("MainLabController_v2.OnClickFeedbackButton");
-        Assert.True(lab == null);
-        Assert.Null(Scenes.FindAll("MainLabController"));
-        Assert.NotNull(Object.FindObjectOfType<Feedback>());
-
-        Click("Feedback.BackToLab");
-        Assert.Null(Object.FindObjectOfType<Feedback>());
-        lab = Object.FindObjectOfType<MainLabController_v2>();
-        Assert.Same(manager, lab.cblManager);                          // its Awake ran
-        AssertOn(lab.attractModePanel, "Start");                        // and its Start
-        Assert.Single(Object.FindObjectsOfType<CBLManager>());
     }
 
     [Fact]

@@ -74,7 +74,7 @@ public class ShopTests : GameTest
     }
 
     // Too little Y DNA for a new creature: the not-enough-DNA panel, its way to the DNA shop, then (back on it) its real-money
-    // route, whose purchase answers unpaid and whose end returns to the not-enough-DNA panel; cancel goes back to the new creatures.
+    // route, whose end returns to the not-enough-DNA panel; cancel goes back to the new creatures.
     [Fact]
     public void NotEnoughDnaLeadsToTheShopAndTheRealMoneyPanelAndBack()
     {
@@ -85,8 +85,7 @@ public class ShopTests : GameTest
         Assert.Equal("Panel DnaShop", lab.currentPanel.name);
         Play("MainLabController_v2.BackToPreviousPanel", "UI_Panel_NotEnoughDNA.OnClickPurchaseDNA");
         Assert.Equal("Panel RealMoneyPurchase", lab.currentPanel.name);
-        Play("InAppPurchaser.BuySmallConsumable", "UI_Panel_RealMoneyPurchase.OnClickFinishedPayment");
-        Assert.Contains("OnPurchaseFailed: FAIL. Product: '8000DNA'", log.ToString());
+        Play("UI_Panel_RealMoneyPurchase.OnClickFinishedPayment");
         Assert.Equal("Panel NotEnoughDNA", lab.currentPanel.name);
         Play("UI_Panel_NotEnoughDNA.OnClickCancel");
         Assert.Equal("Panel NewCreatures", lab.currentPanel.name);

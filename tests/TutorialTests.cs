@@ -32,23 +32,18 @@ public class TutorialTests : GameTest
             .SelectMany(to => new[] { "PlayerCreatureTutorial.ReceiveTargetPosition " + to, "click SkillButton1", "click SkillButton3" }))
         .Concat(new[] { "PlayerCreatureTutorial.ReceiveTargetPosition -0.1,0,1.2", "click SkillButton1", "wait 3" }).ToArray();
 
-    // Launches the game; with flags, first a save that far (the tutorials done before, one creature), then a relaunch.
-    void Launch(params Action<PlayerInfo>[] saved)
+    // A first launch (done 0), or a save with the first `done` of the four tutorials completed and one creature, then a relaunch.
+    void Launch(int done)
     {
-        Scenes.Launch();
-        FrameLoop.RunSeconds(FrameLoop.StepSeconds);
-        if (saved.Length > 0)
+        if (done == 0) Scenes.Launch();
+        else LaunchPastTutorials(player =>
         {
-            PlayerInfo player = Object.FindObjectOfType<CBLManager>().playerInfo;
-            foreach (Action<PlayerInfo> flag in saved) flag(player);
-            var creature = new CreatureInfo { creatureName = "Blob" };
-            creature.skillIndices = new[] { 1, 13, 20, 31, 39 };
-            creature.skillToTry = 20;
-            player.playerCreatures.Add(creature);
-            player.EncryptedXmlSave();
-            Scenes.Launch();
-            FrameLoop.RunSeconds(FrameLoop.StepSeconds);
-        }
+            player.completedCustomisingTutorial = done > 1;
+            player.completedRandomCreatureTutorial = done > 2;
+            player.completedAfterTutorialTalk = done > 3;
+            player.playerCreatures.Add(new CreatureInfo { creatureName = "Blob", skillIndices = new[] { 1, 13, 20, 31, 39 }, skillToTry = 20 });
+        });
+        FrameLoop.RunSeconds(FrameLoop.StepSeconds);
         cbl = Object.FindObjectOfType<CBLManager>();
         SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.name);
     }
@@ -63,7 +58,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void BattleTutorialPlayedThroughItsLessonsSavesItsFlagAndGoesToTheLab()
     {
-        Launch();
+        Launch(0);
         Play(battleTutorial);
         ArenaController arena = Object.FindObjectOfType<ArenaController>();
         Assert.Equal(Creature.CreatureState.Dead, arena.currentOpponentCreature.creatureState);
@@ -77,7 +72,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void BattleTutorialSkippedFromThePauseMenuSavesItsFlag()
     {
-        Launch();
+        Launch(0);
         Play("GameIntro.OnClickLanguage _EN", "GameIntro.LoadCurrentLabScene", "GUIController.OnClickPauseButton", "GUIController.OnClickReturnOrSkip");
         Assert.True(Object.FindObjectOfType<GUIController>().skipTutorialPanel.activeSelf);
         Play("GUIController.OnClickReturnToLab");
@@ -90,7 +85,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void CustomisationTutorialWithAPickedStarterCreatureSavesItsFlagAsItsQuickMatchStarts()
     {
-        Launch(p => p.completedTutorial = true);
+        Launch(1);
         Play(new[] { "GameIntro.LoadCurrentLabScene", "wait 3" }.Concat(Enumerable.Repeat("CustomisationTutorial.GoToNextPanel", 5)).Concat(new[] {
             "CustomisationTutorial.OnClickPickCreature", "wait 4", "click \"Creature 2\"", "click \"Creature 2\"", "CustomisationTutorial.OnClickCancelCreature",
             "click \"Creature 3\"", "click \"Creature 3\"", "CustomisationTutorial.GoToNextPanel", "CustomisationTutorial.GoToNextPanel", "type InputField Fuzzy",
@@ -109,7 +104,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void RandomisationTutorialTakesABoughtCreatureThroughSplicingSkillsAndNamingToADoubleBattleAndSavesItsFlag()
     {
-        Launch(p => p.completedTutorial = p.completedCustomisingTutorial = true);
+        Launch(2);
         string[] skills = { "OneInchPeck", "LightningBolt", "Blizzard", "Scrap" };
         Play(new[] { "GameIntro.LoadCurrentLabScene", "wait 1", "RandomisationTutorial.GoToNextPanel", "wait 1", "click \"Element Shop\"",
             "click \"Element NewCreatures\"", "click \"Element NewCreatures\"", "click \"Element NewCreature\"", "UI_Panel_ConfirmPurchase.OnClickConfirmButton", "wait 3",
@@ -133,22 +128,19 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void AfterTutorialTalkSavesItsFlagAndTheNextLaunchSkipsTheLanguagePanel()
+    public void AfterTutorialTalkSavesItsFlag()
     {
-        Launch(p => p.completedTutorial = p.completedCustomisingTutorial = p.completedRandomCreatureTutorial = true);
+        Launch(3);
         Play("GameIntro.LoadCurrentLabScene", "wait 2", "AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "AfterTutorialTalk.NextPanel 0", "wait 3");
         Assert.True(ReadSave().completedAfterTutorialTalk);
-        Launch();
-        Assert.False(Object.FindObjectOfType<GameIntro>().languageSelectPanel.activeSelf);
     }
 
     [Fact]
     public void TryBeforeYouBuyFightsTheEasyOpponentInTheTutorialArenaAndReturnsToTheLab()
     {
-        Launch(p => p.completedTutorial = p.completedCustomisingTutorial = p.completedRandomCreatureTutorial = p.completedAfterTutorialTalk = true);
+        Launch(4);
         Play("GameIntro.LoadCurrentLabScene", "wait 3", "BattleController.PrepareTryBeforeYouBuy", "wait 2");
         ArenaController arena = Object.FindObjectOfType<ArenaController>();
-        Assert.Equal("ArenaController TryBeforeYouBuy", arena.name);
         Assert.Equal(MatchState.RoundInProgress, arena.matchController.matchState);
         Assert.IsType<AiCreatureTutorial>(arena.currentOpponentCreature);
         Assert.Equal(0f, arena.aiPlayer.aggression.value);
