@@ -261,8 +261,8 @@ public static partial class LabScene
         messages.superCupWinnerMsg = "You won the Super Cup of division ";
     }
 
-    // Fifteen trophy tabs: 3 league divisions, the 9 element cups, 3 super cup divisions; a "?" in each but the Lab cup's
-    // (no cup is of the Lab type), and a trophy model of each kind.
+    // Fifteen trophy tabs: 3 league divisions, the 9 element cups, 3 super cup divisions; a "?" in each, and a trophy model
+    // of each kind.
     static void BuildCareerTrophies(CareerManager career, GameObject window)
     {
         TrophiesManager trophies = window.AddComponent<TrophiesManager>();
@@ -273,14 +273,13 @@ public static partial class LabScene
         {
             UI_Element_Trophies element = Element<UI_Element_Trophies>("Trophy " + i, tabs);
             element.trophyManager = trophies;
-            if (i == 9) continue;
             Scenes.Child<Text>("trophyText " + i, element.gameObject).text = "?";
             images.Add(Scenes.Child<Image>("trophyImage " + i, element.gameObject));
         }
         trophies.imagesElements = images.ToArray();
         trophies.leagueTrophy = CareerTrophy("League Trophy", window);
         trophies.superCupTrophy = CareerTrophy("SuperCup Trophy", window);
-        trophies.cupsTrophiesMeshes = Enumerable.Range(1, 8).Select(e => CareerTrophy(((ArenaElementType)e) + " Cup Trophy", window)).ToArray();
+        trophies.cupsTrophiesMeshes = Enumerable.Range(1, 9).Select(e => CareerTrophy(((ArenaElementType)e) + " Cup Trophy", window)).ToArray();
         trophies.division3 = new Color32(205, 127, 50, 255);
         trophies.division2 = new Color32(192, 192, 192, 255);
         trophies.division1 = new Color32(255, 215, 0, 255);

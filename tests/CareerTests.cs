@@ -203,7 +203,7 @@ public class CareerTests : GameTest
         Play("click \"Tab Messages\"");
         Assert.Equal("Congratulation!!!", Shown("title 0"));
 
-        // The trophies won; looking through all fifteen, the Lab cup's (no cup is of the Lab type) among them.
+        // The trophies won: a cup not won (Lab) shows no trophy, the won one does.
         Play("click \"Tab Trophies\"");
         Assert.Equal(new[] { "Division 3", "Rock Cup", "?" }, new[] { Shown("trophyText 0"), Shown("trophyText 11"), Shown("trophyText 14") });
         foreach (int trophy in new[] { 9, 11 }) Play("click \"Trophy " + trophy + "\"");

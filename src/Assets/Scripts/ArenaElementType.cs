@@ -1,5 +1,5 @@
-// Lab first: cups are drawn from the element types after it
+// None first: cups are drawn from the element types after it, in the trophies' order
 public enum ArenaElementType
 {
-	Lab, Animal, Avian, Botanical, Electro, Hydro, Ice, Magma, Rock
+	None, Animal, Avian, Botanical, Electro, Hydro, Ice, Lab, Magma, Rock
 }

@@ -188,7 +188,7 @@ public class TrophiesManager : MonoBehaviour
                 break;
             case 9:
                 cupsTexts.TryGetValue(ArenaElementType.Lab, out textCup);
-                if (textCup != null && textCup.text != "?")
+                if (textCup.text != "?")
                 {
                     GameObject trophyObject;
                     cupsTrophies.TryGetValue(ArenaElementType.Lab, out trophyObject);
