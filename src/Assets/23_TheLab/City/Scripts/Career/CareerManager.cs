@@ -57,9 +57,10 @@ public class CareerManager : MonoBehaviour {
 	{
 		cblManager = UnityEngine.Object.FindObjectOfType<CBLManager> ();
 		if (UnifiedIO.File.Exists ("Player/Career.cblsave")) {
-			if (!LoadCareer ()) {
-				File.Delete (Application.persistentDataPath + "/Player/Career.cblsave");
-				return;
+			while (true) {
+				if (LoadCareer ()) {
+					break;
+				}
 			}
 			if (inBattle) {
 				UpdateMatchResults ();
