@@ -61,12 +61,12 @@ public class ShopTests : GameTest
         Assert.Equal(300, ReadSave().yDNA);
     }
 
-    // The lab built a second time in the process (the game started again): the store answers the new lab's purchaser.
+    // The store is static: the test forgets the one an earlier test's lab set up, so the store answers this lab's purchaser.
     [Fact]
     public void DnaPackThatTheTestApprovesAddsItsYDnaAndSaves()
     {
+        typeof(InAppPurchaser).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         OpenShop(300, "DnaShop");
-        OpenShop(0, "DnaShop");
         UnityPurchasing.ApproveNextPurchase();
         Play("click \"Element 20000\"", "click \"Element 20000\"");
         Assert.Equal(20300, player.yDNA);

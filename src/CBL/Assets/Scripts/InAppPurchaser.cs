@@ -43,7 +43,6 @@ public class InAppPurchaser : MonoBehaviour, IStoreListener
     private void Awake()
     {
         cblManager = GameObject.FindObjectOfType<CBLManager>();
-        m_StoreController = null; // a new lab's purchaser: the store must answer it, not one destroyed with an earlier lab
     }
 
 
