@@ -115,7 +115,10 @@ public static partial class LabScene
         lab.spliceOmaticAnimator = cameras.spliceOmaticAnimator = Scenes.Animate(Scenes.Child("Splice-O-Matic", props),
             "SwapCreature=>Splice_O_Matic_Doors_ClosedForSwap", "Splice_O_Matic_Doors_ClosedForSwap:1>Splice_O_Matic_Doors_Open",
             "Splice_O_Matic_Doors_Open:1>Splice_O_Matic_FloatingBeam", "Splice_O_Matic_FloatingBeam>Splice_O_Matic_FloatingBeam",
-            "Splice_O_Matic_New_Creature:2>Splice_O_Matic_FloatingBeam");
+            "Splice_O_Matic_New_Creature:2>Splice_O_Matic_FloatingBeam", ">Splice_O_Matic_Doors_ClosedForSwap");
+        // It starts with its doors closed, held there until the creature overview first swaps a creature in (SwapCreature sets
+        // its speed back to 1).
+        lab.spliceOmaticAnimator.speed = 0f;
 
         // The new-creature rig plays only while the code enables it.
         GameObject newCreature = Scenes.Child("New Creature Camera", props);

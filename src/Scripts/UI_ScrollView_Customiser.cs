@@ -63,7 +63,7 @@ public class UI_ScrollView_Customiser : UI_ScrollView, IBeginDragHandler, IEndDr
 		base.Awake();
 		base.OnEnable();
 
-		if (spliceOmaticAnimator.GetCurrentAnimatorStateInfo(0).IsName("Splice_O_Matic_Doors_ClosedForSwap") || _attachmentCustomiser.attachedEyes == null)
+		if (spliceOmaticAnimator.GetCurrentAnimatorStateInfo(0).IsName("Splice_O_Matic_Doors_ClosedForSwap"))
 		{
 			new Job(SwapCreature(), true);
 			_customisingStartTime = DateTime.Now; 
