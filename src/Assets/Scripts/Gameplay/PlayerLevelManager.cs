@@ -88,7 +88,10 @@ public class PlayerLevelManager : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 		}
 
-		if (activeCanvas != null) activeCanvas.gameObject.SetActive(true);
+		if (activeCanvas != null)
+		{
+			activeCanvas.gameObject.SetActive(true);
+		}
 		playerLevelCanvas.gameObject.SetActive(false);
 		cblManager.playerInfo.EncryptedXmlSave();
 		incrementLevel = null;
