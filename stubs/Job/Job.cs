@@ -1,4 +1,4 @@
-// Stands in for the Job coroutine wrapper (P31 Job): runs an IEnumerator as an engine coroutine that can be paused, unpaused and killed.
+// Stands in for the Job coroutine wrapper (P31 Job): runs an IEnumerator as an engine coroutine that can be killed.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -7,7 +7,6 @@ public class Job
 {
     public event Action<bool> jobComplete;
     public bool running { get; private set; }
-    public bool paused { get; private set; }
 
     readonly IEnumerator coroutine;
     bool killed, stepping, finished;
@@ -32,9 +31,6 @@ public class Job
         handle = owner.StartCoroutine(DoWork());
     }
 
-    public void pause() { paused = true; }
-    public void unpause() { paused = false; }
-
     public void kill()
     {
         if (!running) return;
@@ -50,7 +46,6 @@ public class Job
         yield return null; // the first step runs on the next frame
         while (running)
         {
-            if (paused) { yield return null; continue; }
             bool more;
             stepping = true;
             try { more = coroutine.MoveNext(); }

@@ -133,7 +133,6 @@ namespace UnityEngine
         internal AnimatorStateInfo(int hash, float normalizedTime, float length, string tag) { _hash = hash; _normalizedTime = normalizedTime; _length = length; _tag = tag; }
 
         public int fullPathHash { get { return _hash; } }
-        public int shortNameHash { get { return _hash; } }
         public float normalizedTime { get { return _normalizedTime; } }
         public float length { get { return _length; } }
         public bool IsName(string name) { return Animator.StringToHash(name) == _hash; }
@@ -167,7 +166,6 @@ namespace UnityEngine
     public class StateMachineBehaviour : Object
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 

@@ -276,7 +276,6 @@ namespace UnityEngine
         internal bool done;
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }
 

@@ -15,10 +15,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0 = 323, Mouse1, Mouse2
+        A = 97, D = 100, F = 102, S = 115, T = 116, Mouse0 = 323
     }
 
     public static class Input
@@ -27,7 +25,6 @@ namespace UnityEngine
 
         public static bool simulateMouseWithTouches { get; set; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return noTouches; } }

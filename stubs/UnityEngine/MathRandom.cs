@@ -48,11 +48,6 @@ namespace UnityEngine
 
         public static Vector3 insideUnitSphere { get { return onUnitSphere * MathF.Cbrt(value); } }
 
-        public static Vector2 insideUnitCircle
-        {
-            get { float t = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(value); return new Vector2(r * MathF.Cos(t), r * MathF.Sin(t)); }
-        }
-
         public static Quaternion rotation
         {
             get

@@ -35,7 +35,6 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)MathF.Round(f); }
         public static float Floor(float f) { return MathF.Floor(f); }
         public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
-        public static float Ceil(float f) { return MathF.Ceiling(f); }
         public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
 
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
@@ -51,9 +50,7 @@ namespace UnityEngine
         }
 
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
         public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
-        public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 
         public static bool Approximately(float a, float b)
         {

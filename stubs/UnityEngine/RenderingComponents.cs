@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         readonly System.Collections.Generic.Dictionary<int, float> _weights = new System.Collections.Generic.Dictionary<int, float>();
         public void SetBlendShapeWeight(int index, float value) { _weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { float w; return _weights.TryGetValue(index, out w) ? w : 0f; }
         public void BakeMesh(Mesh mesh) { }
     }
 

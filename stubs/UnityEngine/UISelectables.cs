@@ -29,7 +29,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic;
     }
 
     // OnPointerClick is how a player's click (or a test's) reaches the button.
@@ -145,6 +144,5 @@ namespace UnityEngine.UI
         public Vector2 velocity;
         public Vector2 normalizedPosition;
         public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
-        public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
     }
 }
