@@ -17,7 +17,8 @@ public static partial class LabScene
         UI_Window_PurchaseInfo purchaseInfo = Scenes.FindAll("Window PurchaseInfo").GetComponent<UI_Window_PurchaseInfo>();
         UI_Panel_Skills skills = lab.skillsPanel;
         Scenes.Leaves(skills);
-        skills.skillCustomiser = lab.creatureCustomiser.GetComponent<SkillCustomiser>() ?? lab.creatureCustomiser.AddComponent<SkillCustomiser>();
+        skills.skillCustomiser = lab.creatureCustomiser.GetComponent<SkillCustomiser>();
+        if (skills.skillCustomiser == null) skills.skillCustomiser = lab.creatureCustomiser.AddComponent<SkillCustomiser>();
         skills.scrollViewCustomiser = lab.scrollViewCustomiser;
         skills.skillDescriptionPanel = lab.skillsDescriptionPanel;
         skills.skillOverviewPanel = lab.skillsOverviewPanel;
