@@ -57,10 +57,8 @@ public class CareerManager : MonoBehaviour {
 	{
 		cblManager = UnityEngine.Object.FindObjectOfType<CBLManager> ();
 		if (UnifiedIO.File.Exists ("Player/Career.cblsave")) {
-			while (true) {
-				if (LoadCareer ()) {
-					break;
-				}
+			if (!LoadCareer ()) {
+				return;
 			}
 			if (inBattle) {
 				UpdateMatchResults ();
