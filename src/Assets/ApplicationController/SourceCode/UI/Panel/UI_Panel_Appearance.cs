@@ -237,11 +237,11 @@ public class UI_Panel_Appearance : UI_Panel{
 				posXTweakSlider.slider.maxValue = 60f;
 				posYTweakSlider.slider.minValue = -60f;
 				posYTweakSlider.slider.maxValue = 60f;
-			if(attachmentCustomiser.attachedBack != null 
-				&& attachmentCustomiser.attachedBack.attachmentType == Attachment.AttachmentType.Single){
-					float xValue = attachmentCustomiser.features.backRaycastPositionXY.x*100;
+			if(attachmentCustomiser.attachedTail != null 
+				&& attachmentCustomiser.attachedTail.attachmentType == Attachment.AttachmentType.Single){
+					float xValue = attachmentCustomiser.features.tailRaycastPositionXY.x*100;
 					posXTweakSlider.slider.value = xValue;
-					xValue = attachmentCustomiser.features.backRaycastPositionXY.y*100;
+					xValue = attachmentCustomiser.features.tailRaycastPositionXY.y*100;
 					posYTweakSlider.slider.value = xValue;
 				}
 				break;
