@@ -31,6 +31,7 @@ public class CreatureCustomisationViewer : MonoBehaviour {
 					{
 						startClickPosition = Input.mousePosition;
 						startRotation = transform.rotation.eulerAngles;
+						startRotation.x = Mathf.DeltaAngle(0, startRotation.x);
 					}
 					else
 					{
@@ -92,6 +93,7 @@ public class CreatureCustomisationViewer : MonoBehaviour {
 	public void RotateToDefault()
 	{
 		_customising = false;
+		if(_autoRotation != null) _autoRotation.kill();
 		_targetRotation = defaultRotation;
 		_autoRotation = new Job(AutoRotate(), true);
 	}
@@ -99,6 +101,7 @@ public class CreatureCustomisationViewer : MonoBehaviour {
 	public void RotateToFace()
 	{
 		_customising = true;
+		if(_autoRotation != null) _autoRotation.kill();
 		_targetRotation = defaultRotation;
 		_autoRotation = new Job(AutoRotate(), true);
 	}
@@ -106,6 +109,7 @@ public class CreatureCustomisationViewer : MonoBehaviour {
 	public void RotateToBack()
 	{
 		_customising = true;
+		if(_autoRotation != null) _autoRotation.kill();
 		_targetRotation = backRotation;
 		_autoRotation = new Job(AutoRotate(), true);
 	}
@@ -113,6 +117,7 @@ public class CreatureCustomisationViewer : MonoBehaviour {
 	public void RotateToTail()
 	{
 		_customising = true;
+		if(_autoRotation != null) _autoRotation.kill();
 		_targetRotation = tailRotation;
 		_autoRotation = new Job(AutoRotate(), true);
 	}
