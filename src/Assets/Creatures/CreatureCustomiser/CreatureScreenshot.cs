@@ -115,6 +115,7 @@ public class CreatureScreenshot : MonoBehaviour {
 		screenshotCamera.targetTexture = _renderTexture;
 		screenshotCamera.Render();
 		RenderTexture.active = _renderTexture;
+		_tempScreenShot = new Texture2D(512, 512, TextureFormat.RGB24, false);
 		_tempScreenShot.ReadPixels(new Rect(0,0,512,512),0,0);
 		_tempScreenShot.Apply();
 		screenshotCamera.enabled = false;
