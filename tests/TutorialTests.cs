@@ -114,11 +114,14 @@ public class TutorialTests : GameTest
             "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel", "RandomisationTutorial.GoToNextPanel" }
             .Concat(skills.SelectMany((skill, i) => new[] { "click \"Skill " + skill + "\"", "click \"Button Buy\"", "click \"Button Confirm\"",
                 "drag \"Skill " + skill + "\" \"Slot " + (i + 1) + "\"" }.Concat(i == 0 ? new[] { "RandomisationTutorial.GoToNextPanel" } : new string[0])))
-            .Concat(new[] { "RandomisationTutorial.GoToNextPanel", "click \"Button Back\"", "type InputField Zippy", "click \"Button Confirm\"",
+            .Concat(new[] { "RandomisationTutorial.GoToNextPanel" }).ToArray());
+        // The skills lesson over, its list scrolls again.
+        Assert.True(Object.FindObjectOfType<MainLabController_v2>().skillsPanel.scrollViews[0].GetComponent<UnityEngine.UI.ScrollRect>().horizontal);
+        Play(new[] { "click \"Button Back\"", "type InputField Zippy", "click \"Button Confirm\"",
             "RandomisationTutorial.GoToNextPanel", "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"",
             "click \"Element QuickBattle\"", "click \"Element QuickBattle\"", "click \"Element Double\"", "click \"Element Double\"",
             "RandomisationTutorial.GoToNextPanel", "click \"Element Beginner\"", "RandomisationTutorial.GoToNextPanel", "click \"Arena Random\"", "wait 2",
-            "click \"Creature Select 1\"", "wait 2", "click \"Creature Select 0\"", "click \"Creature Select 0\"", "click \"Button Battle\"" }).ToArray());
+            "click \"Creature Select 1\"", "wait 2", "click \"Creature Select 0\"", "click \"Creature Select 0\"", "click \"Button Battle\"" });
         PlayerInfoSave save = ReadSave();
         Assert.True(save.completedRandomCreatureTutorial);
         Assert.Equal(new[] { "Blob", "Zippy" }, save.playerCreatures.Select(c => c.creatureName));

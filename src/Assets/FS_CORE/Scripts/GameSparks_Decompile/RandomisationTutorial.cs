@@ -457,7 +457,7 @@ public class RandomisationTutorial : MonoBehaviour
                 randomisationPanels[_currentPanel].SetActive(true);
                 handPointerAnimator.Play("HandPointerGoBack");
                 TrackActivity.Track("Tutorial_Randomisation_Checkpoint", "rdTut_skillsComplete", "complete");
-                mainLabController.skillsPanel.scrollViews[0].GetComponent<ScrollRect>().horizontal = false;
+                mainLabController.skillsPanel.scrollViews[0].GetComponent<ScrollRect>().horizontal = true;
                 break;
             
             case 24:
