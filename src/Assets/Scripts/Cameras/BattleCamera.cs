@@ -101,6 +101,8 @@ public class BattleCamera : MonoBehaviour
 
   private Job _enterBulletTime;
   private Job _waitForCameraInPosition;
+  private Job _gameplayCameraJob;
+  private Job _holdCameraJob;
 
   private float _holdCameraTimer;
 
@@ -350,7 +352,11 @@ public class BattleCamera : MonoBehaviour
   public void StartGameplayCameraProcess()
   {
     _currentPreset = gameplayPreset;
-    new Job(GameplayCamera(), true);
+    if (_gameplayCameraJob != null)
+    {
+      _gameplayCameraJob.kill();
+    }
+    _gameplayCameraJob = new Job(GameplayCamera(), true);
     new Job(RaycastCreatures(), true);
   }
   
@@ -360,7 +366,11 @@ public class BattleCamera : MonoBehaviour
 
     if (_currentPreset.time != -1)
     {
-      new Job(HoldCameraPreset(), true);
+      if (_holdCameraJob != null)
+      {
+        _holdCameraJob.kill();
+      }
+      _holdCameraJob = new Job(HoldCameraPreset(), true);
     }
 
     if (_currentPreset.timeScale < 1f)
