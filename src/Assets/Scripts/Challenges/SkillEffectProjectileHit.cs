@@ -1117,7 +1117,7 @@ public class SkillEffectProjectileHit : SkillEffect
 		{
 			projectileTrail.SetActive(value: true);
 		}
-		if (!_hitEffect && _customHitEffect)
+		if (_hitEffect != null && !_customHitEffect)
 		{
 			_hitEffect.transform.parent = null;
 			_hitEffect.transform.position = _projectileTransform.position;
