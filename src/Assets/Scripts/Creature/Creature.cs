@@ -3744,6 +3744,9 @@ public abstract class Creature : MonoBehaviour
 
             yield return null;
         }
+
+        dashEnergyAmount = dashBarMax;
+        exhaustedDash = false;
     }
 
     void UpdateCreatureEnergyColour()
