@@ -153,6 +153,7 @@ public class CreatureBattleInput : MonoBehaviour
            if (_matchController.matchState == MatchState.RoundInProgress)
            {
                LookForTouchInput();
+               LookForMouseInput();
            }
             yield return null;
        }
@@ -167,6 +168,7 @@ public class CreatureBattleInput : MonoBehaviour
         while (_creatureInputState == CreatureInputState.InputStart)
         {
             HandleTouchInput();
+            HandleMouseInput();
             yield return null;
         }
         
@@ -179,6 +181,7 @@ public class CreatureBattleInput : MonoBehaviour
         {
             _currentDragAmount = _totalDragAmount;
             HandleTouchDragging();
+            HandleMouseDragging();
             if(creatureInputDragMode == CreatureInputDragMode.points)
             {
                 if(LineMarkerObjects.Count > maxLineMarkers)
@@ -364,7 +367,7 @@ public class CreatureBattleInput : MonoBehaviour
                         if (inputPoints.Count == 0)
                         {
                             inputPoints.Add(newPoint);
-                            LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[LineMarkerObjects.Count], new Quaternion()));
+                            LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[inputPoints.Count - 1], new Quaternion()));
                         }
                         else
                         {
@@ -379,7 +382,7 @@ public class CreatureBattleInput : MonoBehaviour
                                     {
                                         inputPoints.Add(LerpPercent.GetLerpPercent(inputPoints[inputPoints.Count - 1], newPoint, 1.0f / i));
 
-                                        LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[LineMarkerObjects.Count], new Quaternion()));
+                                        LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[inputPoints.Count - 1], new Quaternion()));
                                     }
                                 }
                             }
@@ -388,7 +391,7 @@ public class CreatureBattleInput : MonoBehaviour
                                 if (LineMarkerObjects.Count < maxLineMarkers)
                                 {
                                     inputPoints.Add(newPoint);
-                                    LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[LineMarkerObjects.Count], new Quaternion()));
+                                    LineMarkerObjects.Add(TrashMan.spawn(lineMarker, inputPoints[inputPoints.Count - 1], new Quaternion()));
                                 }
                             }
                         }
