@@ -121,7 +121,7 @@ public static class GraphicsQuality
 
     private static void SetResolutionXGA()
     {
-        Screen.SetResolution(854, 1280, true);
+        Screen.SetResolution(768, 1024, true);
     }
 
 }
