@@ -115,11 +115,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 0:
                     nList = gen.Next(cblManager.attachmentDatabase.eyeAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.eyeAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -136,11 +138,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 1:
                     nList = gen.Next(cblManager.attachmentDatabase.noseAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.noseAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -157,11 +161,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 2:
                     nList = gen.Next(cblManager.attachmentDatabase.mouthAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.mouthAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -178,11 +184,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 3:
                     nList = gen.Next(cblManager.attachmentDatabase.earAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.earAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -199,11 +207,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 4:
                     nList = gen.Next(cblManager.attachmentDatabase.armAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.armAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -220,11 +230,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 5:
                     nList = gen.Next(cblManager.attachmentDatabase.legAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.legAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -241,11 +253,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 6:
                     nList = gen.Next(cblManager.attachmentDatabase.backAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.backAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -262,11 +276,13 @@ public class InBattleLevelManager : MonoBehaviour
 				case 7:
                     nList = gen.Next(cblManager.attachmentDatabase.tailAttachments.Count);
 
+                        acaboForBool = true;
                         foreach (int list in cblManager.playerInfo.unlockedItemData.tailAttachments)
                         {
                             if (list == nList)
                             {
-                                //do nothing
+                                acaboForBool = false;
+                                break;
                             }
                             else
                             {
@@ -285,11 +301,13 @@ public class InBattleLevelManager : MonoBehaviour
 			case 1:
                 nList = gen.Next(cblManager.purchaseDatabase.shapeTypes.Count);
                     
+                    acaboForBool = true;
                     foreach (int list in cblManager.playerInfo.unlockedItemData.shapes)
                     {
                         if (list == nList)
                         {
-                            //do nothing
+                            acaboForBool = false;
+                            break;
                         }
                         else
                         {
@@ -306,11 +324,13 @@ public class InBattleLevelManager : MonoBehaviour
 			case 2:
                     nList = gen.Next(cblManager.purchaseDatabase.shapePatterns.Count);
 
+                     acaboForBool = true;
                      foreach (int list in cblManager.playerInfo.unlockedItemData.patterns)
                      {
                         if (list == nList)
                         {
-                            //do nothing
+                            acaboForBool = false;
+                            break;
                         }
                         else
                         {
