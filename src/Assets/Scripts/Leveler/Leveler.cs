@@ -12,7 +12,7 @@ public static class Leveler {
 	public static int GetXPForLevel(int level)
 	{
 		level -= 1;
-		return Mathf.FloorToInt((level * level) / factor);
+		return Mathf.FloorToInt((level * level) / (factor * factor));
 	}
 	
 	public static int GetVictoryXPForLevel(int level)
