@@ -8,6 +8,7 @@ public class SkillEffectObject
 
     public SkillEffectObject(SkillEffectObject other)
     {
+        useCustomEffect = other.useCustomEffect;
         skillEffectObject = other.skillEffectObject;
     }
 }
