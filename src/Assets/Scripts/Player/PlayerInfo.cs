@@ -120,7 +120,7 @@ public class PlayerInfo : MonoBehaviour
 
 		// Copy data into save structure
 		s.language = language;
-		s.playerName = "robin";
+		s.playerName = playerName;
 		s.xDNA = xDNA;
 		s.yDNA = yDNA;
 		s.zDNA = zDNA;
