@@ -80,7 +80,7 @@ public class SkillDatabase : MonoBehaviour
         {
             SkillSetTemplate setTemplate = new SkillSetTemplate();
 
-			setTemplate = templates[Random.Range(0, templates.Length -1)];
+			setTemplate = templates[Random.Range(0, templates.Length)];
 
 			List<Skill>	setList = new List<Skill>();
             for (int i = 0; i < setTemplate.mediums.Length; i++)
