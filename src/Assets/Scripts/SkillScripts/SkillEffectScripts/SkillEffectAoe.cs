@@ -12,6 +12,8 @@ public class SkillEffectAoe : SkillEffect {
 
 	public float particleHangAroundTime;
 	Job _maintainEffect;
+	Job _effectDelay;
+	Job _stopAoeEffect;
 
 	float _castTimer;
 	float _aoeTimer;
@@ -29,7 +31,7 @@ public class SkillEffectAoe : SkillEffect {
 
 	public void PrepareAoe()
 	{
-		new Job (EffectDelay(), true);
+		_effectDelay = new Job (EffectDelay(), true);
 	}
 	IEnumerator EffectDelay()
 	{
@@ -62,15 +64,13 @@ public class SkillEffectAoe : SkillEffect {
 	IEnumerator MaintainEffect()
 	{
 		_aoeTimer = 0f;
-		while(_aoeTimer < effectDuration)
+		do
 		{
-			_aoeTimer += Time.deltaTime;
-			if(_aoeTimer > effectDuration)
-			{
-				new Job (StopAoeEffect(), true);
-			}
 			yield return null;
+			_aoeTimer += Time.deltaTime;
 		}
+		while(_aoeTimer < effectDuration);
+		_stopAoeEffect = new Job (StopAoeEffect(), true);
 	}
 	IEnumerator StopAoeEffect()
 	{		
@@ -97,6 +97,14 @@ public class SkillEffectAoe : SkillEffect {
 		if(_maintainEffect != null)
 		{
 			_maintainEffect.kill();
+		}
+		if(_effectDelay != null)
+		{
+			_effectDelay.kill();
+		}
+		if(_stopAoeEffect != null)
+		{
+			_stopAoeEffect.kill();
 		}
 		_aoeTimer = 0;
 		_castTimer = 0;
