@@ -46,6 +46,7 @@ public class UI_Panel_CreatureSelect : UI_Panel
 
     // Routines
     private Job _getOpponentCreatures;
+    private GameObject _buttonBack;
 
     //Properties
     public bool FindOpponent { get { return _findOpponent; } set { _findOpponent = value; } }
@@ -68,6 +69,7 @@ public class UI_Panel_CreatureSelect : UI_Panel
             {
                 battleController.generatingCreaturesNormalBattle.kill();
                 if (_getOpponentCreatures != null) _getOpponentCreatures.kill();
+                if (_buttonBack != null) _buttonBack.SetActive(true);
                 _findOpponent = false;
             }
         }
@@ -81,8 +83,8 @@ public class UI_Panel_CreatureSelect : UI_Panel
         // Unload unused assets.
         mainLabController.cblManager.UnloadUnusedAssets();
 
-        GameObject buttonBack = GameObject.Find("Button Back");
-        buttonBack.SetActive(false);
+        if (_buttonBack == null) _buttonBack = GameObject.Find("Button Back");
+        _buttonBack.SetActive(false);
 
         // Init
         _creaturesSelected = 0;
@@ -104,7 +106,7 @@ public class UI_Panel_CreatureSelect : UI_Panel
         AssignOpponentCreatureElements();
         if (mainLabController.customisationTutorial.tutorialInProgress == false) yield return new WaitForSeconds(Random.Range(1f, 1.5f));
         foundText.enabled = true;
-        buttonBack.SetActive(true);
+        _buttonBack.SetActive(true);
 
         // Play the opponent found sound.
         mainLabController.cblManager.audioController.PlayOpponentFound();
