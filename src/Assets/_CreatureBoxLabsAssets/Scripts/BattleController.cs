@@ -300,7 +300,7 @@ public class BattleController : MonoBehaviour
                 randomCount = 3;
             }
 
-            randomCount = Random.Range(1, randomCount);
+            randomCount = Random.Range(1, randomCount + 1);
             switch (randomCount)
             {
                 case 1:
