@@ -1015,6 +1015,11 @@ public class GameplayTutorial : MonoBehaviour
 	{
 		_cblManager.audioController.PlayButtonPositive();
 
+		if (_nextPanel != null)
+		{
+			_nextPanel.kill();
+		}
+
 		tutorialPanels[_currentPanel].SetActive(false);
 		Time.timeScale = 1;
 		Time.fixedDeltaTime = 0.02f;
