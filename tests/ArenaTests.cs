@@ -89,7 +89,7 @@ public class ArenaTests : GameTest
         PlayerInfo player = cbl.playerInfo;
         Assert.Equal(new[] { 2, 0 }, new[] { arena.matchController.playerWin, arena.matchController.opponentWin });
         Assert.Equal(MatchOutcome.PlayerWin, cbl.matchInfo.matchOutcome);
-        Assert.Equal(new[] { 1, 2, 5 }, new[] { player.stats.wins, player.stats.winPoints, player.stats.levelPoints });
+        Assert.Equal(new[] { 1, 2, 4 }, new[] { player.stats.wins, player.stats.winPoints, player.stats.levelPoints });
         Assert.Equal(1, player.arenaData[0].arenaRating[(int)MatchCreatureCount.Single]);
         Assert.True(arena.guiController.opponentEnergySlider.value < arena.guiController.opponentEnergySlider.maxValue);
 
@@ -99,7 +99,7 @@ public class ArenaTests : GameTest
         Assert.Equal(bonus.ToString(), gui.uiDNAWinningsTexts[5].text);
         int[] split = { Mathf.RoundToInt(bonus / 100 * 49), Mathf.RoundToInt(bonus / 100 * 17), Mathf.RoundToInt(bonus / 100 * 34) };
         Assert.Equal(split, new[] { 1, 2, 3 }.Select(i => int.Parse(gui.uiDNADistriubtionTexts[i].text)));
-        Assert.Equal(1.57f, player.stats.level);
+        Assert.Equal(1.4f, player.stats.level);
         Assert.True(Scenes.FindAll("prizeWindow").activeSelf);
 
         Clicks.Run("click uiDNADistributionContinueButton");

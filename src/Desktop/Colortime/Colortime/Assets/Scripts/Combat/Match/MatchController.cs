@@ -500,7 +500,7 @@ public class MatchController : MonoBehaviour {
 			_matchOutcome = MatchOutcome.PlayerWin;
 			_arenaController.cblManager.playerInfo.stats.wins++;
 			_arenaController.cblManager.playerInfo.stats.winPoints += 1 + (int) _matchInfo.matchDifficulty;
-			_arenaController.cblManager.playerInfo.stats.levelPoints += _arenaController.cblManager.playerInfo.stats.winPoints;
+			_arenaController.cblManager.playerInfo.stats.levelPoints += 1 + (int) _matchInfo.matchDifficulty;
 			_arenaController.cblManager.matchInfo.matchOutcome = MatchOutcome.PlayerWin;
 			UnlockArenaMedal ();
 		} else if (opponentWin > playerWin) {
