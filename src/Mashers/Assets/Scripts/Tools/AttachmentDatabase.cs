@@ -89,7 +89,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _armPrefabs = armPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_armPrefabs != null)
+			if(_armPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_armPrefabs.FirstOrDefault());
 
@@ -144,7 +144,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _backPrefabs = backPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_backPrefabs != null)
+			if(_backPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_backPrefabs.FirstOrDefault());
 
@@ -199,7 +199,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _earPrefabs = earPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_earPrefabs != null)
+			if(_earPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_earPrefabs.FirstOrDefault());
 
@@ -254,7 +254,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _eyePrefabs = eyePrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_eyePrefabs != null)
+			if(_eyePrefabs.Any())
     		{
 				_initiliaseGOs.Add(_eyePrefabs.FirstOrDefault());
 
@@ -309,7 +309,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _legPrefabs = legPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_legPrefabs != null)
+			if(_legPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_legPrefabs.FirstOrDefault());
 
@@ -364,7 +364,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _mouthPrefabs = mouthPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_mouthPrefabs != null)
+			if(_mouthPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_mouthPrefabs.FirstOrDefault());
 
@@ -419,7 +419,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _nosePrefabs = nosePrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_nosePrefabs != null)
+			if(_nosePrefabs.Any())
     		{
 				_initiliaseGOs.Add(_nosePrefabs.FirstOrDefault());
 
@@ -474,7 +474,7 @@ public class AttachmentDatabase : MonoBehaviour
     	{
     		// Get the specific prefab
 			var _tailPrefabs = tailPrefabs.Where(go => go.GetComponent<Attachment>().attachmentID_TypeSpecific == _initiliseGOids[i]);
-			if(_tailPrefabs != null)
+			if(_tailPrefabs.Any())
     		{
 				_initiliaseGOs.Add(_tailPrefabs.FirstOrDefault());
 
