@@ -94,6 +94,7 @@ public class Attachment : MonoBehaviour {
 			else {
 				AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
 				animator.Play(state.fullPathHash,0,0);
+				animator.enabled = false;
 			}
 		}
 	}
