@@ -173,6 +173,8 @@ public class CreatureEffectVisuals : MonoBehaviour
             if (_swimming)
             {
                 swimmingEffect.Play();
+                if (_manageSwimmingEffect != null)
+                    _manageSwimmingEffect.kill();
                 _manageSwimmingEffect = new Job(ManageSwimmingEffect(), true);
             }
             else
