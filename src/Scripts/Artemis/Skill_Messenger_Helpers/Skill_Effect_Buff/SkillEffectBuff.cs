@@ -234,10 +234,13 @@ public class SkillEffectBuff : SkillEffect
 					if (creatureToBuff.activeSkillEffectProperties[i].attribute == SkillEffectAttribute.MovementSpeed)
 					{
 						//Wait for next frame since only 1 Move Speed debuff can be applied per frame
+						var moveSpeedProperty = creatureToBuff.activeSkillEffectProperties[i];
 						yield return _antiFreezeWait;
 
 						//remove it
-						creatureToBuff.RemoveSkillEffectProperty(creatureToBuff.activeSkillEffectProperties[i]);
+						creatureToBuff.RemoveSkillEffectProperty(moveSpeedProperty);
+						if (i > creatureToBuff.activeSkillEffectProperties.Count)
+							i = creatureToBuff.activeSkillEffectProperties.Count;
 					}
 					//If it's a ENERGY attribute
 					else if (creatureToBuff.activeSkillEffectProperties[i].attribute == SkillEffectAttribute.Energy)
