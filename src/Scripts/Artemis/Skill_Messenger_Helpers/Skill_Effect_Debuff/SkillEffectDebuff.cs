@@ -173,6 +173,7 @@ public class SkillEffectDebuff : SkillEffect
             yield return null;
         }
 
+        EndDebuff();
         yield return null;
     }
     #endregion
