@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 
 public class UI_ScrollView_Guide : UI_ScrollView, IBeginDragHandler, IEndDragHandler 
 {
+	private Coroutine endDragDelayRoutine;
 
 
 
@@ -12,12 +13,12 @@ public class UI_ScrollView_Guide : UI_ScrollView, IBeginDragHandler, IEndDragHan
 		beingDragged = true;
 
 		LeanTween.cancel(gameObject);
-		StopCoroutine(EndDragDelay());
+		if (endDragDelayRoutine != null) StopCoroutine(endDragDelayRoutine);
 	}
 
 	public override void OnEndDrag(PointerEventData eventData)
 	{
-		StartCoroutine(EndDragDelay());
+		endDragDelayRoutine = StartCoroutine(EndDragDelay());
 	}
 
 
