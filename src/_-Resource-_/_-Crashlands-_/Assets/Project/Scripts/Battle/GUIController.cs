@@ -689,7 +689,7 @@ public class GUIController : MonoBehaviour
 		{
 			toastInfo.playerToast = true;
 			
-			for(int i = 0 ; i <= _playerToasts.Count - 1 ; i++)
+			for(int i = _playerToasts.Count - 1 ; i >= 0 ; i--)
 			{
 				if(_playerToasts[i].toastInfo.toastPreset == toastInfo.toastPreset)
 				{
@@ -701,7 +701,7 @@ public class GUIController : MonoBehaviour
 		{
 			toastInfo.playerToast = false;
 			
-			for(int i = 0 ; i <= _opponentToasts.Count - 1 ; i++)
+			for(int i = _opponentToasts.Count - 1 ; i >= 0 ; i--)
 			{
 				if(_opponentToasts[i].toastInfo.toastPreset == toastInfo.toastPreset)
 				{
