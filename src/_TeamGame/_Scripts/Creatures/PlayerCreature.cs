@@ -35,7 +35,8 @@ public class PlayerCreature : Creature
         set
         {
             NavMeshHit hit;
-            NavMesh.SamplePosition(new Vector3(value.x, 1f, value.z), out hit, 1f, -1);
+            if (!NavMesh.SamplePosition(new Vector3(value.x, 1f, value.z), out hit, 1f, -1))
+                return;
             _moveTarget = hit.position;
             creatureState = CreatureState.Moving;
             ShowMovementIndicator(_moveTarget);
@@ -160,7 +161,7 @@ public class PlayerCreature : Creature
             _finalProjectileLocation = _targetRay.GetPoint(100f);
         }
 
-        projectileSkillEffectHit.transform.rotation = Quaternion.LookRotation(_finalProjectileLocation);
+        projectileSkillEffectHit.transform.rotation = Quaternion.LookRotation(_finalProjectileLocation - projectileSkillEffectHit.transform.position);
         
         projectileSkillEffectHitInfo.PrepareProjectile(_finalProjectileLocation, opponentCreature);
 
