@@ -56,14 +56,7 @@ public class CareerTests : GameTest
     // the career's overview.
     void PlayMatch(params int[] creatures)
     {
-        Play("click BattleButton");
-        foreach (int i in creatures)
-        {
-            string element = "click \"Career Creature " + i + "\"";
-            Play(element);
-            if (!Scenes.FindAll("Career Creature " + i).GetComponent<UI_Element_Creature_CreatureSelect_Career>().InUse) Play(element);
-        }
-        Play("click \"Button Go\"");
+        GoToArena(creatures);
         Assert.Equal(cbl.sceneDatabase.battleArenas[cbl.matchInfo.arenaToLoad], SceneManager.GetActiveScene().name);
         ArenaController arena = Object.FindObjectOfType<ArenaController>();
         for (int i = 0; i < 300 && arena.matchController.matchState != MatchState.PostMatch; i++)
@@ -75,6 +68,19 @@ public class CareerTests : GameTest
         Play("wait 3", "click uiSharWindow", "wait 10", "click uiDNAWinningsContinueButton", "wait 10", "click uiDNADistributionContinueButton", "wait 3");
         Assert.Equal(cbl.sceneDatabase.lab, SceneManager.GetActiveScene().name);
         career = Object.FindObjectOfType<CareerManager>();
+    }
+
+    // Battle, the creatures, Go.
+    void GoToArena(params int[] creatures)
+    {
+        Play("click BattleButton");
+        foreach (int i in creatures)
+        {
+            string element = "click \"Career Creature " + i + "\"";
+            Play(element);
+            if (!Scenes.FindAll("Career Creature " + i).GetComponent<UI_Element_Creature_CreatureSelect_Career>().InUse) Play(element);
+        }
+        Play("click \"Button Go\"");
     }
 
     CareerInfo ReadCareer()
@@ -251,6 +257,20 @@ public class CareerTests : GameTest
         Assert.Equal(group.Select(team => team.points.ToString()), Enumerable.Range(0, 4).Select(i => Shown("groupPoints 0." + i)));
         Assert.Contains("Blobs", group.Select(team => team.name));
         Assert.Equal(2, group.Sum(team => team.wonMatches));    // the player's game and the group's other game
+
+        // Out in the last 16 (a game left in the arena counts lost): the other ties' winners and the team's opponent go on.
+        saved = ReadCareer();
+        saved.currentDay = DayOfWeek.Thursday;
+        saved.currentSuperCupInfo.currentStage = CupStage.Last16;
+        saved.currentSuperCupInfo.last16 = new[] { saved.currentSuperCupInfo.playerTeam.positionInOpponents }.Concat(Enumerable.Range(0, 15)).ToList();
+        WriteCareer(saved);
+        OpenCareer();
+        GoToArena(0, 1, 2);
+        OpenCareer();
+        superCup = ReadCareer().currentSuperCupInfo;
+        Assert.Equal(CupStage.QuarterFinals, superCup.currentStage);
+        Assert.Equal(0, superCup.quarterfinals[0]);
+        Assert.Equal(8, superCup.quarterfinals.Count);
     }
 
     [Fact]

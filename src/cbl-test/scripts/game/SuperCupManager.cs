@@ -265,7 +265,7 @@ public class SuperCupManager:MonoBehaviour
 				superCupInfo.quarterfinals.Add (superCupInfo.playerTeam.positionInOpponents);
 			}
 			for (int i = 0; i < superCupInfo.last16.Count; i++) {
-				if (superCupInfo.last16 [i] == superCupInfo.playerTeam.positionInOpponents && superCupInfo.playerTeam.stillInCup) {
+				if (superCupInfo.last16 [i] == superCupInfo.playerTeam.positionInOpponents && (superCupInfo.playerTeam.stillInCup || careerManager.IsPlayerQualifiedSuperCup ())) {
 					continue;
 				}
 				if (superCupInfo.opponents [superCupInfo.last16 [i]].stillInCup) {
@@ -279,7 +279,7 @@ public class SuperCupManager:MonoBehaviour
 				superCupInfo.semifinals.Add (superCupInfo.playerTeam.positionInOpponents);
 			}
 			for (int i = 0; i < superCupInfo.quarterfinals.Count; i++) {
-				if (superCupInfo.quarterfinals [i] == superCupInfo.playerTeam.positionInOpponents && superCupInfo.playerTeam.stillInCup) {
+				if (superCupInfo.quarterfinals [i] == superCupInfo.playerTeam.positionInOpponents && (superCupInfo.playerTeam.stillInCup || careerManager.IsPlayerQualifiedSuperCup ())) {
 					continue;
 				}
 				if (superCupInfo.opponents [superCupInfo.quarterfinals [i]].stillInCup) {
@@ -293,7 +293,7 @@ public class SuperCupManager:MonoBehaviour
 				superCupInfo.finals.Add (superCupInfo.playerTeam.positionInOpponents);
 			}
 			for (int i = 0; i < superCupInfo.semifinals.Count; i++) {
-				if (superCupInfo.semifinals [i] == superCupInfo.playerTeam.positionInOpponents && superCupInfo.playerTeam.stillInCup) {
+				if (superCupInfo.semifinals [i] == superCupInfo.playerTeam.positionInOpponents && (superCupInfo.playerTeam.stillInCup || careerManager.IsPlayerQualifiedSuperCup ())) {
 					continue;
 				}
 				if (superCupInfo.opponents [superCupInfo.semifinals [i]].stillInCup) {
