@@ -135,8 +135,9 @@ public class PlayerLevelManager : MonoBehaviour
 					{
 						case 0: //eyes are unlocked
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.eyeAttachments.Count);
+							newPrize = true;
 							foreach (int _eye in cblManager.playerInfo.unlockedItemData.eyeAttachments){
-								if (_eye == prizeToShow){}
+								if (_eye == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -151,9 +152,10 @@ public class PlayerLevelManager : MonoBehaviour
 
 						case 1:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.noseAttachments.Count);
+							newPrize = true;
 							foreach (int _nose in cblManager.playerInfo.unlockedItemData.noseAttachments)
 							{
-								if (_nose == prizeToShow){}
+								if (_nose == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -168,9 +170,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 2:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.mouthAttachments.Count);
+							newPrize = true;
 							foreach (int _mouth in cblManager.playerInfo.unlockedItemData.mouthAttachments)
 							{
-								if (_mouth == prizeToShow){}
+								if (_mouth == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -185,9 +188,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 3:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.earAttachments.Count);
+							newPrize = true;
 							foreach (int _ear in cblManager.playerInfo.unlockedItemData.earAttachments)
 							{
-								if (_ear == prizeToShow){}
+								if (_ear == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -202,9 +206,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 4:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.armAttachments.Count);
+							newPrize = true;
 							foreach (int _arm in cblManager.playerInfo.unlockedItemData.armAttachments)
 							{
-								if (_arm == prizeToShow){}
+								if (_arm == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -219,9 +224,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 5:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.legAttachments.Count);
+							newPrize = true;
 							foreach (int _leg in cblManager.playerInfo.unlockedItemData.legAttachments)
 							{
-								if (_leg == prizeToShow){}
+								if (_leg == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -236,9 +242,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 6:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.backAttachments.Count);
+							newPrize = true;
 							foreach (int _back in cblManager.playerInfo.unlockedItemData.backAttachments)
 							{
-								if (_back == prizeToShow){}
+								if (_back == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -253,9 +260,10 @@ public class PlayerLevelManager : MonoBehaviour
 						
 						case 7:
 							prizeToShow = rnd.Next(cblManager.attachmentDatabase.tailAttachments.Count);
+							newPrize = true;
 							foreach (int _tail in cblManager.playerInfo.unlockedItemData.tailAttachments)
 							{
-								if (_tail == prizeToShow){}
+								if (_tail == prizeToShow){newPrize = false; break;}
 								else 
 								{
 									newPrize = true;
@@ -273,9 +281,10 @@ public class PlayerLevelManager : MonoBehaviour
 					break;
 				case 1://shape
 					prizeToShow = rnd.Next(cblManager.purchaseDatabase.shapeTypes.Count);
+					newPrize = true;
 					foreach (int _shape in cblManager.playerInfo.unlockedItemData.shapes) 
 					{
-						if (_shape == prizeToShow){}
+						if (_shape == prizeToShow){newPrize = false; break;}
 						else 
 						{
 							newPrize = true;
@@ -292,9 +301,10 @@ public class PlayerLevelManager : MonoBehaviour
 				
 				case 2: //pattern
 					prizeToShow = rnd.Next(cblManager.purchaseDatabase.shapePatterns.Count);
+					newPrize = true;
 					foreach (int _pattern in cblManager.playerInfo.unlockedItemData.patterns) 
 					{
-						if (_pattern == prizeToShow){}
+						if (_pattern == prizeToShow){newPrize = false; break;}
 						else 
 						{
 							newPrize = true;
