@@ -29,6 +29,7 @@ public class UI_ScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 	public bool beingDragged;
 
 	protected Job _inputJob;
+	protected Coroutine _endDragDelay;
 
 	public CBLManager cblManager;
 
@@ -144,12 +145,12 @@ public class UI_ScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 		beingDragged = true;
 
 		LeanTween.cancel(gameObject);
-		StopCoroutine(EndDragDelay());
+		if (_endDragDelay != null) StopCoroutine(_endDragDelay);
 	}
 
 	public virtual void OnEndDrag(PointerEventData eventData)
 	{
-		StartCoroutine(EndDragDelay());
+		_endDragDelay = StartCoroutine(EndDragDelay());
 	}
 
 	protected virtual IEnumerator EndDragDelay()
