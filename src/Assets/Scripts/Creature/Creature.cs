@@ -1946,7 +1946,7 @@ public abstract class Creature : MonoBehaviour
             _finalProjectileLocation = _targetRay.GetPoint(100f);
         }
 
-        projectileSkillEffectHit.transform.rotation = Quaternion.LookRotation(_finalProjectileLocation);
+        projectileSkillEffectHit.transform.rotation = Quaternion.LookRotation(_finalProjectileLocation - projectileSkillEffectHit.transform.position);
 
         projectileSkillEffectHitInfo.PrepareProjectile(_finalProjectileLocation, opponentCreature);
 
