@@ -1,4 +1,4 @@
-// The career's objects in the lab (issue 17), hung on the career panel and the CareerManager that LabScene.cs makes: the
+// The career's objects in the lab, hung on the career panel and the CareerManager that LabScene.cs makes: the
 // team-name panel, the season's three templates, the calendar, and in "Holder CareerMenu" the career menu's tabs,
 // each opening its window (team, tables, overview, messages, trophies, leaderboard); and the career's own arena
 // select, creature select and battle overview panels on the career canvas.

@@ -1,4 +1,4 @@
-// The player's creature customiser in the lab (issue 13), on the panel objects that LabScene.Build makes: the creature
+// The player's creature customiser in the lab, on the panel objects that LabScene.Build makes: the creature
 // overview's elements, the edit and appearance panels, the thirteen appearance panels (shape, pattern and its tweak, the
 // eight attachments, tweak, colour) with their elements and sliders, the Splice-o-matic's random panel, naming, and the
 // lab's purchase window with the panels it opens. The player's clicks call the panels' methods as their buttons did.

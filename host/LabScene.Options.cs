@@ -1,4 +1,4 @@
-// The lab's options (issue 16): UI_Panel_OptionsMenu's sliders, graphics-quality labels, toggles and their crosses, the
+// The lab's options: UI_Panel_OptionsMenu's sliders, graphics-quality labels, toggles and their crosses, the
 // Everyplay window and the buttons, each wired to the panel's method as its UnityEvent held it; and the SMB_* behaviours on
 // the lab camera's and the Splice-o-matic's states, which play the lab's music and the shape goo's loop.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The quick battle's set-up in the lab (issue 10), on the match type panel that LabScene.Build makes: what choosing a
+// The quick battle's set-up in the lab, on the match type panel that LabScene.Build makes: what choosing a
 // match type opens, the difficulty panel, the arena select panel (the random arena, then an element an arena, the medals,
 // the lab's purchase window for a locked arena), the creature select panel with its scroll view, the battle overview, and
 // the real quick battle's start button. The camera poses these panels play (QuickBattle_Difficulty, QuickBattle_ArenaSelect,

@@ -1,4 +1,4 @@
-// The lab's shop (issue 15), on the panels the skeleton made (the shop menu, "Panel PurchaseConfirmShop") and the ones it
+// The lab's shop, on the panels the skeleton made (the shop menu, "Panel PurchaseConfirmShop") and the ones it
 // adds: the shop menu's three windows (CBL club, DNA shop, new creatures), the DNA shop's three packs, the new creature,
 // the CBL club, the general confirm panel, the not-enough-DNA panel and the real-money panel, and the purchase window
 // that the new creature reaches them through. The InAppPurchaser is the skeleton's.

@@ -1,4 +1,4 @@
-// The lab's skills and level-up panels (issue 14), on the panel objects that LabScene.Build makes: the skills panel with its
+// The lab's skills and level-up panels, on the panel objects that LabScene.Build makes: the skills panel with its
 // skill type and skill scroll views (one UI_Element_Skill per skill of the SkillDatabase, indexed by skillID), the dragger
 // and its five slots; the skills overview and the skill description; the level-up panel with its four stat rows; and the
 // edit panel's buttons that lead to them.

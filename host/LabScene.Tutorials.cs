@@ -1,4 +1,4 @@
-// The lab's three tutorials in depth (issue 11), on the objects the skeleton made: the customisation tutorial's six starter
+// The lab's three tutorials in depth, on the objects the skeleton made: the customisation tutorial's six starter
 // creatures and its choose-a-creature panels, the texts and windows the tutorials show, the buttons they lock and give back,
 // the try-before-you-buy opponent of the lab's BattleController, and the references into the other areas' panels (scroll
 // views, elements, the shape slider, the tweak and colour buttons, the quick battle's elements), taken as those areas built

@@ -1,4 +1,4 @@
-// Issue 10: the lab's quick-battle set-up up to the arena asked for; battles, a real quick match started from the lab,
+// The lab's quick-battle set-up up to the arena asked for; battles, a real quick match started from the lab,
 // played in the arena that host/ builds.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 17: the career in the lab, from a save past the tutorials with three creatures, through the player's clicks; its
+// The career in the lab, from a save past the tutorials with three creatures, through the player's clicks; its
 // matches are played in the arena that host/ builds and come back through the arena's panels. A career save edited as
 // CareerManager.SaveCareer writes it may stand for the weeks before.
 using System;

@@ -1,4 +1,4 @@
-// Issue 13: the player's creature customiser in the lab, driven by the click lines: a creature built and saved, named,
+// The player's creature customiser in the lab, driven by the click lines: a creature built and saved, named,
 // spliced by the Splice-o-matic, and an item the player has too little DNA for.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 18: the lab's community scenes, FeedbackScene and BetaScene, reached as the game reaches them, filled in with the player's clicks.
+// The lab's community scenes, FeedbackScene and BetaScene, reached as the game reaches them, filled in with the player's clicks.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 9: the lab scene as its builder makes it, reached from the intro on a save past the tutorials with one creature;
+// The lab scene as its builder makes it, reached from the intro on a save past the tutorials with one creature;
 // its navigation, its panels' language and the header's restart.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6's three launches, each on a fresh folder, through the first scene that host/ builds.
+// Three launches, each on a fresh folder, through the first scene that host/ builds.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 16: the options panel's volumes and graphics, saved and read back on a relaunch, and the lab music that follows
+// The options panel's volumes and graphics, saved and read back on a relaunch, and the lab music that follows
 // the lab camera from the main menu into the customiser.
 using System;
 using System.IO;

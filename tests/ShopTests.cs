@@ -1,4 +1,4 @@
-// Issue 15: the lab's shop, reached from the main menu on a save past the tutorials; the billing stand-in answers unpaid
+// The lab's shop, reached from the main menu on a save past the tutorials; the billing stand-in answers unpaid
 // unless the test itself approves the purchase.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 14: skills equipped by dragging, a skill bought, a creature's stat raised or refused, from the lab's edit panel.
+// Skills equipped by dragging, a skill bought, a creature's stat raised or refused, from the lab's edit panel.
 using System;
 using System.IO;
 using UnityEngine;

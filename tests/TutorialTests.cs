@@ -1,4 +1,4 @@
-// Issue 11: the tutorials, each played through the builders' scenes with the player's click lines to its flag in the save
+// The tutorials, each played through the builders' scenes with the player's click lines to its flag in the save
 // read back, and try-before-you-buy there and back.
 using System;
 using System.Collections.Generic;
