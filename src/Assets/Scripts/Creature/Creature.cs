@@ -1358,7 +1358,7 @@ public abstract class Creature : MonoBehaviour
     {
         if (!exhaustedDash)
         {
-            arenaController.cblManager.audioController.CreatureOh((Fabric.EventAction)Fabric.EventAction.PlaySound, creatureInfo.features.voicePitch);
+            arenaController.cblManager.audioController.CreatureOh(Fabric.EventAction.PlaySound, creatureInfo.features.voicePitch);
         }
         else
         {
@@ -1508,7 +1508,7 @@ public abstract class Creature : MonoBehaviour
 
                 if (cheerTimer > cheerTime)
                 {
-                    arenaController.cblManager.audioController.CreaturePositive((Fabric.EventAction)Fabric.EventAction.PlaySound,1f);
+                    arenaController.cblManager.audioController.CreaturePositive(Fabric.EventAction.PlaySound,1f);
 
                     cheerTimer = 0;
                     cheerTime = UnityEngine.Random.Range(1f, 3);
@@ -1525,7 +1525,7 @@ public abstract class Creature : MonoBehaviour
     // special non-movement based skills
     protected virtual IEnumerator Evading()
     {
-        arenaController.cblManager.audioController.CreatureWhee((Fabric.EventAction)Fabric.EventAction.PlaySound, creatureInfo.features.voicePitch);
+        arenaController.cblManager.audioController.CreatureWhee(Fabric.EventAction.PlaySound, creatureInfo.features.voicePitch);
 
         if (currentSkill.activationMethod == SkillActivationMethod.Auto)
         {
@@ -1704,7 +1704,7 @@ public abstract class Creature : MonoBehaviour
 
     protected IEnumerator Meleeing()
     {
-        arenaController.cblManager.audioController.CreatureGrr((Fabric.EventAction)Fabric.EventAction.PlaySound, 1f);
+        arenaController.cblManager.audioController.CreatureGrr(Fabric.EventAction.PlaySound, 1f);
 
         //Melee cannot be shielded against
         if (_activeShields.Count > 0)
@@ -1855,7 +1855,7 @@ public abstract class Creature : MonoBehaviour
 
     protected virtual IEnumerator Projectiling()
     {
-        arenaController.cblManager.audioController.CreatureGrr((Fabric.EventAction)Fabric.EventAction.PlaySound,creatureInfo.features.voicePitch);
+        arenaController.cblManager.audioController.CreatureGrr(Fabric.EventAction.PlaySound,creatureInfo.features.voicePitch);
 
         _projectileTarget = new Vector3(_projectileTarget.x, opponentCreature.transform.position.y, _projectileTarget.z);
 
@@ -2119,7 +2119,7 @@ public abstract class Creature : MonoBehaviour
 
     protected virtual IEnumerator GettingKnockedBack()
     {
-        arenaController.cblManager.audioController.CreatureOuch((Fabric.EventAction)Fabric.EventAction.PlaySound, 1f);
+        arenaController.cblManager.audioController.CreatureOuch(Fabric.EventAction.PlaySound, 1f);
 
         SetCreatureColliderSize(CreatureColliderSize.Normal);
 
@@ -2283,7 +2283,7 @@ public abstract class Creature : MonoBehaviour
 
     protected IEnumerator Dead()
     {
-        arenaController.cblManager.audioController.CreatureNegative((Fabric.EventAction)Fabric.EventAction.PlaySound, 1f);
+        arenaController.cblManager.audioController.CreatureNegative(Fabric.EventAction.PlaySound, 1f);
 
         DeselectCurrentSkill();
 
