@@ -1,7 +1,0 @@
-using UnityEngine;
-using Logic;
-
-public class ColourDatabase : MonoBehaviour 
-{
-	public Color[] colours;
-}
