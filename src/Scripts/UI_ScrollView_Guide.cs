@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 
 public class UI_ScrollView_Guide : UI_ScrollView, IBeginDragHandler, IEndDragHandler 
 {
-	private Coroutine endDragDelayRoutine;
 
 
 
@@ -13,12 +12,12 @@ public class UI_ScrollView_Guide : UI_ScrollView, IBeginDragHandler, IEndDragHan
 		beingDragged = true;
 
 		LeanTween.cancel(gameObject);
-		if (endDragDelayRoutine != null) StopCoroutine(endDragDelayRoutine);
+		if (_endDragDelay != null) StopCoroutine(_endDragDelay);
 	}
 
 	public override void OnEndDrag(PointerEventData eventData)
 	{
-		endDragDelayRoutine = StartCoroutine(EndDragDelay());
+		_endDragDelay = StartCoroutine(EndDragDelay());
 	}
 
 
