@@ -192,6 +192,45 @@ public class CareerTests : GameTest
         Assert.True(Scenes.FindAll("Cup QuarterFinals").activeInHierarchy);
     }
 
+    // The final between opponents 3 and 7, the first the stronger: it wins every randomised match.
+    static System.Collections.Generic.List<int> Final(System.Collections.Generic.IReadOnlyList<Team> opponents)
+    {
+        opponents[3].intelligence = 1f;
+        opponents[7].intelligence = 0f;
+        return new System.Collections.Generic.List<int> { 3, 7 };
+    }
+
+    void NextDayFrom(CareerInfo saved, int week, int month, DayOfWeek day)
+    {
+        saved.currentWeek = week;
+        saved.currentMonth = month;
+        saved.currentDay = day;
+        WriteCareer(saved);
+        OpenCareer();
+        Play("click NextDayButton");
+    }
+
+    [Fact]
+    public void TheCupAndSuperCupFinalsPlayedWithoutTheTeamAreWonByTheStrongerFinalist()
+    {
+        StartCareer();    // not qualified: out of the super cup
+        CareerInfo saved = ReadCareer();
+        saved.currentCupInfo.playerTeam.stillInCup = false;    // out of the cup too
+        saved.playerCalendar[8][(int)DayOfWeek.Wednesday] = EventVariety.RestDay;
+        saved.currentCupInfo.currentStage = CupStage.Final;
+        saved.currentCupInfo.finals = Final(saved.currentCupInfo.opponents);
+        NextDayFrom(saved, 8, 2, DayOfWeek.Wednesday);    // the cup final: week 8's Wednesday, in month 3
+        CupInfo cup = ReadCareer().currentCupInfo;
+        Assert.Equal(new[] { true, false }, new[] { cup.opponents[3].stillInCup, cup.opponents[7].stillInCup });
+
+        saved = ReadCareer();
+        saved.currentSuperCupInfo.currentStage = CupStage.Final;
+        saved.currentSuperCupInfo.finals = Final(saved.currentSuperCupInfo.opponents);
+        NextDayFrom(saved, 19, 4, DayOfWeek.Thursday);    // the super cup final: week 19's Thursday, in month 5
+        SuperCupInfo superCup = ReadCareer().currentSuperCupInfo;
+        Assert.Equal(new[] { true, false }, new[] { superCup.opponents[3].stillInCup, superCup.opponents[7].stillInCup });
+    }
+
     [Fact]
     public void TheSeasonEndsInWeek19CountingTheTitlesThenANewSeasonStarts()
     {

@@ -345,11 +345,11 @@ public class CupManager : MonoBehaviour {
 
                 if (_winner == 1)
                 {
-                    cupInfo.opponents[cupInfo.finals[0]].stillInCup = false;
+                    cupInfo.opponents[cupInfo.finals[1]].stillInCup = false;
                 }
                 else
                 {
-                    cupInfo.opponents[cupInfo.finals[1]].stillInCup = false;
+                    cupInfo.opponents[cupInfo.finals[0]].stillInCup = false;
                 }
 
                 break;

@@ -419,9 +419,9 @@ public class SuperCupManager:MonoBehaviour
 		case CupStage.Final:
 			int number2 = careerManager.RandomiseOtherMatchWinner (superCupInfo.finals [0], superCupInfo.finals [1]);
 			if (number2 == 1) {//PRIMO VINCE
-				superCupInfo.opponents [superCupInfo.finals [0]].stillInCup = false;
-			} else {//SECONDO VINCE
 				superCupInfo.opponents [superCupInfo.finals [1]].stillInCup = false;
+			} else {//SECONDO VINCE
+				superCupInfo.opponents [superCupInfo.finals [0]].stillInCup = false;
 			}
 
 			break;
