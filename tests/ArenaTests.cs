@@ -48,7 +48,13 @@ public class ArenaTests : GameTest
         LaunchOnSave();
         foreach (string line in new[] { "GameIntro.LoadCurrentLabScene", "LabCameraController.RotateToCustomiser",
             "MainLabController_v2.ReceiveNextPanel \"@Panel MainMenu\"", "click \"Element QuickBattle\"", "click \"Element QuickBattle\"",
-            "click \"Element Single\"", "click \"Element SemiPro\"", "click \"Element SemiPro\"", "click \"Arena Animal\"", "click \"Arena Animal\"" })
+            "click \"Element Double\"", "MainLabController_v2.BackToPreviousPanel" })
+            Clicks.Run(line);
+        // The double, locked with one creature, highlighted; with a second creature it opens unlocked and, left, is no longer highlighted.
+        Object.FindObjectOfType<CBLManager>().playerInfo.playerCreatures.Add(new CreatureInfo { creatureName = "Bob" });
+        foreach (string line in new[] { "click \"Element QuickBattle\"", "click \"Element Single\"" }) Clicks.Run(line);
+        Assert.False(Scenes.FindAll("Element Double").GetComponent<UI_Element>().Highlighted);
+        foreach (string line in new[] { "click \"Element Single\"", "click \"Element SemiPro\"", "click \"Element SemiPro\"", "click \"Arena Animal\"", "click \"Arena Animal\"" })
             Clicks.Run(line);
         MainLabController_v2 lab = Object.FindObjectOfType<MainLabController_v2>();
         cbl = lab.cblManager;
@@ -60,8 +66,11 @@ public class ArenaTests : GameTest
         Clicks.Run("UI_Panel_ConfirmPurchase.OnClickConfirmButton");
         Assert.True(cbl.playerInfo.arenaData[1].unlocked);
         Assert.Equal(0, cbl.playerInfo.xDNA);
+        // Bought while highlighted, the arena is no longer highlighted once the player moves on to another.
+        Clicks.Run("click \"Arena Lab\"");
+        Assert.False(Scenes.FindAll("Arena Animal").GetComponent<UI_Element>().Highlighted);
 
-        foreach (string line in new[] { "click \"Arena Animal\"", "wait 3", "click \"Creature Select 0\"", "click \"Button Battle\"" }) Clicks.Run(line);
+        foreach (string line in new[] { "click \"Arena Animal\"", "click \"Arena Animal\"", "wait 3", "click \"Creature Select 0\"", "click \"Button Battle\"" }) Clicks.Run(line);
         MatchInfo match = cbl.matchInfo;
         Assert.Equal(new object[] { MatchType.Battle, MatchCreatureCount.Single, MatchDifficulty.SemiPro, 1, 1.5f },
             new object[] { match.matchType, match.matchCreatureCount, match.matchDifficulty, match.arenaToLoad, match.matchRewards.difficultyMultiplier });

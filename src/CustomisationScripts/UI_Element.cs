@@ -137,14 +137,8 @@ public class UI_Element : MonoBehaviour, IPointerClickHandler, IPointerDownHandl
     {
         if (_animator != null)
         {
-            if (locked)
-            {
-                _animator.SetBool(_highlightedLocked, false);
-            }
-            else
-            {
-                _animator.SetBool(_highlightedHash, false);
-            }
+            _animator.SetBool(_highlightedLocked, false);
+            _animator.SetBool(_highlightedHash, false);
         }
     }
 

@@ -53,14 +53,8 @@ public class UI_Element_QuickBattleMatchType : UI_Element
     {
         if (this._animator != null)
         {
-            if (this.locked)
-            {
-                this._animator.SetBool(this._highlightedLocked, false);
-            }
-            else
-            {
-                this._animator.SetBool(this._highlightedHash, false);
-            }
+            this._animator.SetBool(this._highlightedLocked, false);
+            this._animator.SetBool(this._highlightedHash, false);
         }
         this.screenRenderer.enabled = false;
     }
