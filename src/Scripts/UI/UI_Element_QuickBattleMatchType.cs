@@ -51,11 +51,7 @@ public class UI_Element_QuickBattleMatchType : UI_Element
     }
     protected override void HighlightNonActive()
     {
-        if (this._animator != null)
-        {
-            this._animator.SetBool(this._highlightedLocked, false);
-            this._animator.SetBool(this._highlightedHash, false);
-        }
+        base.HighlightNonActive();
         this.screenRenderer.enabled = false;
     }
     protected override void Selected()
